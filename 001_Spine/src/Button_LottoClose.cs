@@ -1,0 +1,30 @@
+using UnityEngine;
+
+/// <summary>
+/// Returns to the equip page once "equip" is unlocked, otherwise to the map.
+/// </summary>
+public class Button_LottoClose : Button_SetActivePage 
+{
+	protected override void Awake ()
+	{
+		base.Awake ();
+		
+		if(GameUtility.IsFeatureUnlocked("equip"))
+		{
+			mPage = (FindObjectOfType(typeof(EquipPage)) as EquipPage);
+		}
+		else
+		{
+			mPage = (FindObjectOfType(typeof(Map)) as Map);
+		}
+	}
+	
+	public override void OnRelase ()
+	{
+		// Ignored while a draw is in progress.
+		if(!LottoButton.isProcessing)
+		{
+			base.OnRelase ();
+		}
+	}
+}

@@ -1,0 +1,60 @@
+/// <summary>
+/// Same toggle as the Facebook button, but UpdateCaption also re-enables the collider.
+/// </summary>
+public class Button_Twitter : tkButton
+{
+	public tk2dTextMesh mLabel;
+	public bool mUpdateCaption = true;
+
+	private void OnEnable()
+	{
+		if (mUpdateCaption)
+		{
+			UpdateCaption();
+		}
+	}
+
+	private void StartProcess()
+	{
+		mLabel.text = "PLEASE WAIT..";
+		mLabel.Commit();
+
+		collider.enabled = false;
+	}
+
+	private void UpdateCaption()
+	{
+		if (SocialNetworkHelper.IsTwitterSessionValid())
+		{
+			mLabel.text = "LOGOUT TWITTER";
+		}
+		else
+		{
+			mLabel.text = "LOGIN TWITTER";
+		}
+		// Re-enables the button that StartProcess disabled once a login succeeds.
+		collider.enabled = true;
+		mLabel.Commit();
+	}
+
+	public override void OnRelase()
+	{
+		base.OnRelase();
+		if (SocialNetworkHelper.IsTwitterSessionValid())
+		{
+			SocialNetworkHelper.TwitterLogout();
+		}
+		else
+		{
+			StartProcess();
+
+			SocialNetworkHelper.TwitterLogin(true, delegate(SocialNetworkHelper.eSocialStatus status)
+			{
+				if (status == SocialNetworkHelper.eSocialStatus.Success)
+				{
+					UpdateCaption();
+				}
+			});
+		}
+	}
+}

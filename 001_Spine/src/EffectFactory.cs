@@ -1,0 +1,48 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class EffectFactory 
+{
+	static Dictionary<string, Queue<GameObject>> mEffectDic = new Dictionary<string,Queue<GameObject>>(3);
+	/// <summary>
+	/// Reuses a pooled instance of the named prefab when one is queued; otherwise loads it from
+	/// Resources and instantiates a new one.
+	/// </summary>
+	public static GameObject LoadEffect(string pName)
+	{
+		if(!mEffectDic.ContainsKey(pName))
+		{
+			mEffectDic.Add(pName, new Queue<GameObject>(5));
+		}
+		
+		Queue<GameObject> o = mEffectDic[pName];
+		if(o.Count>0) {
+			GameObject c = o.Dequeue();
+			c.SetActive(true);
+			return c;
+		}
+		else {
+			return GameObject.Instantiate(Resources.Load("Utilities/Prefabs/Effects/"+pName, typeof(GameObject))) as GameObject ;
+		}
+	}
+	
+	public static void UnloadEffect(string pName, GameObject pEffect)
+	{
+		if(mEffectDic.Count>0)
+		{
+			// At most 8 idle instances are kept per name; extra ones are destroyed. This throws
+			// for a name never loaded through LoadEffect while other names exist.
+			if(mEffectDic[pName].Count < 8)
+				mEffectDic[pName].Enqueue(pEffect);
+			else
+				GameObject.Destroy(pEffect);
+		}
+	}
+	
+	public static void Clear()
+	{
+		mEffectDic.Clear();
+	}
+}

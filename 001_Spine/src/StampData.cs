@@ -1,0 +1,18 @@
+using ProtoBuf;
+using UnityEngine;
+
+/// <summary>
+/// Protobuf contract. Member number 1 must stay fixed for data that is already serialised.
+/// </summary>
+[ProtoContract]
+public struct StampData
+{
+    [ProtoMember(1), Viewer(typeof(ItemListViewer))]
+    public string[] itemIDs;
+
+    public ItemData GetRandomItem()
+    {
+        // Returns the item for the first listed ID.
+        return GameDatabase.active.GetItem(itemIDs[0]);
+    }
+}

@@ -1,0 +1,19 @@
+using System;
+
+public class Store_WithTip : BaseStore {
+	protected override void OnShow ()
+	{
+		base.OnShow();
+		
+		// Closing the tip closes the store and returns to the map, or to the lose screen when no
+		// map exists.
+		DailyTip.Show(new Action(()=>{
+			Store.Hide();
+			
+			if (Map.instance != null)
+				Page.SetCurrentPage(Map.instance);
+			else
+				Page.SetCurrentPage(LevelEnderLose.mInstance);
+		}));
+	}
+}
