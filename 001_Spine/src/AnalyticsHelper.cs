@@ -1,7 +1,6 @@
 using GA;
 using GA.API;
 using UnityEngine;
-using VegetableDefence;
 
 public class AnalyticsHelper
 {

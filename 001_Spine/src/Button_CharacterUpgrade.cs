@@ -81,7 +81,7 @@ public class Button_CharacterUpgrade : Button_Upgrade {
 		// Cost is capped by mMaxLevel rather than by the array length; the upgrades array must
 		// hold at least mMaxLevel entries.
 		if(mCurrentLevel + 1 < mMaxLevel) {
-			cost = mUpgrades[mCurrentLevel + 1].requiredCoins;
+			cost = mUpgrades[mCurrentLevel + 1].requiredExperience;
 		}
 		
 		UpdateStatus(

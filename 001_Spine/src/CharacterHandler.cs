@@ -264,7 +264,7 @@ public class CharacterHandler:MonoBehaviour {
         }
         else {
             foreach(Tower tower in owner.towers) {
-                if(tower.data.id==towerType) {
+                if(((TowerData)tower.data).id==towerType) {
                     mTowerSpawner=tower;
                     break;
                 }
@@ -275,7 +275,7 @@ public class CharacterHandler:MonoBehaviour {
             }
         }
 
-        mLimit=mTowerSpawner.data.deployLimit;
+        mLimit=((TowerData)mTowerSpawner.data).deployLimit;
     }
 
     public void OnGameover() {

@@ -40,7 +40,7 @@ public class DebugScene : MonoBehaviour {
 			// Inspector edits are written back into the database object before it is sent.
 			mViewer.target.objectValue.UpdateValues(eSerializeUpdateType.SerializeToReference);
 			GameDatabase.active.SaveToServer(delegate (ParsePlayerPrefs.eResultStatus obj) {
-				if(obj == ParsePlayerPrefs.eResultStatus.Ok)
+				if(obj == ParsePlayerPrefs.eResultStatus.Success)
 				{
 					mStatus = "Success";
 				}
@@ -55,7 +55,7 @@ public class DebugScene : MonoBehaviour {
 			mStatus = string.Empty;
 			mStatus2 = "Updating";
 			GameDatabase.UpdateFromServer(delegate (ParsePlayerPrefs.eResultStatus arg1, GameDatabase arg2) {
-				if(arg1 == ParsePlayerPrefs.eResultStatus.Ok)
+				if(arg1 == ParsePlayerPrefs.eResultStatus.Success)
 				{
 					mStatus2 = "Success";
 					// The current data is backed up before the downloaded copy replaces it, then

@@ -99,7 +99,7 @@ public class EquipPage : Page
 			mScrollView = transform.GetComponentInChildren<ScrollView>();
 			mScrollView.enableScroll = false;
 			
-			step2 = TutorialDialog.Show(null,"Equip different kinds of Veges!","Vege Barracks",delegate(TutorialDialog.eStatus pStatus) {
+			step2 = TutorialDialog.Show(null,"Equip different kinds of Veges!","Vege Barracks",delegate(eStatus pStatus) {
 				// The same field is reused for each step so OnDeactivate destroys whichever dialog
 				// is current.
 				step2 = HolderTutorial.Show(Vector3.zero,
@@ -107,12 +107,12 @@ public class EquipPage : Page
 					new Vector3(-0.2f,-0.61f,0),
 					new Vector3(-0.4f,0.54f,0),
 					"Now we can arrange Veges to the slot, select and drag them to the top!","Vege Barracks",
-					delegate(TutorialDialog.eStatus status) {
-					if(status == TutorialDialog.eStatus.OKAY)
+					delegate(eStatus status) {
+					if(status == eStatus.Success)
 					{
 						step2 = TutorialDialog.Show(null,
 							"Great, you can now use your new vege to next battle field!","Done",
-							delegate (TutorialDialog.eStatus status2) {
+							delegate (eStatus status2) {
 							mFusion.enabled = true;
 							mLotto.enabled = true;
 							mTip.mCloseButton.collider.enabled = true;

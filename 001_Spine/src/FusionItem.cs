@@ -132,11 +132,6 @@ public class FusionItem : tkButton
 	public override void OnRelase ()
 	{
 		base.OnRelase ();
-		
-		if(onClick!=null)
-		{
-			onClick(this);
-		}
 	}
 	
 	public virtual void OnRemovedToSlot(MaterialSlot pSlot)

@@ -24,10 +24,10 @@ public class GUIPage : Page
 		base.Awake();
 	}
 
-	private void OnDisable()
+	protected virtual void OnDisable()
 	{
 		// Input is switched on or off only while the page is not mid-transition.
-		if (base.process == Page.eProcess.Idle)
+		if (base.process == Page.eProcessType.Idle)
 		{
 			this.SetGUIEnable(false);
 		}
@@ -40,7 +40,7 @@ public class GUIPage : Page
 		{
 			return;
 		}
-		if (base.process == Page.eProcess.Idle)
+		if (base.process == Page.eProcessType.Idle)
 		{
 			this.SetGUIEnable(true);
 		}

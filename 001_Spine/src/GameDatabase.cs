@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using VegetableDefence.Stage;
 using UnityEngine;
 using FBScoreSystem;
 

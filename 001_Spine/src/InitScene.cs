@@ -10,9 +10,9 @@ public class InitScene : BaseScene
 
         GameDatabase.UpdateIfAvailable(delegate(GameDatabase.eUpdateStatus obj)
         {
-            // Any status other than Downloading counts as finished and moves on to the
+            // Any status other than Started counts as finished and moves on to the
             // aspect-matched IntroScene.
-            if (obj == GameDatabase.eUpdateStatus.Downloading)
+            if (obj == GameDatabase.eUpdateStatus.Started)
             {
                 mText.text = "Updating...";
                 mText.Commit();

@@ -27,7 +27,7 @@ public class Mainmenu : BaseScene
                     mIsFBAsked = true;
                     FBNotification.Show("Connect with friends?", delegate(FBNotification.eResult resultState)
                     {
-                        if(resultState == FBNotification.eResult.Ok)
+                        if(resultState == FBNotification.eResult.OK)
                         {
                             SocialNetworkHelper.FacebookLogin(true, delegate(SocialNetworkHelper.eSocialStatus socialStatus) 
                             {

@@ -1,4 +1,3 @@
-using tk2dGestures;
 
 using UnityEngine;
 

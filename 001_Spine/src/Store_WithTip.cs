@@ -1,6 +1,6 @@
 using System;
 
-public class Store_WithTip : BaseStore {
+public class Store_WithTip : Store {
 	protected override void OnShow ()
 	{
 		base.OnShow();

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Data a Destructable is initialized with: TowerData for towers, CharacterData for characters.
+/// </summary>
+public interface IData
+{
+}

@@ -1,0 +1,8 @@
+// Stand-in for UnityEngine's GUILayoutOption (a layout hint; layout is not computed).
+namespace UnityEngine
+{
+	public sealed class GUILayoutOption
+	{
+		internal GUILayoutOption() { }
+	}
+}

@@ -1,0 +1,93 @@
+// Stand-in for 2D Toolkit's tk2dUIManager: turns the engine's touches into tk2dUIItem presses.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class tk2dUIManager : MonoBehaviour
+{
+	private static tk2dUIManager mInstance;
+
+	public Camera uiCamera;
+	public LayerMask raycastLayerMask = -1;
+	public event Action OnAnyPress;
+
+	// The item each finger pressed, released when that finger ends.
+	private Dictionary<int, tk2dUIItem> mPressed = new Dictionary<int, tk2dUIItem>();
+
+	public static tk2dUIManager Instance
+	{
+		get
+		{
+			if (mInstance == null)
+				mInstance = FindObjectOfType<tk2dUIManager>();
+			return mInstance;
+		}
+	}
+
+	public Camera UICamera
+	{
+		get
+		{
+			if (uiCamera == null)
+				uiCamera = GetComponent<Camera>();
+			return uiCamera != null ? uiCamera : Camera.main;
+		}
+		set { uiCamera = value; }
+	}
+
+	private void Awake()
+	{
+		if (mInstance == null)
+			mInstance = this;
+	}
+
+	private void OnDestroy()
+	{
+		if (ReferenceEquals(mInstance, this))
+			mInstance = null;
+	}
+
+	private void Update()
+	{
+		foreach (Touch touch in Input.touches)
+		{
+			if (touch.phase == TouchPhase.Began)
+			{
+				tk2dUIItem item = HitItem(touch.position);
+				if (item != null && !mPressed.ContainsKey(touch.fingerId))
+				{
+					mPressed[touch.fingerId] = item;
+					item.Press(new tk2dUITouch(touch.phase, touch.fingerId, touch.position, Vector2.zero, 0));
+				}
+				if (OnAnyPress != null)
+					OnAnyPress();
+			}
+			else if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
+			{
+				tk2dUIItem item;
+				if (!mPressed.TryGetValue(touch.fingerId, out item))
+					continue;
+				mPressed.Remove(touch.fingerId);
+				if (item == null)
+					continue;
+				if (touch.phase == TouchPhase.Ended && HitItem(touch.position) == item)
+					item.Release();
+				else
+					item.Exit();
+			}
+		}
+	}
+
+	// The enabled item whose enabled collider the ray through pPos hits first, or null.
+	private tk2dUIItem HitItem(Vector2 pPos)
+	{
+		Camera cam = UICamera;
+		RaycastHit hit;
+		if (cam == null || !Physics.Raycast(cam.ScreenPointToRay(pPos), out hit, Mathf.Infinity, raycastLayerMask))
+			return null;
+		tk2dUIItem item = hit.collider.GetComponent<tk2dUIItem>();
+		if (item == null || !item.enabled || !item.gameObject.activeInHierarchy || !hit.collider.enabled)
+			return null;
+		return item;
+	}
+}
