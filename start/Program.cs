@@ -1,12 +1,23 @@
 // The start: does the engine's part for the first scene. It creates InitScene with its text mesh,
 // runs frames until the boot has loaded the next level, and prints what happened.
 using System;
+using System.IO;
 using UnityEngine;
 
 public static class Program
 {
 	public static int Main(string[] pArgs)
 	{
+		// "--cloud [port]": runs the cloud stand-in with the game's keys until Enter, keeping its data in cloud.json.
+		if (pArgs.Length > 0 && pArgs[0] == "--cloud")
+		{
+			Directory.CreateDirectory(Application.persistentDataPath);
+			CloudServer cloud = CloudServer.Start(pArgs.Length > 1 ? int.Parse(pArgs[1]) : 1337, FBScoreSystem.Constansts.parse_APP_ID, FBScoreSystem.Constansts.parse_REST_Key, Path.Combine(Application.persistentDataPath, "cloud.json"));
+			Console.WriteLine("cloud stand-in at " + cloud.baseUrl + " (Enter stops it)");
+			Console.ReadLine();
+			cloud.Stop();
+			return 0;
+		}
 		EngineLoop.onLevelLoaded += delegate(string pLevel) { Console.WriteLine("level loaded: " + pLevel); };
 
 		// The scene's objects are built inactive, so the inspector fields are set before Awake.

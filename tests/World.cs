@@ -11,9 +11,14 @@ public static class World
 {
 	public static string Fresh(int pWidth = 1280, int pHeight = 720)
 	{
-		string dir = Path.Combine(Path.GetTempPath(), "gametest_" + Guid.NewGuid().ToString("N"));
-		Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", dir);
+		// The last test's objects go first, while its folder is still set: an OnDestroy may save
+		// (EnergyManager saves the player and "lstGen").
 		EngineLoop.Reset();
+		string dir = Path.Combine(Path.GetTempPath(), "gametest_" + Guid.NewGuid().ToString("N"));
+		// The last test's objects save into the last folder as they are destroyed.
+		EngineLoop.Reset();
+		Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", dir);
+		EngineLoop.ReloadPlayerPrefs();
 		EngineLoop.throwOnException = true;
 		EngineLoop.SetScreenSize(pWidth, pHeight);
 		Constant.persistentLocation = Application.persistentDataPath;

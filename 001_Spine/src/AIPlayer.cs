@@ -140,8 +140,11 @@ public class AIPlayer : PlayerIngame {
 	{
 		mSpawnCounter[pCharacterID]++;
 		
-		if(mTotalSpawned.ContainsKey(pCharacterID))
-			mTotalSpawned[pCharacterID].IncrementSpawned();
+		if(mTotalSpawned.ContainsKey(pCharacterID)) {
+			sPlayerSpawnData k = mTotalSpawned[pCharacterID];
+			k.IncrementSpawned();
+			mTotalSpawned[pCharacterID] = k;
+		}
 	}
 	
 	private void ReduceToSpawn(string pCharacterID)
@@ -201,6 +204,8 @@ public class AIPlayer : PlayerIngame {
 						// maxSpawn.
 						min = UnityEngine.Random.Range(sd.minSpawn, sd.maxSpawn); 
 						k.nextSpawnTime = k.nextSpawnTime + UnityEngine.Random.Range(sd.startRate, sd.endRate);
+						// WillSpawn has counted its units in the stored entry meanwhile.
+						k.totalSpawned = mTotalSpawned[sd.characterID].totalSpawned;
 						mTotalSpawned[sd.characterID] = k;
 					}
 				}

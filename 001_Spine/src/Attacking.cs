@@ -121,7 +121,11 @@ public class Attacking : DestructableComponent {
 	/// call.
 	/// </summary>
 	public void Attack(Destructable[] pTargets, AttackingDelegate pEvent = null) {
-		mTargets.AddRange(pTargets);
+		foreach(Destructable target in pTargets) {
+			if(!mTargets.Contains(target)) {
+				mTargets.Add(target);
+			}
+		}
 		
 		mMoving.Stop();
 		

@@ -20,6 +20,7 @@ public class ButtonCancelBaseMaterial : tkButton
 		{
 			mCharacterInventory.MoveItem(mBaseMaterial.item);
 			mBaseMaterial.item = null;
+			mCharacterInventory.IsFusionAvailable();
 		}
 	}
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Uses the productionSpeed table, the same table as the production upgrade.
+/// Accounting research backed by the accountingSkill table.
 /// </summary>
 public class Button_AccountingUpgrade : Button_ResearchUpgrade {
 	protected override void Awake ()
@@ -9,7 +9,7 @@ public class Button_AccountingUpgrade : Button_ResearchUpgrade {
 		base.Awake ();
 		
 		secondLayer = "research_accounting";
-		Init(PlayerData.defaultData.accountingLevel, GameDatabase.active.productionSpeed,
+		Init(PlayerData.defaultData.accountingLevel, GameDatabase.active.accountingSkill,
 					"Accounting",
 					"Increase the amount of money you gain when you defeat enemy");
 	}

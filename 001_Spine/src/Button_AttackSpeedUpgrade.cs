@@ -1,14 +1,14 @@
 using UnityEngine;
 
 /// <summary>
-/// Reads its levels from attackRangeUpgrade, the same table as the range button.
+/// Attack speed upgrade; level field attackSpeedLevel, table attackSpeedUpgrade.
 /// </summary>
 public class Button_AttackSpeedUpgrade : AttributeUpgrade
 {
 	protected override void Awake ()
 	{
 		base.Awake ();
-		Init(PlayerData.defaultData.attackSpeedLevel, GameDatabase.active.attackRangeUpgrade,
+		Init(PlayerData.defaultData.attackSpeedLevel, GameDatabase.active.attackSpeedUpgrade,
 					"Attack Speed",
 					"Increase the attack speed.", "upgrade_charge");
 	}

@@ -16,7 +16,8 @@ public class Button_CharacterUpgrade : Button_Upgrade {
 			mUpgrades = mData.upgrades;
 			// The level comes from saved player data, so it carries across sessions.
 			mCurrentLevel = PlayerData.defaultData.GetCharacterUpgradeCount(Constant.protagonistType, mData.id);
-			mMaxLevel = mData.GetMaxUpgradeLevel();
+			// Levels run from 0 to GetMaxUpgradeLevel(), so there is one more level than upgrades.
+			mMaxLevel = mData.GetMaxUpgradeLevel() + 1;
 			
 			title = mData.name;
 			
@@ -78,10 +79,9 @@ public class Button_CharacterUpgrade : Button_Upgrade {
 	private void _OnUpgrade()
 	{
 		int cost = 0;
-		// Cost is capped by mMaxLevel rather than by the array length; the upgrades array must
-		// hold at least mMaxLevel entries.
+		// Level n takes its stats from upgrades[n-1], so the next level costs upgrades[level].
 		if(mCurrentLevel + 1 < mMaxLevel) {
-			cost = mUpgrades[mCurrentLevel + 1].requiredExperience;
+			cost = mUpgrades[mCurrentLevel].requiredExperience;
 		}
 		
 		UpdateStatus(

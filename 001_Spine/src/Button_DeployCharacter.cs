@@ -187,7 +187,7 @@ public class Button_DeployCharacter : tkButton
             mMesh.Commit();
 
             mLevelMesh.text = string.Empty;
-            mMesh.Commit();
+            mLevelMesh.Commit();
 
             this.mDisableMat.mainTexture = null;
             state = eState.NoPlayerID;

@@ -24,7 +24,15 @@ public class Button_LottoClose : Button_SetActivePage
 		// Ignored while a draw is in progress.
 		if(!LottoButton.isProcessing)
 		{
-			base.OnRelase ();
+			// Equip may be unlocked after Awake (by the tutorial) or have no page yet: shown on demand.
+			if(GameUtility.IsFeatureUnlocked("equip"))
+			{
+				EquipPage.Show();
+			}
+			else
+			{
+				base.OnRelase ();
+			}
 		}
 	}
 }

@@ -9,6 +9,8 @@ public class Button_Retry : tkButton {
 		
 		// Continuing is allowed only when the wallet holds Constant.retry_CashAmount.
 		if(PlayerData.defaultData.HasEnoughCash(Constant.retry_CashAmount)) {
+			PlayerData.defaultData.cash -= Constant.retry_CashAmount;
+			PlayerData.defaultData.Save();
 			TowerDefenseGameplay.Continue();
 		}
 		else {

@@ -39,7 +39,7 @@ public class Button_Send2AllHS : tkButton {
 					// nothing.
 					foreach(FBScoreSystem.UserProfile user in users) {
 						if(user.id != FBScoreSystem.FBScoreSystem.userid) {
-							SocialNetworkHelper.PostFeed(mMessage, mMsgLink, null, string.Empty, string.Empty, user.id, null, SocialNetworkHelper.ePostType.All);
+							SocialNetworkHelper.PostFeed(mMessage, mMsgLink, null, string.Empty, string.Empty, user.id, null, SocialNetworkHelper.ePostType.Facebook);
 						}
 					}
 				});

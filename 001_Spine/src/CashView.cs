@@ -9,19 +9,12 @@ public class CashView : MonoBehaviour {
 	
 	public tk2dTextMesh mText;
 	
-	private int mCash = -1;
-	
 	public int cash {
 		get {
-			// Below zero means not yet read; the balance is fetched from player data on first
-			// access.
-			if(mCash < 0){
-				mCash = PlayerData.defaultData.cash;
-			}
-			return mCash;
+			// Read from player data each time, since other code changes the cash directly.
+			return PlayerData.defaultData.cash;
 		}
 		set {
-			mCash = value;
 			mText.text = value+string.Empty;
 			mText.Commit();
 			PlayerData.defaultData.cash = value;

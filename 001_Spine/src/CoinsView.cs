@@ -9,18 +9,12 @@ public class CoinsView : MonoBehaviour {
 	
 	public tk2dTextMesh mText;
 	
-	private int mCoins = -1;
-	
 	public int coins {
 		get {
-			// Below zero means not yet read; the experience value is fetched on first access.
-			if(mCoins < 0){
-				mCoins = PlayerData.defaultData.experience;
-			}
-			return mCoins;
+			// Read from player data each time, since other code changes the experience directly.
+			return PlayerData.defaultData.experience;
 		}
 		set {
-			mCoins = value;
 			mText.text = value+string.Empty;
 			mText.Commit();
 			PlayerData.defaultData.experience = value;

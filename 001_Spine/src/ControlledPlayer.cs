@@ -28,7 +28,6 @@ public class ControlledPlayer : PlayerIngame
 			
 			Tower m = o.GetComponent<Tower>();
 			m.Initialize(this, td);
-			TowerManager.AddTower( m, false);		
 		}
 	}
 	

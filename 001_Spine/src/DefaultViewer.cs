@@ -27,9 +27,9 @@ public class DefaultViewer : IUnityGUI, IValueViewer {
     private static float mSpacing = SPACING;
     /// <summary>
     /// These are the only characters StringField keeps when it filters a numeric field: the ten
-    /// digits and the decimal point.
+    /// digits, the decimal point and the minus sign.
     /// </summary>
-    private static char[] mValueChars = new char[] { '0', '1', '2', '3', '4', '5', '6', '7', '8', '9', '.' };
+    private static char[] mValueChars = new char[] { '0', '1', '2', '3', '4', '5', '6', '7', '8', '9', '.', '-' };
 
     public virtual SerializeValue target
     {
@@ -89,21 +89,14 @@ public class DefaultViewer : IUnityGUI, IValueViewer {
             mSTRCache = new Dictionary<int, string>(10);
         }
 
+        if (pValue == null)
+        {
+            pValue = string.Empty;
+        }
         // The cache entry is created once per id. After that the field edits the cached text, not
         // the pValue passed in.
         if (!mSTRCache.ContainsKey(pID))
         {
-            if (!pIsValue)
-            {
-                if (pValue == null)
-                {
-                    pValue = string.Empty;
-                }
-            }
-            else
-            {
-                pValue = pValue;
-            }
             mSTRCache.Add(pID, pValue);
         }
 

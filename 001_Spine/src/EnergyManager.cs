@@ -103,16 +103,16 @@ public class EnergyManager : MonoBehaviour {
 			mLastGeneration = DateTimeOffset.Now;
 		}
 		level = PlayerData.defaultData.energyLevel;
-		// The stamp is written before the gain is computed, so a second Awake in the same run
-		// finds almost no elapsed time.
 		PlayerPrefs.SetString("lstGen", DateTimeOffset.Now.ToString());
 
 		float secondsDiff = (float)(DateTimeOffset.Now - mLastGeneration).TotalSeconds;
 		// Offline gain counts whole periods, e.g. 950 seconds at 300 gives 3 points.
 		int energyGain = (int)(secondsDiff / mRate);
+		// The stamp moves on by the periods credited, so the next start does not credit them again.
+		mLastGeneration = mLastGeneration.AddSeconds(energyGain * mRate);
 		count = PlayerData.defaultData.energy + energyGain;
-		// The first tick waits the leftover time, e.g. 950 % 300 = 50 seconds.
-		Invoke("OnGenerate", secondsDiff % mRate);
+		// The first tick waits the rest of the period, e.g. 300 - 950 % 300 = 250 seconds.
+		Invoke("OnGenerate", mRate - secondsDiff % mRate);
 	}
 
 	void OnGenerate()

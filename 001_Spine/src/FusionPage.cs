@@ -57,6 +57,7 @@ public class FusionPage : Page {
 		// Fusion needs experience at least equal to the base holder's cost; an equal balance is
 		// allowed.
 		if(PlayerData.defaultData.experience - mBaseItemHolder.cost>= 0){
+			CoinsView.instance.coins -= mBaseItemHolder.cost;
 			StartCoroutine(_BeginFuse());
 		}else {
 			// Keeps the page disabled while the dialog is up; the callback restores it before
@@ -207,6 +208,7 @@ public class FusionPage : Page {
 			mNewItems.Add(obj.GetComponent<FusionItem>().data);
 		}
 		mBaseItemHolder.OnFuse();
+		mCharacterListView.IsFusionAvailable();
 		mCharacterListView.AddCharacter(resultFusion);
 		PlayerData.defaultData.characterInventory = mNewItems.ToArray();
 		PlayerData.defaultData.Save();

@@ -81,6 +81,7 @@ public class GameDatabase
 
     public void Backup()
     {
+        SerializeUtility.SaveObject(Constant.persistentLocation + "/gameDBBK" + ".bytes", this);
     }
 
     /// <summary>

@@ -50,12 +50,14 @@ public class ItemHolder : tkButton
 	}
 	
 	/// <summary>
-	/// Assumes the slot is empty; a filled slot would be overwritten and counted twice.
+	/// A filled slot gives its item back to the list and is not counted twice.
 	/// </summary>
 	public void AddMaterial(FusionItem pItem, MaterialSlot pSlot){
 		
+		if(pSlot.item == null){
+			mCount ++;
+		}
 		pSlot.item = pItem;
-		mCount ++;
 		
 		if(onAddItem != null){
 			onAddItem(pSlot);			

@@ -131,9 +131,9 @@ public class LottoButton : tkButton {
 	private IEnumerator PlantSeed(){
 		if(mCoinValue>0){
 			// Charged and saved before any animation so skipping or leaving cannot avoid the cost.
-			PlayerData.defaultData.experience -= mCoinValue;
+			CoinsView.instance.coins -= mCoinValue;
 		}else if(mCashValue >0){
-			PlayerData.defaultData.cash -= mCashValue;
+			CashView.instance.cash -= mCashValue;
 		}
 		PlayerData.defaultData.Save();
 		DailyTip.mInstance.mCloseButton.collider.enabled = false;
@@ -188,8 +188,8 @@ public class LottoButton : tkButton {
 	}
 	
 	private void ProcessLotto(){
-		// Premium sets 1, standard 0.4.
-		FusionLotto.lottoData.luckyness = mType==eType.Premium? 1f: 0.4f;
+		// Premium sets 10, standard 4: LottoData draws from the premium table above 5.
+		FusionLotto.lottoData.luckyness = mType==eType.Premium? 10f: 4f;
 		CharacterItemData chara;
 		if(!LottoPage.mIsTutorial){
 			chara = FusionLotto.Lotto();

@@ -252,7 +252,7 @@ public class MapLocation : tkButton
 
 				if (mTopScoresResult != null)
 				{
-					mTopScoresResult(mTopScores);
+					mTopScoresResult(userdata);
 					mTopScoresResult = null;
 				}
 			}, true);

@@ -16,8 +16,8 @@ public class ObjectArrayViewer1 : DefaultViewer {
 
     /// <summary>
     /// Rebuilds every child from scratch, because Clear empties the list first. Each child's id is
-    /// this viewer's id plus its index. Passing this as the parent keeps children out of
-    /// ObjectViewerHelper.
+    /// this viewer's id plus its index plus one, apart from this viewer's own fold id. Passing this
+    /// as the parent keeps children out of ObjectViewerHelper.
     /// </summary>
     private void InitViewers()
     {
@@ -28,7 +28,7 @@ public class ObjectArrayViewer1 : DefaultViewer {
             for (int i = mViewers.Count; i < l; i++)
             {
                 ObjectViewer ov = new ObjectViewer();
-                ov.id = id + i;
+                ov.id = id + i + 1;
                 ov.Initialize("" + i, target.arrayValue.objectValues[i], this);
                 mViewers.Add(ov);
             }

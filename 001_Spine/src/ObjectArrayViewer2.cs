@@ -96,9 +96,9 @@ public class ObjectArrayViewer2 : DefaultViewer {
         SetIndex(mCurrentIndex + 1);
     }
     /// <summary>
-    /// Clamps into 0..Length-1, which gives -1 for an empty array. On a change, it builds viewers
-    /// for the selected element with ids id + 1, id + 2… so their cache entries and fold states
-    /// stay separate.
+    /// Clamps into 0..Length-1, which gives -1 for an empty array. On a change, or when no viewers
+    /// are shown, it builds viewers for the selected element with ids id + 1, id + 2… so their
+    /// cache entries and fold states stay separate.
     /// </summary>
     protected virtual void SetIndex(int pCurrentIndex)
     {
@@ -110,7 +110,7 @@ public class ObjectArrayViewer2 : DefaultViewer {
         {
             pCurrentIndex = target.arrayValue.objectValues.Length - 1;
         }
-        if (pCurrentIndex != mCurrentIndex)
+        if (pCurrentIndex != mCurrentIndex || mGUIS.Count == 0)
         {
             mCurrentIndex = pCurrentIndex;
             if (target.arrayValue.objectValues.Length > 0)
@@ -135,7 +135,8 @@ public class ObjectArrayViewer2 : DefaultViewer {
     }
     /// <summary>
     /// Rebuilds the array without the selected element, so mCurrentIndex must be a valid index. It
-    /// then asks SetIndex for the previous index, which is clamped to 0.
+    /// drops the deleted element's viewers, then asks SetIndex for the previous index, which is
+    /// clamped to 0.
     /// </summary>
     protected virtual void Delete()
     {
@@ -145,6 +146,7 @@ public class ObjectArrayViewer2 : DefaultViewer {
             tmpValues.AddRange(target.arrayValue.objectValues);
             tmpValues.RemoveAt(mCurrentIndex);
             target.arrayValue.objectValues = tmpValues.ToArray();
+            mGUIS.Clear();
             SetIndex(mCurrentIndex - 1);
         }
     }

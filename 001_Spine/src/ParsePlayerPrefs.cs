@@ -108,7 +108,10 @@ public class ParsePlayerPrefs {
 
 			if(pObj != null)
 			{
-				onRs(pKey2, (float)pObj.GetNumber("result"), eResultStatus.Success);
+				// SetFloat stores the number as text, "" for zero, which reads back as 0.
+				float lVal;
+				float.TryParse(pObj.GetString("result"), out lVal);
+				onRs(pKey2, lVal, eResultStatus.Success);
 				pObj.Clear();
 			}
 			else

@@ -112,14 +112,11 @@ public class PlayerIngame:MonoBehaviour {
 		Vector3 towerPosition=Tower.referencePosition;
 		string towerType;
         if(isOpponent) {
-            // A distance of zero or less is written back as 6, and the position moves 6 here and
-            // again below, so the tower ends up 12 to the left.
+            // A distance of zero or less is written back as 6, which moves the tower below.
             if(TowerDefenseGameplay.stageData.towerDistance<=0) {
                 StageData sd=TowerDefenseGameplay.stageData;
                 sd.towerDistance=6f;
                 TowerDefenseGameplay.mStageData=sd;
-
-                towerPosition.x-=6f;
             }
         }
 		if(isOpponent) {

@@ -18,6 +18,11 @@ public class SocialNetworkHelper  {
 	
 	private static bool mIsAdded =false;
 	private static bool mIsLogin = false;
+	private static Action<eSocialStatus> mFacebookEvent;
+	private static bool mFacebookDialog;
+	private static bool mIsTwitterAdded = false;
+	private static Action<eSocialStatus> mTwitterEvent;
+	private static bool mTwitterDialog;
 	
 	/// <summary>
 	/// Restores the logins remembered in PlayerPrefs ("fblog"/"twlog" set to 1 on success) without
@@ -53,7 +58,7 @@ public class SocialNetworkHelper  {
 					FBScoreSystem.FBScoreSystem.UnInit();
 					PlayerPrefs.SetInt("fblog", 0);
 				}
-			});
+			}, DialogBox.eButtonType.Cancel_Ok);
 		}
 	}
 	
@@ -63,7 +68,7 @@ public class SocialNetworkHelper  {
 				TwitterAndroid.logout();
 				PlayerPrefs.SetInt("twlog", 0);
 			}
-		});
+		}, DialogBox.eButtonType.Cancel_Ok);
 	}
 	
 	/// <summary>
@@ -74,28 +79,32 @@ public class SocialNetworkHelper  {
 		GameUtility.HasConnection(delegate(bool hasConnection) {
 			if(hasConnection) {
 				if(!IsTwitterSessionValid()) {
-					// These handlers are added on every call that finds no valid session, so
-					// repeated calls stack more handlers on the same manager events.
-					TwitterAndroidManager.twitterInitializedEvent += delegate() {
-						TwitterAndroid.showLoginDialog();
-					};
-					TwitterAndroidManager.loginDidFailEvent += delegate(string obj) {
-						if(pEvent!=null) {
-							pEvent(eSocialStatus.Failed);	
-							
-							if(pShowDialog) {
-								DialogBox.Show("Login Failed", "Try logging later!", null, DialogBox.eButtonType.Ok );
+					// The handlers are added once and report to the latest call.
+					mTwitterEvent = pEvent;
+					mTwitterDialog = pShowDialog;
+					if(!mIsTwitterAdded) {
+						mIsTwitterAdded = true;
+						TwitterAndroidManager.twitterInitializedEvent += delegate() {
+							TwitterAndroid.showLoginDialog();
+						};
+						TwitterAndroidManager.loginDidFailEvent += delegate(string obj) {
+							if(mTwitterEvent!=null) {
+								mTwitterEvent(eSocialStatus.Failed);	
+								
+								if(mTwitterDialog) {
+									DialogBox.Show("Login Failed", "Try logging later!", null, DialogBox.eButtonType.Ok );
+								}
+								// Clearing the callback makes later failures silent, so the caller
+								// hears about a failure only once.
+								mTwitterEvent=null;
 							}
-							// Clearing pEvent makes later failures of this same handler silent, so
-							// the caller hears about a failure only once.
-							pEvent=null;
-						}
-					};
-					TwitterAndroidManager.loginDidSucceedEvent += delegate(string obj) {
-						PlayerPrefs.SetInt("twlog", 1);
-						if(pEvent!=null)
-							pEvent(eSocialStatus.Success);
-					};
+						};
+						TwitterAndroidManager.loginDidSucceedEvent += delegate(string obj) {
+							PlayerPrefs.SetInt("twlog", 1);
+							if(mTwitterEvent!=null)
+								mTwitterEvent(eSocialStatus.Success);
+						};
+					}
 					TwitterAndroid.init(Constant.twitterConsumerKey, Constant.twitterSecretKey);
 				} 
 				else if(pEvent!=null) {
@@ -112,7 +121,6 @@ public class SocialNetworkHelper  {
 								pEvent(eSocialStatus.NoConnection);
 							Page.SetCurrentPage(UnityEngine.Object.FindObjectOfType(typeof(Map)) as Map);
 						});
-						pEvent=null;
 					}
 				}
 				else {
@@ -124,22 +132,24 @@ public class SocialNetworkHelper  {
 	}
 	
 	/// <summary>
-	/// Event handlers are attached only once per run (mIsAdded), so they keep the pEvent and
-	/// pShowDialog of the first call that attached them.
+	/// Event handlers are attached only once per run (mIsAdded); they report to the pEvent and
+	/// pShowDialog of the latest call.
 	/// </summary>
 	public static void FacebookLogin(bool pShowDialog=true, Action<eSocialStatus> pEvent = null) {
 		GameUtility.HasConnection(delegate(bool hasConnection) {
 			if(hasConnection) {
 				if(!IsFacebookSessionValid()) {
+					mFacebookEvent = pEvent;
+					mFacebookDialog = pShowDialog;
 					if(!mIsAdded) {
 						mIsAdded = true;
 						FacebookManager.loginFailedEvent += delegate(string obj) {
-							if(pEvent!=null) { 
-								if(pShowDialog) {
+							if(mFacebookEvent!=null) { 
+								if(mFacebookDialog) {
 									DialogBox.Show("Login Failed", "Try logging later!", null, DialogBox.eButtonType.Ok );
 								}
-								pEvent(eSocialStatus.Failed);
-								pEvent=null;
+								mFacebookEvent(eSocialStatus.Failed);
+								mFacebookEvent=null;
 							}
 						};
 
@@ -151,9 +161,9 @@ public class SocialNetworkHelper  {
 							if(PlayerPrefs.GetInt("fblog", 0)==0) {
 								PlayerPrefs.SetInt("fblog", 1);
 								mIsLogin = true;
-								if(pEvent!=null) {
-									pEvent(eSocialStatus.Success);	
-									pEvent=null;
+								if(mFacebookEvent!=null) {
+									mFacebookEvent(eSocialStatus.Success);	
+									mFacebookEvent=null;
 								}
 							}
 						};
@@ -178,7 +188,6 @@ public class SocialNetworkHelper  {
 							pEvent=null;
 							Page.SetCurrentPage(UnityEngine.Object.FindObjectOfType(typeof(Map)) as Map);
 						});
-						pEvent=null;
 					}
 				}
 				else {
@@ -217,11 +226,10 @@ public class SocialNetworkHelper  {
 				Facebook.instance.post(pTargetUser +"/feed",mParam, pEvent);
 			} 
 			else {
-				// Without a session this logs in first and calls itself again on Success, so with
-				// All the post to the other network can be repeated.
+				// Without a session this logs in first and posts again to Facebook only on Success.
 				FacebookLogin(true, delegate(eSocialStatus state) {
 					if(state == eSocialStatus.Success) {
-						PostFeed(pMsg, pMsgLink, pImg, pImgLink, pCaption, pTargetUser, pEvent, mType);				
+						PostFeed(pMsg, pMsgLink, pImg, pImgLink, pCaption, pTargetUser, pEvent, ePostType.Facebook);				
 					}
 				});
 			}
@@ -240,7 +248,7 @@ public class SocialNetworkHelper  {
 			else {
 				TwitterLogin(true, delegate(eSocialStatus state) {
 					if(state == eSocialStatus.Success) {
-						PostFeed(pMsg, pMsgLink, pImg, pImgLink, pCaption, pTargetUser, pEvent, mType);				
+						PostFeed(pMsg, pMsgLink, pImg, pImgLink, pCaption, pTargetUser, pEvent, ePostType.Twitter);				
 					}
 				});
 				

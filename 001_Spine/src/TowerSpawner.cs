@@ -274,7 +274,7 @@ public class TowerSpawner : MonoBehaviour
 
     private void Update()
     {
-        if (Input.touchCount > 0)
+        if (Input.touchCount > 0 || mState == eState.Aligning)
         {
             switch (mState)
             {
@@ -318,8 +318,6 @@ public class TowerSpawner : MonoBehaviour
                     pos2.y = Mathf.Lerp(mStartY, mEndY, factor);
                     mTowerTransform.position = pos2;
 
-                    // The slide advances only while a touch is held, because the whole switch sits
-                    // inside the touch check.
                     if (factor >= 1)
                     {
                         state = eState.idle;

@@ -41,6 +41,13 @@ public class UpgradesScrollView : ScrollSnap {
 		CreateButton().AddComponent<Button_AccountingUpgrade>();
 		CreateButton().AddComponent<Button_ResearchStudy>();
 		CreateButton().AddComponent<Button_ResearchEnergy>();
+		// Then one column per character of the player's set.
+		foreach(CharacterSetData set in GameDatabase.active.charactersSets) {
+			if(set.id == Constant.protagonistType) {
+				foreach(CharacterData data in set.characters)
+					CreateButton().AddComponent<Button_CharacterUpgrade>().data = data;
+			}
+		}
 		// The template gets the attack damage component only after cloning, so the clones do not
 		// carry it.
 		Button_AttackUpgrade firstButton = mButtonTemplate.AddComponent<Button_AttackUpgrade>();

@@ -50,7 +50,14 @@ namespace UnityEngine
 			return null;
 		}
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-		public static Object[] FindObjectsOfType(Type type) { return new List<Object>(EngineLoop.FindActive(type)).ToArray(); }
+		/// <summary>An array of the asked type, so `as Collider[]` works as in the engine.</summary>
+		public static Object[] FindObjectsOfType(Type type)
+		{
+			List<Object> found = new List<Object>(EngineLoop.FindActive(type));
+			Object[] array = (Object[])Array.CreateInstance(typeof(Object).IsAssignableFrom(type) ? type : typeof(Object), found.Count);
+			found.CopyTo(array);
+			return array;
+		}
 		public static T[] FindObjectsOfType<T>() where T : Object
 		{
 			List<T> list = new List<T>();
@@ -151,8 +158,19 @@ namespace UnityEngine
 				return list;
 			}
 			if (v is IEnumerable && t.Namespace != null && t.Namespace.StartsWith("System")) return sKeep;
+			// A [Serializable] class of the game is copied too, its references remapped, as the engine does.
+			if (t.IsSerializable && (t.Namespace == null || !t.Namespace.StartsWith("System")))
+			{
+				object c = sMemberwiseClone.Invoke(v, null);
+				for (; t != typeof(object); t = t.BaseType)
+					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+						f.SetValue(c, CopyElement(f.GetValue(v), map));
+				return c;
+			}
 			return v;
 		}
+
+		static readonly MethodInfo sMemberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
 
 		static object CopyElement(object e, Dictionary<object, object> map)
 		{

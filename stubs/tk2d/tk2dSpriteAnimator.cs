@@ -6,6 +6,7 @@ public class tk2dSpriteAnimator : MonoBehaviour
 {
 	public tk2dSpriteAnimation library;
 	public int defaultClipId;
+	public bool playAutomatically;
 	public Action<tk2dSpriteAnimator, tk2dSpriteAnimationClip> AnimationCompleted;
 	public Action<tk2dSpriteAnimator, tk2dSpriteAnimationClip, int> AnimationEventTriggered;
 
@@ -110,6 +111,12 @@ public class tk2dSpriteAnimator : MonoBehaviour
 	{
 		mPlaying = false;
 		mPlayId++;
+	}
+
+	private void Start()
+	{
+		if (playAutomatically)
+			Play();
 	}
 
 	// With no library the animator makes up a placeholder one, so named clips still play.

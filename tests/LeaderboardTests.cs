@@ -1,0 +1,78 @@
+using System;
+using System.Linq;
+using FBScoreSystem;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The stage boards, kept on the cloud stand-in through the game's Parse helper.</summary>
+public class LeaderboardTests : IDisposable
+{
+	readonly CloudServer mCloud;
+	readonly string mUrl = Parse.baseUrl;
+
+	public LeaderboardTests()
+	{
+		World.Fresh();
+		mCloud = CloudServer.Start();
+		Parse.baseUrl = mCloud.baseUrl;
+	}
+
+	public void Dispose()
+	{
+		Parse.baseUrl = mUrl;
+		mCloud.Stop();
+	}
+
+	/// <summary>Sets a user's best score as a won battle does, and waits for the cloud.</summary>
+	internal static void Score(string pUser, string pStage, int pScore)
+	{
+		FBScoreSystem.FBScoreSystem.RetrieveProfile(pUser).SetScore(pStage, pScore);
+		EngineLoop.Step(4);
+	}
+
+	static string[] Rows(string pChild)
+	{
+		Transform content = PlayDialog.FindObjectOfType<HighscoreView>().transform.Find("ScrollableArea/Content");
+		return Enumerable.Range(0, content.childCount).Select(i => content.GetChild(i).Find(pChild).GetComponent<tk2dTextMesh>().text).ToArray();
+	}
+
+	[Fact]
+	public void Scores_set_after_battles_fill_the_stage_board_best_first()
+	{
+		string stage = GameDatabase.active.stageList[0].id;
+		Score("ann", stage, 500);
+		Score("me", stage, 300);
+		Score("bob", stage, 100);
+		Score("cid", stage, 50);
+
+		PlayDialog.Show(0);
+		EngineLoop.Step(4);
+		Assert.Equal(new[] { "1st", "2nd", "3rd", "4th" }, Rows("number"));
+		Assert.Equal(new[] { "500", "300", "100", "50" }, Rows("score"));
+		Transform mine = PlayDialog.FindObjectOfType<HighscoreView>().transform.Find("ScrollableArea/Content").GetChild(1);
+		Assert.Equal("You", mine.Find("name").GetComponent<tk2dTextMesh>().text);
+		Assert.Equal("highscore_owner", mine.Find("BG").GetComponent<tk2dSprite>().spriteName);
+	}
+
+	[Fact]
+	public void A_better_score_moves_the_player_up_and_the_map_marker_reads_it()
+	{
+		string stage = GameDatabase.active.stageList[0].id;
+		Score("ann", stage, 500);
+		Score("me", stage, 300);
+		Score("me", stage, 900);
+
+		MapLocation marker = World.Create<MapLocation>("Stage1", delegate(MapLocation m)
+		{
+			m.gameObject.AddComponent<tk2dUIItem>();
+			m.mText = m.gameObject.AddComponent<tk2dTextMesh>();
+		});
+		UserProfile[] top = null;
+		int current = -1;
+		marker.RetrieveTopHighscores(delegate(UserProfile[] users) { top = users; });
+		marker.RetrieveCurrentScore(delegate(int score) { current = score; });
+		EngineLoop.Step(4);
+		Assert.Equal(new[] { FBScoreSystem.FBScoreSystem.userid, "ann" }, top.Select(u => u.id).ToArray());
+		Assert.Equal(900, current);
+	}
+}
