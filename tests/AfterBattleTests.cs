@@ -18,15 +18,14 @@ public class AfterBattleTests : IDisposable
 		CompleteDialog.showDialog = true;
 		CompleteDialog.lastLevel = 0;
 		CompleteDialog.userBeat = pBeatenUser;
-		MenuScene.Build(0);
+		MenuScene.Build();
 		Assert.True(EngineLoop.RunUntil(() => Page.currentPage is CompleteDialog, 5f));
 		return (CompleteDialog)Page.currentPage;
 	}
 
 	public void Dispose()
 	{
-		World.SetStatic(typeof(FacebookAndroid), "mSessionValid", false);
-		World.SetStatic(typeof(TwitterAndroid), "mLoggedIn", false);
+		MapTests.Clean();
 	}
 
 	[Fact]
@@ -40,6 +39,7 @@ public class AfterBattleTests : IDisposable
 		MapTests.Tap(dialog.mConfirm.transform.Find("Close"));
 		Assert.True(EngineLoop.RunUntil(() => dialog == null, 2f));
 		Assert.Same(MenuScene.map, Page.currentPage);
+		Assert.True(MenuScene.bar.animation.isPlaying);
 		Assert.False(CompleteDialog.showDialog);
 	}
 

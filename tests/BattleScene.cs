@@ -28,9 +28,6 @@ public static class BattleScene
 	public static void Open(int pStage, Action<PlayerData> pPlayer = null, bool pWalletButton = true,
 		bool pCannonButton = false, bool pRunToStart = true, bool pBuilding = false)
 	{
-		// Twice: the first Reset's OnDestroy handlers save the last test's player and prefs into the
-		// folder Fresh has just switched to.
-		World.Fresh();
 		World.Fresh();
 		Constant.isBuildingGame = pBuilding;
 		// Statics of the last battle that nothing in the new one resets before reading them.

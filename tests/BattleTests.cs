@@ -5,14 +5,8 @@ using UnityEngine;
 using Xunit;
 
 // J12 battle set-up, J13 deploying, J14 combat, J15 gatherers, J16 AI, J20 battle end.
-public class BattleTests : IDisposable
+public class BattleTests
 {
-	// Ends the battle here, so its objects' OnDestroy saves stay in this test's folder.
-	public void Dispose()
-	{
-		EngineLoop.Reset();
-	}
-
 	static void NoEnergyTick(PlayerData p)
 	{
 		// The last energy tick 10 s ago: none falls inside the test.
@@ -264,8 +258,11 @@ public class BattleTests : IDisposable
 	{
 		try
 		{
+			// A potato made a gatherer: the shipped data has none, as only building games have the
+			// aquarium gatherers go to.
 			BattleScene.Open(5, delegate(PlayerData p)
 			{
+				GameDatabase.active.charactersSets[0].characters[3].gatherRange = 0.3f;
 				p.characterInventory = new[] { new CharacterItemData("Potato", 0) { deployButtonID = 1 } };
 			}, pBuilding: true);
 			WalletController wallet = BattleScene.player.wallet;
@@ -353,7 +350,8 @@ public class BattleTests : IDisposable
 	[Fact]
 	public void Destroying_the_AI_tower_wins_the_stage_saves_the_progress_and_shows_the_win_page()
 	{
-		BattleScene.Open(5, delegate(PlayerData p) { p.lastUnlockedStage = 4; });
+		// Stage 6 unlocks no character, so the win page comes at once.
+		BattleScene.Open(6, delegate(PlayerData p) { p.lastUnlockedStage = 5; });
 		BattleScene.ai.towerMain.hitpoints = 40;
 		while (TowerDefenseGameplay.mLoser == null && Time.time < 120)
 		{
@@ -366,10 +364,9 @@ public class BattleTests : IDisposable
 		Assert.True(BattleScene.hud.IsPlaying("IngameMenu_Exit"));
 		Assert.NotNull(BattleScene.mainCamera.GetComponent<CamOnGameover>());
 		PlayerData saved = PlayerData.Load(SystemInfo.deviceUniqueIdentifier);
-		Assert.Equal(5, saved.lastUnlockedStage);
-		Assert.Equal(500 + 120, saved.experience);
-		Assert.True(saved.GetProgress("1.5").stars > 0);
-		Assert.True(GameUtility.IsFeatureUnlocked("upgrades"));
+		Assert.Equal(6, saved.lastUnlockedStage);
+		Assert.Equal(500 + 150, saved.experience);
+		Assert.True(saved.GetProgress("1.6").stars > 0);
 		Assert.True(CompleteDialog.showDialog);
 
 		// A second call (the castle falling later) changes nothing.
@@ -379,7 +376,7 @@ public class BattleTests : IDisposable
 
 		LevelEnderWinner win = UnityEngine.Object.FindObjectOfType<LevelEnderWinner>();
 		EngineLoop.RunSeconds(2.1f);
-		Assert.Equal("120XP", win.mRewardText.text);
+		Assert.Equal("150XP", win.mRewardText.text);
 		Assert.Equal(TowerDefenseGameplay.mLastScore.ToString(), win.mScoreText.text);
 		World.Tap(BattleScene.uiCamera, win.transform.Find("Menu").position);
 		Assert.True(EngineLoop.RunUntil(() => Application.loadedLevelName == "Mainmenu", 3f));

@@ -73,6 +73,10 @@ public class BuildingTests
 			Assert.Equal(1, spawned.leveling.level);
 			Assert.Equal(400, spawned.leveling.currentData.towerHitpoints);
 			Assert.True(panel.mUpgradeSimple.gameObject.activeSelf);
+
+			World.Tap(BattleScene.uiCamera, panel.mDeleteTower.transform.position);
+			Assert.DoesNotContain(spawned, TowerManager.playerTowers);
+			Assert.True(spawned == null);
 		});
 	}
 

@@ -44,12 +44,12 @@ public class CameraTests
 		BattleScene.Open(2);
 		Transform cam = BattleScene.mainCamera.transform;
 		float start = cam.position.x;
-		float loser = BattleScene.ai.towerMain.transform.position.x;
-		BattleScene.ai.towerMain.OnAttacked(null, 100000);
+		float loser = BattleScene.player.towerMain.transform.position.x;
+		BattleScene.player.towerMain.OnAttacked(null, 100000);
 		Assert.True(BattleScene.RunUntilGameover(1f));
 
 		EngineLoop.RunSeconds(0.5f);
-		Assert.InRange(cam.position.x, loser + 0.3f * (start - loser), loser + 0.7f * (start - loser));
+		Assert.InRange((cam.position.x - start) / (loser - start), 0.3f, 0.7f);
 		EngineLoop.RunSeconds(0.6f);
 		Assert.Equal(loser, cam.position.x, 3);
 		Assert.Null(cam.GetComponent<CamOnGameover>());

@@ -21,6 +21,8 @@ public class CannonTests
 		Destructable near = EnemyAt(start - 2f);
 		Destructable far = EnemyAt(start - 6.5f);
 		float towerHp = BattleScene.ai.towerMain.hitpoints;
+		// the pointer marks the end of the sweep, 4 to the left of the player's tower
+		Assert.Equal(start - 4f, GameObject.Find("Pointer(Clone)").transform.position.x, 3);
 
 		BattleScene.Tap(BattleScene.cannonButton);
 		Assert.False(Cannon.isReady);

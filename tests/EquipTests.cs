@@ -11,8 +11,8 @@ public class EquipTests
 		Camera cam = FusionTests.Scene(true, radish, new CharacterItemData("Carrot", 0), new CharacterItemData("Mushroom", 1));
 		if(!pTutorial)
 			PlayerPrefs.SetInt("equip_tut", 1);
-		GameUtility.UnlockFeature("lotto");
-		GameUtility.UnlockFeature("equip");
+		PlayerPrefs.SetInt("lotto", 1);
+		PlayerPrefs.SetInt("equip", 1);
 		return cam;
 	}
 

@@ -11,7 +11,6 @@ public class FusionTests
 		PlayerData.defaultData.characterInventory = pItems;
 		if(!pTutorial)
 			PlayerPrefs.SetInt("fusion_tuto", 1);
-		GameUtility.unlockedFeatures.Clear();
 		World.Create<Menu_PrimaryBar>("PrimaryBar", delegate(Menu_PrimaryBar b) { b.gameObject.AddComponent<Animation>(); b.mUpgrade = b.gameObject; });
 		return World.UICamera();
 	}
@@ -66,6 +65,9 @@ public class FusionTests
 		EngineLoop.RunSeconds(1);
 		World.Tap(cam, page.mBeginFusion.transform.position);
 		EngineLoop.RunSeconds(2.5f);
+		World.Tap(cam, DailyTip.mInstance.mCloseButton.transform.position);
+		EngineLoop.RunSeconds(1);
+		Assert.IsType<EquipPage>(Page.currentPage);
 
 		World.Restart();
 		CharacterItemData result = Assert.Single(PlayerData.defaultData.characterInventory);

@@ -13,6 +13,8 @@ public class LeaderboardTests : IDisposable
 	public LeaderboardTests()
 	{
 		World.Fresh();
+		FacebookAndroid.logout();
+		FBScoreSystem.FBScoreSystem.UnInit();
 		mCloud = CloudServer.Start();
 		Parse.baseUrl = mCloud.baseUrl;
 	}
@@ -21,6 +23,7 @@ public class LeaderboardTests : IDisposable
 	{
 		Parse.baseUrl = mUrl;
 		mCloud.Stop();
+		FacebookAndroid.logout();
 	}
 
 	/// <summary>Sets a user's best score as a won battle does, and waits for the cloud.</summary>
@@ -30,9 +33,20 @@ public class LeaderboardTests : IDisposable
 		EngineLoop.Step(4);
 	}
 
+	static MapLocation Marker(int pStage)
+	{
+		return World.Create<MapLocation>("Stage" + pStage, delegate(MapLocation m)
+		{
+			m.stageNum = pStage;
+			m.gameObject.AddComponent<tk2dUIItem>();
+			m.mText = m.gameObject.AddComponent<tk2dTextMesh>();
+		});
+	}
+
+	/// <summary>The pChild label of each board row, top first.</summary>
 	static string[] Rows(string pChild)
 	{
-		Transform content = PlayDialog.FindObjectOfType<HighscoreView>().transform.Find("ScrollableArea/Content");
+		Transform content = GameObject.FindObjectOfType<HighscoreView>().transform.Find("ScrollableArea/Content");
 		return Enumerable.Range(0, content.childCount).Select(i => content.GetChild(i).Find(pChild).GetComponent<tk2dTextMesh>().text).ToArray();
 	}
 
@@ -49,8 +63,8 @@ public class LeaderboardTests : IDisposable
 		EngineLoop.Step(4);
 		Assert.Equal(new[] { "1st", "2nd", "3rd", "4th" }, Rows("number"));
 		Assert.Equal(new[] { "500", "300", "100", "50" }, Rows("score"));
-		Transform mine = PlayDialog.FindObjectOfType<HighscoreView>().transform.Find("ScrollableArea/Content").GetChild(1);
-		Assert.Equal("You", mine.Find("name").GetComponent<tk2dTextMesh>().text);
+		Assert.Equal("You", Rows("name")[1]);
+		Transform mine = GameObject.FindObjectOfType<HighscoreView>().transform.Find("ScrollableArea/Content").GetChild(1);
 		Assert.Equal("highscore_owner", mine.Find("BG").GetComponent<tk2dSprite>().spriteName);
 	}
 
@@ -62,11 +76,7 @@ public class LeaderboardTests : IDisposable
 		Score("me", stage, 300);
 		Score("me", stage, 900);
 
-		MapLocation marker = World.Create<MapLocation>("Stage1", delegate(MapLocation m)
-		{
-			m.gameObject.AddComponent<tk2dUIItem>();
-			m.mText = m.gameObject.AddComponent<tk2dTextMesh>();
-		});
+		MapLocation marker = Marker(0);
 		UserProfile[] top = null;
 		int current = -1;
 		marker.RetrieveTopHighscores(delegate(UserProfile[] users) { top = users; });
@@ -74,5 +84,18 @@ public class LeaderboardTests : IDisposable
 		EngineLoop.Step(4);
 		Assert.Equal(new[] { FBScoreSystem.FBScoreSystem.userid, "ann" }, top.Select(u => u.id).ToArray());
 		Assert.Equal(900, current);
+	}
+
+	[Fact]
+	public void After_a_Facebook_login_a_cleared_stage_shows_its_top_scorer()
+	{
+		Score("ann", GameDatabase.active.stageList[0].id, 500);
+		PlayerData.defaultData.lastUnlockedStage = 1;
+		Marker(0);
+		Assert.Null(GameObject.Find("Avatar(Clone)"));
+
+		SocialTests.Online("FacebookLogin", false, null);
+		EngineLoop.Step(4);
+		Assert.Same(ProfileImage.blankProfile, GameObject.Find("Avatar(Clone)").renderer.material.mainTexture);
 	}
 }

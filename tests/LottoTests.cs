@@ -2,8 +2,11 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class LottoTests
+public class LottoTests : System.IDisposable
 {
+	/// <summary>The tutorial's unlock stays in the static list of this run's unlocks.</summary>
+	public void Dispose() { GameUtility.unlockedFeatures.Clear(); }
+
 	/// <summary>A map scene with its UI camera; the lotto tutorial already seen unless pTutorial.</summary>
 	static Camera Scene(bool pTutorial = false)
 	{
@@ -75,18 +78,13 @@ public class LottoTests
 		PlayerData.defaultData.experience = 2000;
 		Hud();
 		LottoPage.Show();
-		System.Collections.Generic.List<string> calls = new System.Collections.Generic.List<string>();
-		LottoButton.mOnGenerateLotto = delegate(CharacterItemData d) { calls.Add(EngineLoop.frameCount + " " + new System.Diagnostics.StackTrace().ToString().Split('\n')[3] + new System.Diagnostics.StackTrace().ToString().Split('\n')[4]); return d; };
 		TapNamed(cam, "Summon5");
 		EngineLoop.RunSeconds(0.5f);
-		calls.Add("skip " + EngineLoop.frameCount);
 		TapNamed(cam, "Skip");
-		calls.Add("after " + EngineLoop.frameCount);
-		Assert.True(calls.Count == 7, string.Join("\n", calls));
 		Assert.False(LottoButton.isProcessing);
 		Assert.Null(GameObject.Find("Skip"));
 		World.Restart();
-		Assert.True(7 == PlayerData.defaultData.characterInventory.Length, string.Join(",", PlayerData.defaultData.characterInventory.Select(i => i.characterType + i.level)));
+		Assert.Equal(7, PlayerData.defaultData.characterInventory.Length);
 	}
 
 	[Fact]
@@ -120,6 +118,10 @@ public class LottoTests
 		GatchaCategoryData premium = GameDatabase.active.GetGatcha("premium1");
 		int[] levels = Enumerable.Range(0, 200).Select(i => premium.Randomize().level).Distinct().OrderBy(l => l).ToArray();
 		Assert.Equal(new[] { 0, 1 }, levels);
+
+		// With every stage cleared the draw uses the last stage's table (1.8: normal2).
+		PlayerData.defaultData.lastUnlockedStage = GameDatabase.active.stageList.Length;
+		Assert.Contains(FusionLotto.Lotto().characterType, normal.units.Select(u => u.characterID));
 	}
 
 	[Fact]

@@ -10,8 +10,6 @@ public class MapTests : IDisposable
 	internal static void Later(int pReached)
 	{
 		PlayerData.defaultData.lastUnlockedStage = pReached;
-		CompleteDialog.showDialog = false;
-		PlayDialog.mOnClose = null;
 		GameUtility.unlockedFeatures.Clear();
 	}
 
@@ -19,7 +17,7 @@ public class MapTests : IDisposable
 	static void Menu(int pReached)
 	{
 		Later(pReached);
-		MenuScene.Build(0);
+		MenuScene.Build();
 		Assert.True(EngineLoop.RunUntil(() => Page.currentPage == MenuScene.map, 5f));
 	}
 
@@ -49,10 +47,17 @@ public class MapTests : IDisposable
 		tk2dUIManager.Instance.raycastLayerMask = 0;
 	}
 
+	/// <summary>Logs out and drops the score-system waits of the markers, so no later test meets them.</summary>
+	internal static void Clean()
+	{
+		World.SetStatic(typeof(FBScoreSystem.FBScoreSystem), "onInitialized", null);
+		World.SetStatic(typeof(FacebookAndroid), "mSessionValid", false);
+		World.SetStatic(typeof(TwitterAndroid), "mLoggedIn", false);
+	}
+
 	public void Dispose()
 	{
-		// Markers of stages not yet reached wait on this static event.
-		World.SetStatic(typeof(FBScoreSystem.FBScoreSystem), "onInitialized", null);
+		Clean();
 	}
 
 	[Fact]
@@ -61,8 +66,7 @@ public class MapTests : IDisposable
 		World.Fresh();
 		PlayerData.defaultData.SetProgress("1.1", new StageProgress { id = "1.1", stars = 3 });
 		PlayerData.defaultData.SetProgress("1.2", new StageProgress { id = "1.2", stars = 1 });
-		PlayerPrefs.SetInt("fbConnect", 1);
-		World.SetStatic(typeof(Mainmenu), "mIsFBAsked", true);
+		World.SetStatic(typeof(FacebookAndroid), "mSessionValid", true);
 		Menu(2);
 
 		MapLocation[] marks = UnityEngine.Object.FindObjectsOfType<MapLocation>().OrderBy(m => m.stageNum).ToArray();
@@ -96,7 +100,7 @@ public class MapTests : IDisposable
 		Tap(Marker(pStage));
 
 		Assert.Equal(pOpens, Page.currentPage is PlayDialog);
-		Assert.Equal(!pOpens, UnityEngine.Object.FindObjectsOfType<AudioSource>().Any(s => s.clip.name == "pop" && s.isPlaying));
+		Assert.Equal(!pOpens, UnityEngine.Object.FindObjectsOfType<AudioSource>().Any(s => s.clip != null && s.clip.name == "pop" && s.isPlaying));
 		if (pOpens)
 			Assert.Equal((pStage + 1).ToString(), ((PlayDialog)Page.currentPage).mTitle.text);
 	}
@@ -131,6 +135,23 @@ public class MapTests : IDisposable
 	}
 
 	[Fact]
+	public void The_start_battle_tutorial_does_not_come_back_after_its_battle()
+	{
+		World.Fresh();
+		Later(0);
+		MenuScene.Build();
+		Assert.True(EngineLoop.RunUntil(() => UnityEngine.Object.FindObjectOfType<StartBattleTutorial>() != null, 5f));
+		Tap(Open(0).mConfirm.transform.Find("Battle"));
+		Assert.True(EngineLoop.RunUntil(() => Application.loadedLevelName == "TutorialScene_HDPI", 5f));
+
+		PlayerData.defaultData.lastUnlockedStage = 1;
+		MenuScene.Build();
+		Assert.True(EngineLoop.RunUntil(() => Page.currentPage == MenuScene.map, 5f));
+		Tap(Open(1).mConfirm.transform.Find("Close"));
+		Assert.Null(UnityEngine.Object.FindObjectOfType<StartBattleTutorial>());
+	}
+
+	[Fact]
 	public void The_battle_button_of_a_stage_dialog_loads_the_battle_level()
 	{
 		World.Fresh();
@@ -143,7 +164,7 @@ public class MapTests : IDisposable
 		Assert.Equal("1.5", TowerDefenseGameplay.stageData.id);
 	}
 
-	/// <summary>Short of energy, or the fusion prompt before stage index 3 (fusion_tuto unset).</summary>
+	/// <summary>Short of energy (Cancel_Ok), or the fusion prompt before stage index 3 (fusion_tuto unset).</summary>
 	[Theory]
 	[InlineData(4, 2, "BATTLE")]
 	[InlineData(3, 20, "FUSION")]
@@ -156,7 +177,9 @@ public class MapTests : IDisposable
 		Tap(dialog.mConfirm.transform.Find("Battle"));
 
 		Assert.True(EngineLoop.RunUntil(() => Page.currentPage is DialogBox, 1f));
-		Assert.Equal(pTitle, ((DialogBox)Page.currentPage).mTitle.text);
+		DialogBox box = (DialogBox)Page.currentPage;
+		Assert.Equal(pTitle, box.mTitle.text);
+		Assert.Equal(pTitle == "BATTLE", box.mClose != null);
 		EngineLoop.RunSeconds(1);
 		Assert.Empty(EngineLoop.loadedLevels);
 	}

@@ -11,8 +11,7 @@ public static class MenuScene
 	public static Menu_PrimaryBar bar;
 	public static Mainmenu menu;
 
-	/// <summary>pStages extra markers (stages 0..pStages-1, 2 units apart) go beside the map's own.</summary>
-	public static Mainmenu Build(int pStages = 0)
+	public static Mainmenu Build()
 	{
 		GameObject cam = new GameObject("UICamera");
 		cam.SetActive(false);
@@ -20,16 +19,7 @@ public static class MenuScene
 		camera = cam.AddComponent<Camera>();
 		cam.AddComponent<tk2dUIManager>();
 		panner = cam.AddComponent<MapPanner>();
-		map = World.Create<Map>("Map", delegate(Map m)
-		{
-			m.mPanner = panner;
-			for (int i = 0; i < pStages; i++)
-			{
-				MapLocation marker = Child<MapLocation>(m.transform, "Stage" + i, new Vector3(i * 2, 0, 0));
-				marker.stageNum = i;
-				marker.mText = marker.gameObject.AddComponent<tk2dTextMesh>();
-			}
-		});
+		map = World.Create<Map>("Map", delegate(Map m) { m.mPanner = panner; });
 		cam.SetActive(true);
 
 		bar = World.Create<Menu_PrimaryBar>("PrimaryBar", delegate(Menu_PrimaryBar b)

@@ -114,8 +114,8 @@ public class MenuTests : System.IDisposable
 	[Fact]
 	public void A_pending_complete_dialog_comes_before_the_feature_dialogs()
 	{
-		CompleteDialog.showDialog = true;
 		LaterGame("upgrades");
+		CompleteDialog.showDialog = true;
 		Assert.True(EngineLoop.RunUntil(() => Page.currentPage is CompleteDialog, 3f));
 		CompleteDialog complete = (CompleteDialog)Page.currentPage;
 		Assert.True(EngineLoop.RunUntil(() => complete.mConfirm.activeSelf, 3f));

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 using Status = SocialNetworkHelper.eSocialStatus;
@@ -20,7 +19,6 @@ public class SocialTests : IDisposable
 		FacebookAndroid.standInLoginSucceeds = TwitterAndroid.standInLoginSucceeds = true;
 		Facebook.standInPosts.Clear();
 		TwitterAndroid.standInTweets.Clear();
-		World.SetStatic(typeof(FBScoreSystem.FBScoreSystem), "onInitialized", null);
 		DialogBox.mLastActivePage = DialogBox.instance = null;
 		FBScoreSystem.FBScoreSystem.UnInit();
 	}
@@ -32,22 +30,24 @@ public class SocialTests : IDisposable
 		TwitterAndroid.logout();
 	}
 
-	// Runs the lambda pLambda of SocialNetworkHelper with the captured values, as the code it is handed
-	// to calls it. Every login first asks http://www.google.com, which the closed network fails at once,
-	// so "<FacebookLogin>b__0" with true is the login's own code on a device that is online.
-	static void Run(string pLambda, object pArg, params (string name, object value)[] pCaptured)
+	static CloudServer sCloud;
+
+	/// <summary>Every login first asks http://www.google.com: the host map points it at the cloud stand-in here.</summary>
+	internal static void Connect()
 	{
-		const BindingFlags kAll = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-		Type closure = typeof(SocialNetworkHelper).GetNestedTypes(BindingFlags.NonPublic).First(t => t.GetMethod(pLambda, kAll) != null);
-		object c = Activator.CreateInstance(closure);
-		foreach ((string name, object value) in pCaptured)
-			closure.GetField(name).SetValue(c, value);
-		closure.GetMethod(pLambda, kAll).Invoke(c, new[] { pArg });
+		if (sCloud == null)
+			sCloud = CloudServer.Start();
+		EngineLoop.hostMap["www.google.com"] = "127.0.0.1:" + sCloud.port;
 	}
 
-	static void Online(string pLogin, bool pShowDialog, Action<Status> pEvent)
+	internal static void Online(string pLogin, bool pShowDialog, Action<Status> pEvent)
 	{
-		Run("<" + pLogin + ">b__0", true, ("pShowDialog", pShowDialog), ("pEvent", pEvent));
+		Connect();
+		if (pLogin == "FacebookLogin")
+			SocialNetworkHelper.FacebookLogin(pShowDialog, pEvent);
+		else
+			SocialNetworkHelper.TwitterLogin(pShowDialog, pEvent);
+		EngineLoop.Step(2);
 	}
 
 	static bool Valid(string pLogin)
@@ -127,8 +127,6 @@ public class SocialTests : IDisposable
 	public void Accepting_the_menu_prompt_offline_shows_the_failure_and_the_menu_goes_on()
 	{
 		World.SetStatic(typeof(Mainmenu), "mIsFBAsked", false);
-		CompleteDialog.showDialog = false;
-		GameUtility.unlockedFeatures.Clear();
 		PlayerData.defaultData.lastUnlockedStage = 1;
 		PlayerPrefs.SetInt("fbConnect", 1);
 		GameUtility.UnlockFeature("dic");
@@ -226,12 +224,10 @@ public class SocialTests : IDisposable
 	[Fact]
 	public void A_post_to_both_retried_after_each_login_reaches_each_network_once()
 	{
-		// PostFeed(All) without sessions logs in to both; each login's Success runs its retry.
-		(string, object)[] post = { ("pMsg", "hello"), ("pMsgLink", ""), ("pImgLink", ""), ("pCaption", ""), ("pTargetUser", "me") };
-		Online("FacebookLogin", true, null);
-		Run("<PostFeed>b__0", Status.Success, post);
-		Online("TwitterLogin", true, null);
-		Run("<PostFeed>b__1", Status.Success, post);
+		// PostFeed(All) without sessions logs in to both; each login's Success posts to its own network.
+		Connect();
+		SocialNetworkHelper.PostFeed("hello");
+		EngineLoop.Step(3);
 		Assert.Single(Facebook.standInPosts);
 		Assert.Single(TwitterAndroid.standInTweets);
 		Assert.Null(DialogBox.instance);

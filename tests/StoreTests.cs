@@ -73,7 +73,6 @@ public class TopBarTests : IDisposable
 		World.Fresh();
 		Camera cam = World.UICamera();
 		PlayerData player = PlayerData.defaultData;
-		GameUtility.unlockedFeatures.Clear();
 		GameUtility.unlockedFeatures.Add("store");
 		CashView cash = null;
 		CoinsView coins = null;

@@ -50,6 +50,34 @@ public class WalletTests
 	}
 
 	[Fact]
+	public void Cash_spent_while_the_button_blinks_holds_the_upgrade_until_it_is_back()
+	{
+		BattleScene.Open(2, delegate(PlayerData p)
+		{
+			string[] units = { "Radish", "Carrot", "Mushroom" };
+			p.characterInventory = new CharacterItemData[units.Length];
+			for (int i = 0; i < units.Length; i++)
+				p.characterInventory[i] = new CharacterItemData(units[i], 0) { deployButtonID = i + 1 };
+		});
+		WalletController wallet = BattleScene.player.wallet;
+		tk2dTextMesh cost = BattleScene.walletButton.GetComponentInChildren<tk2dTextMesh>();
+		BattleScene.Tap(BattleScene.walletButton);
+		Assert.True(EngineLoop.RunUntil(() => cost.gameObject.activeSelf, 10f));
+		for (int i = 0; i < 3; i++)
+			BattleScene.Tap(BattleScene.deployButtons[i]);
+		Assert.True(wallet.cash < wallet.upgradeCost);
+
+		BattleScene.Tap(BattleScene.walletButton);
+		Assert.Equal(1, wallet.level);
+		Assert.Equal("WalletButton3", BattleScene.walletButton.spriteHandler.spriteName);
+		Assert.True(EngineLoop.RunUntil(() => wallet.HasEnoughCash(wallet.upgradeCost), 10f));
+		EngineLoop.Step(1);
+		BattleScene.Tap(BattleScene.walletButton);
+		Assert.Equal(2, wallet.level);
+		Assert.True(wallet.cash >= 0);
+	}
+
+	[Fact]
 	public void Cash_regenerates_every_tenth_of_a_second_up_to_capacity()
 	{
 		World.Fresh();

@@ -19,12 +19,19 @@ public static class World
 		EngineLoop.Reset();
 		Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", dir);
 		EngineLoop.ReloadPlayerPrefs();
+		EngineLoop.hostMap.Clear();
 		EngineLoop.throwOnException = true;
 		EngineLoop.SetScreenSize(pWidth, pHeight);
 		Constant.persistentLocation = Application.persistentDataPath;
 		SetStatic(typeof(GameDatabase), "mActive", null);
 		SetStatic(typeof(PlayerData), "mDefault", null);
 		SetStatic(typeof(PlayerData), "mIsLoaded", false);
+		// What a new run of the game starts without.
+		CompleteDialog.showDialog = false;
+		GameUtility.unlockedFeatures.Clear();
+		TowerDefenseGameplay.unlockedCharacters.Clear();
+		PlayDialog.mOnClose = null;
+		SetStatic(typeof(FBScoreSystem.FBScoreSystem), "onInitialized", null);
 		return dir;
 	}
 

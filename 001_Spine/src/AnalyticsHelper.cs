@@ -86,7 +86,7 @@ public class AnalyticsHelper
 
     public static void Fusion(string pCharacterID)
     {
-        Design.NewEvent("FUSION:STAGE" + PlayerData.defaultData.lastUnlockedStage + ":" + pCharacterID);
         Init();
+        Design.NewEvent("FUSION:STAGE" + PlayerData.defaultData.lastUnlockedStage + ":" + pCharacterID);
     }
 }

@@ -138,7 +138,7 @@ public class Button_UpgradeWallet : tkButton
 
     private void OnChangedCash(int pNewCash)
     {
-        if (this.mState == eState.Idle)
+        if (this.mState == eState.Idle || this.mState == eState.Blink)
         {
             if (mWallet.HasEnoughCash(mWallet.upgradeCost) == false)
             {

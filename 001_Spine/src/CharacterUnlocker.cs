@@ -33,8 +33,9 @@ public class CharacterUnlocker : MonoBehaviour {
 		// Placed just below and in front of the player's main tower.
 		transform.position = PlayerIngame.playerAI.towerMain.transform.position + new Vector3(0, -0.13f, -1);
 		mButton.onClick = delegate(tkButton obj) {
-			// The stored callback is cleared after one call, so a second click would invoke null.
-			mEvent();
+			// The stored callback is cleared after one call, so later clicks do nothing.
+			if(mEvent != null)
+				mEvent();
 			mEvent = null;
 		};
 
@@ -122,6 +123,9 @@ public class CharacterUnlocker : MonoBehaviour {
 					TowerDefenseGameplay.mUnlockedCharacters.Add(charKey);
 				}
 			}
+		}
+		if(TowerDefenseGameplay.mUnlockedCharacters.Count > 0)
+		{
 			mEvent = pOnEnd;
 			Instantiate(Resources.Load("Utilities/Prefabs/CharacterUnlocker", typeof(GameObject)));
 		}

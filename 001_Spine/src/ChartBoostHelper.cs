@@ -26,28 +26,29 @@ public class ChartBoostHelper
 		Init();
 		if(pEvent != null)
 		{
-			System.Action<string> onClose = null;
-			// Each handler removes itself when it fires, but the other two stay subscribed, so
-			// they can fire on a later ad.
+			System.Action<string> onClose = null, onShow = null, onFail = null;
+			// A shown ad drops the fail handler and a failed one drops all three, so none is left
+			// to fire on a later ad.
 			onClose = delegate(string obj) 
 			{
 				CBManager.didCloseInterstitialEvent -= onClose;
 				pEvent(eState.HIDE);
 			};
-			System.Action<string> onShow = null;
 			onShow = delegate(string obj) 
 			{
 				// A new interstitial is cached as soon as one shows, so the next request has one
 				// ready.
 				CBBinding.cacheInterstitial(obj);
 				CBManager.didShowInterstitialEvent -= onShow;
+				CBManager.didFailToLoadInterstitialEvent -= onFail;
 				pEvent(eState.SHOW);
 			};
-			System.Action<string> onFail = null;
 			onFail = delegate(string obj) 
 			{
 				Debug.Log(obj);
 				CBManager.didFailToLoadInterstitialEvent -= onFail;
+				CBManager.didShowInterstitialEvent -= onShow;
+				CBManager.didCloseInterstitialEvent -= onClose;
 				pEvent(eState.FAIL);
 			};
 			CBManager.didFailToLoadInterstitialEvent += onFail;
@@ -63,22 +64,23 @@ public class ChartBoostHelper
 		Init();
 		if(pEvent != null)
 		{
-			System.Action onClose = null;
+			System.Action onClose = null, onShow = null, onFail = null;
 			onClose = delegate 
 			{
 				CBManager.didCloseMoreAppsEvent -= onClose;
 				pEvent(eState.HIDE);
 			};
-			System.Action onShow = null;
 			onShow = delegate 
 			{
 				CBManager.didShowMoreAppsEvent -= onShow;
+				CBManager.didFailToLoadMoreAppsEvent -= onFail;
 				pEvent(eState.SHOW);
 			};
-			System.Action onFail = null;
 			onFail = delegate 
 			{
 				CBManager.didFailToLoadMoreAppsEvent -= onFail;
+				CBManager.didShowMoreAppsEvent -= onShow;
+				CBManager.didCloseMoreAppsEvent -= onClose;
 				pEvent(eState.FAIL);
 			};
 			CBManager.didFailToLoadMoreAppsEvent += onFail;

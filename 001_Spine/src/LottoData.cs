@@ -35,7 +35,8 @@ public struct LottoData {
 	private static int mLastUsed = -1;
 
 	public CharacterItemData GetRandomData(){
-		int lastStage = PlayerData.defaultData.lastUnlockedStage ;
+		// Past the final stage (all cleared) the last stage's tables are used.
+		int lastStage = Mathf.Min(PlayerData.defaultData.lastUnlockedStage, GameDatabase.active.stageList.Length - 1);
 		// Tables are cached statically and reloaded only when the last unlocked stage changes.
 		if(mLastUsed != lastStage){
 			mLastUsed = lastStage;

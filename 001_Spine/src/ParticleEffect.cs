@@ -6,7 +6,7 @@ public class ParticleEffect : MonoBehaviour {
 	private float mRuntime;
 	
 	// Use this for initialization
-	void Start () {
+	void Awake () {
 		mParticle = particleSystem;
 		mParticle.Play();
 		
@@ -22,7 +22,7 @@ public class ParticleEffect : MonoBehaviour {
 	
 	void OnEnable()
 	{
-		// The first enable runs before Start, so mParticle is still null and mRuntime is 0.
+		// Awake has set mParticle and mRuntime before the first enable.
 		if(mParticle!=null) {
 			mParticle.Play();	
 		}

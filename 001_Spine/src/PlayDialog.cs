@@ -48,6 +48,15 @@ public class PlayDialog : GUIPage
 		}
 	}
 
+	/// <summary>
+	/// The close callback belongs to this scene's dialog (StartBattleTutorial's), so it goes with it.
+	/// </summary>
+	protected override void OnDestroy()
+	{
+		base.OnDestroy();
+		mOnClose = null;
+	}
+
 	protected virtual void SetStage(int pStageNum)
 	{
 		mStageData = GameDatabase.active.stageList[pStageNum];

@@ -266,7 +266,7 @@ public class TowerDefenseGameplay : BaseScene
 				
 				data.SetProgress(mStageData.id, mStageProgress);
 
-                LevelEnderWinner.Show();
+                CharacterUnlocker.ShowIfAvailable(LevelEnderWinner.Show);
                 // Experience gets the studying bonus, truncated, e.g. award 100 with 0.33 gives
                 // 133.
                 PlayerData.defaultData.experience += stageData.expAward + (int)(stageData.expAward * PlayerData.defaultData.GetStudyingUpgrade().value);

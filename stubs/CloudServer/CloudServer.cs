@@ -113,6 +113,12 @@ public class CloudServer
 
 	private int Answer(HttpListenerRequest pRequest, string pBody, out string pAnswer)
 	{
+		// The root answers anyone: it is where a connection check that a host map points here lands.
+		if(pRequest.Url.AbsolutePath == "/")
+		{
+			pAnswer = "ok";
+			return 200;
+		}
 		var appId = pRequest.Headers["X-Parse-Application-Id"];
 		var restKey = pRequest.Headers["X-Parse-REST-API-Key"];
 		if(appId == null || restKey == null || (mAppId != null && appId != mAppId) || (mRestKey != null && restKey != mRestKey))

@@ -10,7 +10,9 @@ namespace GA.API
 
 		public static void NewEvent(string pEventName, string pCurrency, int pAmount)
 		{
-			standInEvents.Add((pEventName, pCurrency, pAmount));
+			// As in the SDK, an event sent before the game key is set is lost.
+			if(SettingsGA.GameKey != null)
+				standInEvents.Add((pEventName, pCurrency, pAmount));
 		}
 	}
 }

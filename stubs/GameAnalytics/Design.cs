@@ -8,14 +8,17 @@ namespace GA.API
 		/// <summary>Test hook: every event sent (event id, value or null).</summary>
 		public static List<(string eventName, float? value)> standInEvents = new List<(string, float?)>();
 
+		// As in the SDK, an event sent before the game key is set is lost.
 		public static void NewEvent(string pEventName)
 		{
-			standInEvents.Add((pEventName, null));
+			if(SettingsGA.GameKey != null)
+				standInEvents.Add((pEventName, null));
 		}
 
 		public static void NewEvent(string pEventName, float pValue)
 		{
-			standInEvents.Add((pEventName, pValue));
+			if(SettingsGA.GameKey != null)
+				standInEvents.Add((pEventName, pValue));
 		}
 	}
 }

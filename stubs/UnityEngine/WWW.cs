@@ -37,6 +37,9 @@ namespace UnityEngine
 				Finish("Malformed URL: " + url);
 				return;
 			}
+			string mapped;
+			if (EngineLoop.hostMap.TryGetValue(uri.Host, out mapped))
+				uri = new UriBuilder(uri) { Host = mapped.Split(':')[0], Port = int.Parse(mapped.Split(':')[1]) }.Uri;
 			if (uri.DnsSafeHost != "localhost" && !(IPAddress.TryParse(uri.DnsSafeHost, out IPAddress ip) && IPAddress.IsLoopback(ip)))
 			{
 				Finish("Could not resolve host: " + uri.DnsSafeHost);
@@ -87,5 +90,23 @@ namespace UnityEngine
 		void Finish(string pError) { error = pError; mDone = true; }
 
 		public void Dispose() { }
+	}
+
+	public static partial class EngineLoop
+	{
+		/// <summary>
+		/// Hosts that WWW sends to this machine instead, "host" to "127.0.0.1:port": a setting that points
+		/// an address the code names at a stand-in here (env GAME_HOST_MAP, "host=127.0.0.1:port,...").
+		/// A target that is not loopback still fails.
+		/// </summary>
+		public static readonly Dictionary<string, string> hostMap = ReadHostMap(Environment.GetEnvironmentVariable("GAME_HOST_MAP"));
+
+		static Dictionary<string, string> ReadHostMap(string pSetting)
+		{
+			var map = new Dictionary<string, string>();
+			foreach (string pair in (pSetting ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries))
+				map[pair.Split('=')[0].Trim()] = pair.Split('=')[1].Trim();
+			return map;
+		}
 	}
 }
