@@ -11,7 +11,6 @@ public static class Program
 		// "--cloud [port]": runs the cloud stand-in with the game's keys until Enter, keeping its data in cloud.json.
 		if (pArgs.Length > 0 && pArgs[0] == "--cloud")
 		{
-			Directory.CreateDirectory(Application.persistentDataPath);
 			CloudServer cloud = CloudServer.Start(pArgs.Length > 1 ? int.Parse(pArgs[1]) : 1337, FBScoreSystem.Constansts.parse_APP_ID, FBScoreSystem.Constansts.parse_REST_Key, Path.Combine(Application.persistentDataPath, "cloud.json"));
 			Console.WriteLine("cloud stand-in at " + cloud.baseUrl + " (Enter stops it)");
 			Console.ReadLine();

@@ -184,6 +184,20 @@ public class MapTests : IDisposable
 		Assert.Empty(EngineLoop.loadedLevels);
 	}
 
+	[Fact]
+	public void Cancelling_the_energy_dialog_opens_the_store()
+	{
+		World.Fresh();
+		PlayerData.defaultData.energy = 2;
+		Menu(4);
+		Tap(Open(4).mConfirm.transform.Find("Battle"));
+		Assert.True(EngineLoop.RunUntil(() => Page.currentPage is DialogBox, 1f));
+		EngineLoop.RunSeconds(0.2f);
+		Tap(((DialogBox)Page.currentPage).mClose);
+		EngineLoop.Step(2);
+		Assert.IsAssignableFrom<Store>(Page.currentPage);
+	}
+
 	[Theory]
 	[InlineData(1)]
 	[InlineData(3)]

@@ -12,7 +12,7 @@ public struct StampData
 
     public ItemData GetRandomItem()
     {
-        // One of the listed IDs, picked at random.
-        return GameDatabase.active.GetItem(itemIDs[Random.Range(0, itemIDs.Length)]);
+        // Returns the item for the first listed ID.
+        return GameDatabase.active.GetItem(itemIDs[0]);
     }
 }

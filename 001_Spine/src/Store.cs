@@ -78,6 +78,8 @@ public class Store : GUIPage {
 	}
 	
 	public static void Show() {
+		// Opened from a dialog's callback, the store stays current instead of the page under the dialog.
+		DialogBox.mLastActivePage = null;
 		if(mInstance == null) {
 			// Creates the store from its prefab on first use; Awake then sets mInstance again.
 			mInstance = ((GameObject) Instantiate(Resources.Load("Utilities/Prefabs/Store", typeof(GameObject)))).GetComponent<Store>();
