@@ -150,7 +150,10 @@ public class SocialTests : IDisposable
 	{
 		List<Status> heard = new List<Status>();
 		Action<Status> report = heard.Add;
-		typeof(SocialNetworkHelper).GetMethod(pLogin).Invoke(null, new object[] { pShowDialog, report });
+		if (pLogin == "FacebookLogin")
+			SocialNetworkHelper.FacebookLogin(pShowDialog, report);
+		else
+			SocialNetworkHelper.TwitterLogin(pShowDialog, report);
 		EngineLoop.Step(2);
 		if (pShowDialog)
 		{

@@ -15,8 +15,6 @@ public static class World
 		// (EnergyManager saves the player and "lstGen").
 		EngineLoop.Reset();
 		string dir = Path.Combine(Path.GetTempPath(), "gametest_" + Guid.NewGuid().ToString("N"));
-		// The last test's objects save into the last folder as they are destroyed.
-		EngineLoop.Reset();
 		Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", dir);
 		EngineLoop.ReloadPlayerPrefs();
 		EngineLoop.hostMap.Clear();
@@ -32,6 +30,10 @@ public static class World
 		TowerDefenseGameplay.unlockedCharacters.Clear();
 		PlayDialog.mOnClose = null;
 		SetStatic(typeof(FBScoreSystem.FBScoreSystem), "onInitialized", null);
+		SetStatic(typeof(Mainmenu), "mIsFBAsked", false);
+		FacebookAndroid.logout();
+		TwitterAndroid.logout();
+		Constant.isBuildingGame = false;
 		return dir;
 	}
 
