@@ -116,7 +116,7 @@ public class Attacking : DestructableComponent {
 	}
 	
 	/// <summary>
-	/// Targets accumulate and callbacks are chained, so repeated calls while already attacking add
+	/// Targets accumulate, each once, and callbacks are chained, so repeated calls while already attacking add
 	/// to the fight rather than restart it; the completion handler is subscribed only on the first
 	/// call.
 	/// </summary>

@@ -7,7 +7,7 @@ public class Button_Retry : tkButton {
 	{
 		base.OnRelase ();
 		
-		// Continuing is allowed only when the wallet holds Constant.retry_CashAmount.
+		// Continuing costs Constant.retry_CashAmount and is allowed only when the wallet holds it.
 		if(PlayerData.defaultData.HasEnoughCash(Constant.retry_CashAmount)) {
 			PlayerData.defaultData.cash -= Constant.retry_CashAmount;
 			PlayerData.defaultData.Save();

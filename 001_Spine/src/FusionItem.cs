@@ -129,11 +129,6 @@ public class FusionItem : tkButton
 		this.mIsMoving = true;
 	}
 	
-	public override void OnRelase ()
-	{
-		base.OnRelase ();
-	}
-	
 	public virtual void OnRemovedToSlot(MaterialSlot pSlot)
 	{
 		if(onRemovedToSlot!=null)

@@ -1,4 +1,3 @@
-using UnityEngine;
 
 /// <summary>
 /// Data a Destructable is initialized with: TowerData for towers, CharacterData for characters.

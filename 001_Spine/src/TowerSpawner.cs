@@ -128,11 +128,12 @@ public class TowerSpawner : MonoBehaviour
 
                     mTower.Initialize(PlayerIngame.playerControl, mTowerData);//initialize after the tower data.
 
-                    // Level 0 starts the first build, and the panel is shown so its progress bar
-                    // is visible.
                     // A built tower leaves the lists and the scene when it is removed or destroyed.
                     Tower lTower = mTower;
                     lTower.spawning.onUnspawn += delegate { TowerManager.RemoveTower(lTower); Destroy(lTower.gameObject); };
+
+                    // Level 0 starts the first build, and the panel is shown so its progress bar
+                    // is visible.
                     mTower.leveling.LevelUp(0);
                     LevelingController.ShowControls(mTower.leveling);
 
