@@ -39,6 +39,7 @@ public static class Program
 			}
 			return Application.loadedLevelName.StartsWith("IntroScene_");
 		}, 30f);
+		Console.WriteLine("levels asked for: " + string.Join(", ", EngineLoop.loadedLevels));
 		Console.WriteLine(loaded ? "boot done at " + Time.time.ToString("0.00") + " s: " + Application.loadedLevelName : "boot did not reach IntroScene");
 		return loaded ? 0 : 1;
 	}

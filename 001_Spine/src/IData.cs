@@ -1,4 +1,3 @@
-
 /// <summary>
 /// Data a Destructable is initialized with: TowerData for towers, CharacterData for characters.
 /// </summary>

@@ -38,8 +38,6 @@ namespace UnityEngine
 		public AnimationState this[string name] => States.FirstOrDefault(s => s.name == name);
 		public bool isPlaying => States.Any(s => s.enabled);
 		public bool IsPlaying(string name) => this[name]?.enabled == true;
-		public int GetClipCount() => States.Count;
-		public AnimationClip GetClip(string name) => this[name]?.clip;
 		public void AddClip(AnimationClip clip, string newName)
 		{
 			States.RemoveAll(s => s.name == newName);
@@ -53,8 +51,8 @@ namespace UnityEngine
 		{
 			AnimationState state = this[animation];
 			if (state == null) return false;
-			foreach (AnimationState s in States) if (s != state) { s.enabled = false; s.time = 0; s.weight = 0; }
-			state.enabled = true; state.time = 0; state.weight = 1;
+			foreach (AnimationState s in States) if (s != state) { s.enabled = false; s.time = 0; }
+			state.enabled = true; state.time = 0;
 			return true;
 		}
 		public void CrossFade(string animation, float fadeLength = 0.3f, PlayMode mode = PlayMode.StopSameLayer) { Play(animation, mode); }
@@ -67,7 +65,6 @@ namespace UnityEngine
 		}
 		public AnimationState CrossFadeQueued(string animation, float fadeLength = 0.3f, QueueMode queue = QueueMode.CompleteOthers, PlayMode mode = PlayMode.StopSameLayer) => PlayQueued(animation, queue, mode);
 		public void Stop() { Build(); mQueue.Clear(); foreach (AnimationState s in States) { s.enabled = false; s.time = 0; } }
-		public void Stop(string name) { AnimationState s = this[name]; if (s != null) { s.enabled = false; s.time = 0; } }
 
 		private void OnEnable()
 		{

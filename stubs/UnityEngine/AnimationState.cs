@@ -12,9 +12,7 @@ namespace UnityEngine
 		public bool enabled { get; set; }
 		public float time { get; set; }
 		public float speed { get; set; } = 1;
-		public float weight { get; set; }
 		public WrapMode wrapMode { get; set; }
 		public float length => clip.length;
-		public float normalizedTime { get { return length > 0 ? time / length : 0; } set { time = value * length; } }
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Application (engine host): levels, platform, data paths, URLs, log callback.
+// Stand-in for UnityEngine's Application (engine host): levels, platform, data path, log callback.
 using System;
 using System.IO;
 
@@ -19,14 +19,10 @@ namespace UnityEngine
 		public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
 		public static bool isEditor { get { return false; } }
 		public static bool isPlaying { get { return true; } }
-		public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
-		public static int targetFrameRate { get; set; } = -1;
-		public static bool runInBackground { get; set; }
 
 		#region Levels
 		public static string loadedLevelName { get; private set; } = string.Empty;
 		public static int loadedLevel { get; private set; } = -1;
-		public static bool isLoadingLevel { get { return EngineLoop.isLoadingLevel; } }
 		public static void LoadLevel(string name) { EngineLoop.RequestLevel(name, null); }
 		public static void LoadLevel(int index) { LoadLevel(EngineLoop.LevelName(index)); }
 		public static AsyncOperation LoadLevelAsync(string levelName)
@@ -56,19 +52,7 @@ namespace UnityEngine
 				return path;
 			}
 		}
-		public static string dataPath
-		{
-			get { return Resources.root == null ? AppContext.BaseDirectory : Path.GetDirectoryName(Resources.root.TrimEnd('/', '\\')); }
-		}
-		public static string temporaryCachePath { get { return Path.GetTempPath(); } }
 		#endregion
-
-		public static void OpenURL(string url) { EngineLoop.openedURLs.Add(url); }
-		public static void Quit()
-		{
-			EngineLoop.quitRequested = true;
-			EngineLoop.SendToAll("OnApplicationQuit");
-		}
 
 		internal static void RaiseLog(string condition, string stackTrace, LogType type)
 		{

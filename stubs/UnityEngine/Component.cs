@@ -16,7 +16,6 @@ namespace UnityEngine
 			set { if (mGameObject == null) base.name = value; else mGameObject.name = value; }
 		}
 		public string tag { get { return mGameObject.tag; } set { mGameObject.tag = value; } }
-		public bool CompareTag(string tag) { return mGameObject.tag == tag; }
 
 		internal virtual bool isEnabled { get { return true; } }
 
@@ -55,25 +54,20 @@ namespace UnityEngine
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return mGameObject.GetComponentsInChildren(type, includeInactive); }
 		public T[] GetComponentsInChildren<T>() { return mGameObject.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return mGameObject.GetComponentsInChildren<T>(includeInactive); }
-		public Component GetComponentInParent(Type type) { return mGameObject.GetComponentInParent(type); }
-		public T GetComponentInParent<T>() { return mGameObject.GetComponentInParent<T>(); }
 		#endregion
 
 		#region Messages
 		public void SendMessage(string methodName, SendMessageOptions options) { mGameObject.SendMessage(methodName, options); }
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { mGameObject.SendMessage(methodName, value, options); }
-		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { mGameObject.BroadcastMessage(methodName, parameter, options); }
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { mGameObject.SendMessageUpwards(methodName, value, options); }
 		#endregion
 
 		#region Unity 4 shortcuts
-		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
-		public Animation animation { get { return GetComponent<Animation>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
-		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
+		public Renderer renderer { get { return mGameObject.renderer; } }
+		public Collider collider { get { return mGameObject.collider; } }
+		public Animation animation { get { return mGameObject.animation; } }
+		public Camera camera { get { return mGameObject.camera; } }
+		public Rigidbody rigidbody { get { return mGameObject.rigidbody; } }
+		public ParticleSystem particleSystem { get { return mGameObject.particleSystem; } }
 		#endregion
 	}
 }

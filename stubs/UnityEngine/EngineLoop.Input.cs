@@ -9,6 +9,7 @@ namespace UnityEngine
 		/// <summary>One entry a frame: the touch that frame shows.</summary>
 		static readonly Queue<Touch> mTouchQueue = new Queue<Touch>();
 		static Vector2 mLastTouch;
+		static bool mFingerDown;
 		static readonly List<string> mClicks = new List<string>(), mFrameClicks = new List<string>();
 		static readonly List<KeyValuePair<string, string>> mTyping = new List<KeyValuePair<string, string>>(), mFrameTyping = new List<KeyValuePair<string, string>>();
 		static KeyCode mKey;
@@ -58,7 +59,7 @@ namespace UnityEngine
 			mTouchQueue.Clear(); mClicks.Clear(); mFrameClicks.Clear(); mTyping.Clear(); mFrameTyping.Clear(); mGuiTexts.Clear();
 			mKey = KeyCode.None; mLastTouch = Vector2.zero;
 			ClearFrameInput();
-			Input.mMouseHeld = false;
+			mFingerDown = false;
 			Input.mAxes.Clear();
 			Input.mousePosition = Vector3.zero;
 			Event.current = new Event();
@@ -69,7 +70,7 @@ namespace UnityEngine
 		{
 			ClearFrameInput();
 			// A finger that is down with nothing queued stays Stationary where it was.
-			if (mTouchQueue.Count > 0 || Input.mMouseHeld)
+			if (mTouchQueue.Count > 0 || mFingerDown)
 			{
 				Touch t = mTouchQueue.Count > 0 ? mTouchQueue.Dequeue() : new Touch { position = mLastTouch, phase = TouchPhase.Stationary, tapCount = 1 };
 				t.deltaPosition = t.phase == TouchPhase.Began ? Vector2.zero : t.position - mLastTouch;
@@ -77,9 +78,7 @@ namespace UnityEngine
 				mLastTouch = t.position;
 				Input.mTouches = new[] { t };
 				Input.mousePosition = t.position;
-				Input.mMouseDown = t.phase == TouchPhase.Began;
-				Input.mMouseUp = t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled;
-				Input.mMouseHeld = !Input.mMouseUp;
+				mFingerDown = t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled;
 			}
 			mFrameClicks.AddRange(mClicks); mClicks.Clear();
 			mFrameTyping.AddRange(mTyping); mTyping.Clear();
@@ -93,7 +92,6 @@ namespace UnityEngine
 		static void ClearFrameInput()
 		{
 			Input.mTouches = new Touch[0];
-			Input.mMouseDown = Input.mMouseUp = false;
 			mFrameClicks.Clear(); mFrameTyping.Clear();
 		}
 	}

@@ -15,14 +15,8 @@ namespace UnityEngine
 		public static bool throwOnException;
 		/// <summary>Raised with the level name when Application.LoadLevel completes.</summary>
 		public static event Action<string> onLevelLoaded;
-		/// <summary>Raised by Reset() so other stand-in parts can clear their static state.</summary>
-		public static event Action onReset;
 		/// <summary>Every level name requested by LoadLevel, in order (the last one is the loaded level).</summary>
 		public static readonly List<string> loadedLevels = new List<string>();
-		/// <summary>URLs passed to Application.OpenURL; Application.Quit sets quitRequested.</summary>
-		public static readonly List<string> openedURLs = new List<string>();
-		public static bool quitRequested;
-		public static int frameCount { get { return Time.frameCount; } }
 
 		internal static readonly List<GameObject> sObjects = new List<GameObject>();
 		internal static readonly List<Component> sComponents = new List<Component>();
@@ -83,13 +77,10 @@ namespace UnityEngine
 			sLevelOps.Clear();
 			sLevelNames.Clear();
 			loadedLevels.Clear();
-			openedURLs.Clear();
-			quitRequested = false;
 			Application.Reset();
 			Time.Reset();
 			Resources.Reset();
 			ResetInput();
-			onReset?.Invoke();
 		}
 
 		static void Frame()
@@ -328,7 +319,6 @@ namespace UnityEngine
 			sLevelRequests.Add(name);
 			if (op != null) sLevelOps.Add(op);
 		}
-		internal static bool isLoadingLevel { get { return sLevelRequests.Count > 0; } }
 
 		internal static int LevelIndex(string name)
 		{
@@ -347,7 +337,6 @@ namespace UnityEngine
 			loadedLevels.AddRange(sLevelRequests);
 			sLevelRequests.Clear();
 			Application.SetLevel(name, LevelIndex(name));
-			Time.sLevelLoad = Time.sTime;
 			foreach (AsyncOperation op in sLevelOps) op.isDone = true;
 			sLevelOps.Clear();
 			onLevelLoaded?.Invoke(name);

@@ -45,7 +45,6 @@ namespace UnityEngine
 			mActiveSelf = value;
 			if (was != activeInHierarchy) EngineLoop.RefreshTree(this);
 		}
-		public bool CompareTag(string tag) { return this.tag == tag; }
 		#endregion
 
 		#region Components
@@ -94,17 +93,6 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>() { return Collect<T>(typeof(T), true, false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return Collect<T>(typeof(T), true, includeInactive); }
 
-		public Component GetComponentInParent(Type type)
-		{
-			for (Transform t = mTransform; t != null; t = t.mParent)
-			{
-				Component c = t.mGameObject.activeInHierarchy ? t.mGameObject.GetComponent(type) : null;
-				if (c != null) return c;
-			}
-			return null;
-		}
-		public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
-
 		T[] Collect<T>(Type type, bool children, bool includeInactive)
 		{
 			List<T> list = new List<T>();
@@ -123,45 +111,16 @@ namespace UnityEngine
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
-			Deliver(methodName, value, options, new[] { this });
-		}
-		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			List<GameObject> all = new List<GameObject>();
-			foreach (Transform t in GetComponentsInChildren<Transform>()) all.Add(t.mGameObject);
-			Deliver(methodName, parameter, options, all);
-		}
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			List<GameObject> all = new List<GameObject>();
-			for (Transform t = mTransform; t != null; t = t.mParent) all.Add(t.mGameObject);
-			Deliver(methodName, value, options, all);
-		}
-		static void Deliver(string methodName, object value, SendMessageOptions options, IEnumerable<GameObject> targets)
-		{
 			bool any = false;
-			foreach (GameObject g in targets)
-				if (g.activeInHierarchy)
-					foreach (Component c in g.mComponents.ToArray())
-						if (c && EngineLoop.Send(c, methodName, value)) any = true;
+			if (activeInHierarchy)
+				foreach (Component c in mComponents.ToArray())
+					if (c && EngineLoop.Send(c, methodName, value)) any = true;
 			if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 		#endregion
 
 		#region Find
 		public static GameObject Find(string name) { return EngineLoop.FindGameObject(name); }
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			GameObject[] all = FindGameObjectsWithTag(tag);
-			return all.Length > 0 ? all[0] : null;
-		}
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			List<GameObject> list = new List<GameObject>();
-			foreach (Object o in EngineLoop.FindActive(typeof(GameObject))) if (((GameObject)o).tag == tag) list.Add((GameObject)o);
-			return list.ToArray();
-		}
 		#endregion
 
 		#region Unity 4 shortcuts
@@ -171,7 +130,6 @@ namespace UnityEngine
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		#endregion
 	}
 }

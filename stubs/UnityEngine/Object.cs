@@ -34,8 +34,6 @@ namespace UnityEngine
 		{
 			if (!IsNull(obj)) EngineLoop.QueueDestroy(obj, t);
 		}
-		public static void DestroyImmediate(Object obj) { EngineLoop.DestroyNow(obj); }
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { EngineLoop.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject g = target as GameObject ?? (target as Component)?.gameObject;

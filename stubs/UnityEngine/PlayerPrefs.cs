@@ -45,7 +45,6 @@ namespace UnityEngine
 
 		public static void Save()
 		{
-			Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
 			File.WriteAllText(FilePath, JsonSerializer.Serialize(D));
 		}
 	}

@@ -5,13 +5,11 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public bool enabled = true;
-		public int sortingOrder;
 		public Vector3 boundsCenter = Vector3.zero;
 		public Vector3 boundsSize = new Vector3(1, 1, 0);
 		Material mShared, mInstance;
 		int mInstanceOwner;
 
-		public bool isVisible => enabled && gameObject.activeInHierarchy;
 		public Material sharedMaterial
 		{
 			get { return mShared ?? (mShared = new Material(Shader.Find("Diffuse"))); }

@@ -91,7 +91,6 @@ namespace UnityEngine
 		static string Leaf(string path) { return path.Substring(path.LastIndexOf('/') + 1); }
 
 		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
-		public static void UnloadAsset(Object assetToUnload) { }
 
 		internal static void Reset()
 		{

@@ -2,7 +2,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -39,18 +38,16 @@ namespace UnityEngine
 	{
 		internal readonly MonoBehaviour mOwner;
 		internal readonly IEnumerator mRoot;
-		internal readonly string mName;
 		internal bool mDone;
 		readonly Stack<IEnumerator> mStack = new Stack<IEnumerator>();
 		int mFrame;             // frame of the last step
 		double mResumeTime;     // WaitForSeconds
-		object mWait;           // WaitForEndOfFrame, Coroutine or Func<bool>
+		object mWait;           // WaitForEndOfFrame, Coroutine or AsyncOperation
 
-		internal Coroutine(MonoBehaviour owner, IEnumerator routine, string name)
+		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			mOwner = owner;
 			mRoot = routine;
-			mName = name;
 			mStack.Push(routine);
 		}
 
@@ -61,7 +58,7 @@ namespace UnityEngine
 			if (mWait is WaitForEndOfFrame) return endOfFrame;
 			if (endOfFrame) return false;
 			if (mWait is Coroutine co) return co.mDone;
-			if (mWait is Func<bool> f) return f();
+			if (mWait is AsyncOperation op) return op.isDone;
 			return Time.frameCount > mFrame && Time.sTime + 1e-5 >= mResumeTime;
 		}
 
@@ -97,12 +94,7 @@ namespace UnityEngine
 				if (y is IEnumerator nested && !mStack.Contains(nested)) { mStack.Push(nested); continue; }
 				if (y is Coroutine c && c.mDone) continue;
 				if (y is WaitForSeconds w) mResumeTime = Time.sTime + w.mSeconds;
-				else if (y is WaitForEndOfFrame || y is Coroutine) mWait = y;
-				else if (y != null)
-				{
-					PropertyInfo p = y.GetType().GetProperty("isDone");
-					if (p != null && p.PropertyType == typeof(bool)) mWait = (Func<bool>)(() => (bool)p.GetValue(y));
-				}
+				else if (y is WaitForEndOfFrame || y is Coroutine || y is AsyncOperation) mWait = y;
 				return;
 			}
 		}

@@ -10,7 +10,6 @@ public class tk2dBaseSprite : MonoBehaviour
 {
 	// The stand-in's own: the current sprite's name, set by SetSprite(string) or by a prefab.
 	public string spriteName;
-	public int spriteId;
 	public Color color = Color.white;
 	public Vector3 scale = Vector3.one;
 
@@ -25,9 +24,9 @@ public class tk2dBaseSprite : MonoBehaviour
 		spriteName = pName;
 	}
 
+	// Sprite ids are not kept: nothing reads them.
 	public void SetSprite(int pId)
 	{
-		spriteId = pId;
 	}
 
 	public tk2dSpriteDefinition GetCurrentSpriteDef()

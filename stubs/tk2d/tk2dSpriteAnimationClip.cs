@@ -2,7 +2,6 @@
 public class tk2dSpriteAnimationFrame
 {
 	public bool triggerEvent;
-	public string eventInfo = "";
 }
 
 public class tk2dSpriteAnimationClip

@@ -26,24 +26,23 @@ public class tk2dUIItem : MonoBehaviour
 
 	public void Release()
 	{
-		if (!mIsPressed)
-			return;
-		mIsPressed = false;
-		if (OnUp != null) OnUp();
-		if (OnUpUIItem != null) OnUpUIItem(this);
-		if (OnClick != null) OnClick();
-		if (OnClickUIItem != null) OnClickUIItem(this);
-		if (OnRelease != null) OnRelease();
-		if (OnReleaseUIItem != null) OnReleaseUIItem(this);
+		Up(true);
 	}
 
 	public void Exit()
+	{
+		Up(false);
+	}
+
+	private void Up(bool pClick)
 	{
 		if (!mIsPressed)
 			return;
 		mIsPressed = false;
 		if (OnUp != null) OnUp();
 		if (OnUpUIItem != null) OnUpUIItem(this);
+		if (pClick && OnClick != null) OnClick();
+		if (pClick && OnClickUIItem != null) OnClickUIItem(this);
 		if (OnRelease != null) OnRelease();
 		if (OnReleaseUIItem != null) OnReleaseUIItem(this);
 	}
