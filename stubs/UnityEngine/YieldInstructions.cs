@@ -42,7 +42,7 @@ namespace UnityEngine
 		readonly Stack<IEnumerator> mStack = new Stack<IEnumerator>();
 		int mFrame;             // frame of the last step
 		double mResumeTime;     // WaitForSeconds
-		object mWait;           // WaitForEndOfFrame, Coroutine or AsyncOperation
+		object mWait;           // WaitForEndOfFrame, Coroutine, AsyncOperation or CustomYieldInstruction
 
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
 		{
@@ -59,6 +59,8 @@ namespace UnityEngine
 			if (endOfFrame) return false;
 			if (mWait is Coroutine co) return co.mDone;
 			if (mWait is AsyncOperation op) return op.isDone;
+			// A custom instruction such as WWW resumes on a later frame, once it stops waiting.
+			if (mWait is CustomYieldInstruction cy) return Time.frameCount > mFrame && !cy.keepWaiting;
 			return Time.frameCount > mFrame && Time.sTime + 1e-5 >= mResumeTime;
 		}
 
@@ -91,6 +93,7 @@ namespace UnityEngine
 					return;
 				}
 				object y = e.Current;
+				if (y is CustomYieldInstruction) { mWait = y; return; }
 				if (y is IEnumerator nested && !mStack.Contains(nested)) { mStack.Push(nested); continue; }
 				if (y is Coroutine c && c.mDone) continue;
 				if (y is WaitForSeconds w) mResumeTime = Time.sTime + w.mSeconds;
