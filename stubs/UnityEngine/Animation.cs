@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine's legacy Animation: clips are placeholders that play for their length.
 // Prefab fields (non-engine): "clips" (names; the first is the default clip) and optional "lengths"
 // (seconds, default 1). The default clip plays when the component is enabled (playAutomatically).
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -14,16 +15,14 @@ namespace UnityEngine
 		public bool playAutomatically = true;
 		public WrapMode wrapMode;
 		AnimationClip mClip;
-		List<AnimationState> mStates;
-		int mStatesOwner;
-		Queue<string> mQueue;
+		[NonSerialized] List<AnimationState> mStates;
+		[NonSerialized] Queue<string> mQueue;
 
 		List<AnimationState> States { get { Build(); return mStates; } }
-		/// <summary>Makes the states from clips/lengths on first use by this instance (not a copy's).</summary>
+		/// <summary>Makes the states from clips/lengths on first use (a copy makes its own).</summary>
 		void Build()
 		{
-			if (mStates != null && mStatesOwner == GetInstanceID()) return;
-			mStatesOwner = GetInstanceID();
+			if (mStates != null) return;
 			mStates = new List<AnimationState>();
 			mQueue = new Queue<string>();
 			for (int i = 0; clips != null && i < clips.Length; i++)

@@ -130,7 +130,7 @@ namespace UnityEngine
 			for (Type t = src.GetType(); t != null && Array.IndexOf(sCoreTypes, t) < 0; t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsInitOnly || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+					if (f.IsInitOnly || f.IsNotSerialized || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
 					object v = CopyValue(f.GetValue(src), map);
 					if (v != sKeep) f.SetValue(dst, v);
 				}

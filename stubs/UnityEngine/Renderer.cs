@@ -1,5 +1,7 @@
 // Stand-in for UnityEngine's Renderer: state only, nothing is drawn. The world bounds are a box of
 // boundsSize around boundsCenter (local, non-engine fields a prefab may set) through the transform.
+using System;
+
 namespace UnityEngine
 {
 	public class Renderer : Component
@@ -7,8 +9,8 @@ namespace UnityEngine
 		public bool enabled = true;
 		public Vector3 boundsCenter = Vector3.zero;
 		public Vector3 boundsSize = new Vector3(1, 1, 0);
-		Material mShared, mInstance;
-		int mInstanceOwner;
+		Material mShared;
+		[NonSerialized] Material mInstance;
 
 		public Material sharedMaterial
 		{
@@ -20,11 +22,8 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (mInstance == null || mInstanceOwner != GetInstanceID())
-				{
+				if (mInstance == null)
 					mShared = mInstance = new Material(sharedMaterial);
-					mInstanceOwner = GetInstanceID();
-				}
 				return mInstance;
 			}
 			set { sharedMaterial = value; }

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine's Rigidbody: velocity integrated each fixed step, and OnCollisionEnter
 // sent (once when overlap starts) when its collider's bounds start to overlap another collider's.
+using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -11,8 +12,7 @@ namespace UnityEngine
 		public Vector3 velocity, angularVelocity;
 		public float mass = 1;
 		public bool useGravity = true, isKinematic;
-		HashSet<Collider> mTouching;
-		int mTouchingOwner;
+		[NonSerialized] HashSet<Collider> mTouching;
 
 		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) { velocity += Change(force, mode); }
 		public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force) { angularVelocity += Change(torque, mode); }
@@ -38,7 +38,7 @@ namespace UnityEngine
 					transform.rotation = Quaternion.AngleAxis(angularVelocity.magnitude * dt * Mathf.Rad2Deg, angularVelocity) * transform.rotation;
 			}
 			Collider own = GetComponent<Collider>();
-			if (mTouchingOwner != GetInstanceID()) { mTouching = new HashSet<Collider>(); mTouchingOwner = GetInstanceID(); }
+			if (mTouching == null) mTouching = new HashSet<Collider>();
 			var now = new HashSet<Collider>();
 			if (own != null && own.enabled && !own.isTrigger)
 			{
