@@ -34,18 +34,16 @@ namespace UnityEngine
 		public static Object Load(string path) { return Load(path, null); }
 		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 
-		// A prefab (<path>.prefab.json) for GameObjects and components, a TextAsset (.bytes/.txt),
-		// else a blank placeholder of an art type; null for a missing prefab or text.
+		// A prefab (<path>.prefab.json) for GameObjects, a TextAsset (.bytes/.txt), else a blank
+		// placeholder of an art type; null for a missing prefab or text.
 		public static Object Load(string path, Type type)
 		{
 			bool any = type == null || type == typeof(Object);
 			string file = root == null ? null : Path.Combine(root, path);
-			if (any || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+			if (any || type == typeof(GameObject))
 			{
 				GameObject prefab = Cached("prefab:" + path, () => file != null && File.Exists(file + ".prefab.json") ? PrefabLoader.Load(file + ".prefab.json", Leaf(path)) : null) as GameObject;
-				if (prefab != null && (any || type == typeof(GameObject))) return prefab;
-				Component c = prefab == null ? null : prefab.GetComponent(type);
-				if (c != null || type == typeof(GameObject)) return c;
+				if (prefab != null || !any) return prefab;
 			}
 			if (any || type == typeof(TextAsset))
 			{
@@ -68,16 +66,6 @@ namespace UnityEngine
 
 		static Object Placeholder(Type type, string name)
 		{
-			if (type.IsAbstract)
-				foreach (Type t in type.Assembly.GetTypes())
-					if (!t.IsAbstract && type.IsAssignableFrom(t)) { type = t; break; }
-			if (typeof(Component).IsAssignableFrom(type))
-			{
-				bool was = GameObject.sAssetMode;
-				GameObject.sAssetMode = true;
-				try { return new GameObject(name, type).GetComponent(type); }
-				finally { GameObject.sAssetMode = was; }
-			}
 			try
 			{
 				Object o = (Object)Activator.CreateInstance(type, true);
