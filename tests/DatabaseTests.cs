@@ -20,11 +20,13 @@ public class DatabaseTests
 		Assert.Equal(42, GameDatabase.active.stageList[1].energyConsumption);
 	}
 
-	[Fact]
-	public void A_damaged_persistent_copy_gives_way_to_the_shipped_database()
+	[Theory]
+	[InlineData(new byte[] { 0xff, 0x01, 0x02, 0x7f })]
+	[InlineData(new byte[0])]
+	public void A_damaged_or_empty_persistent_copy_gives_way_to_the_shipped_database(byte[] pCopy)
 	{
 		string dir = World.Fresh();
-		File.WriteAllBytes(Path.Combine(dir, "gameDB.bytes"), new byte[] { 0xff, 0x01, 0x02, 0x7f });
+		File.WriteAllBytes(Path.Combine(dir, "gameDB.bytes"), pCopy);
 		Assert.Equal("Fruit&Veges", GameDatabase.active.charactersSets[0].id);
 	}
 

@@ -25,17 +25,20 @@ public class PlayerSaveTests
 		Assert.Equal(db.defaultMainPlayerData.cash, PlayerData.defaultData.cash);
 	}
 
-	[Fact]
-	public void A_damaged_save_falls_back_to_the_backup()
+	[Theory]
+	[InlineData(new byte[] { 0xff, 0xff, 0xff })]
+	[InlineData(new byte[0])]
+	public void A_damaged_or_empty_save_falls_back_to_the_backup(byte[] pSave)
 	{
 		string dir = World.Fresh();
 		PlayerData.defaultData.cash = 777;
 		PlayerData.defaultData.SaveBackup();
-		File.WriteAllBytes(Path.Combine(dir, SystemInfo.deviceUniqueIdentifier), new byte[] { 0xff, 0xff, 0xff });
+		File.WriteAllBytes(Path.Combine(dir, SystemInfo.deviceUniqueIdentifier), pSave);
 
 		World.Restart();
 		Assert.Equal(777, PlayerData.defaultData.cash);
 		Assert.Equal(SystemInfo.deviceUniqueIdentifier, PlayerData.defaultData.id);
+		Assert.Equal(777, PlayerData.Load(SystemInfo.deviceUniqueIdentifier + "BK").cash);
 	}
 
 	[Fact]

@@ -9,13 +9,16 @@ public static class SerializeUtility
 	private static MySerializer mSerializer = new MySerializer();
 	
 	/// <summary>
-	/// Returns null when the file does not exist; bad data throws.
+	/// Returns null when the file does not exist; an empty file or bad data throws.
 	/// </summary>
 	public static object LoadObject(string pPath, Type pType)
 	{
 		if(!File.Exists(pPath))
 			return null;
-		return Deserialize(pType, File.ReadAllBytes(pPath));
+		byte[] lBytes = File.ReadAllBytes(pPath);
+		if(lBytes.Length == 0)
+			throw new InvalidDataException("empty file: " + pPath);
+		return Deserialize(pType, lBytes);
 	}
 	
 	/// <summary>
