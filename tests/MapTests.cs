@@ -89,6 +89,26 @@ public class MapTests : IDisposable
 		Assert.Equal(new[] { "sunflower", "seed", "current_stage", "pot" }, marks.Take(4).Select(m => ((VegewarLocation)m).mAnimation.animationName));
 	}
 
+	[Fact]
+	public void With_every_stage_cleared_the_map_starts_at_its_end_and_the_complete_dialogs_battle_returns_to_it()
+	{
+		World.Fresh();
+		Later(GameDatabase.active.stageList.Length);
+		CompleteDialog.showDialog = true;
+		CompleteDialog.lastLevel = GameDatabase.active.stageList.Length - 1;
+		MenuScene.Build();
+		Assert.Null(MapLocation.active);
+		Assert.Equal(MenuScene.panner.mMax, MenuScene.camera.transform.position.x, 3);
+
+		Assert.True(EngineLoop.RunUntil(() => Page.currentPage is CompleteDialog, 3f));
+		CompleteDialog complete = (CompleteDialog)Page.currentPage;
+		Assert.True(EngineLoop.RunUntil(() => complete.mConfirm.activeSelf, 3f));
+		Tap(complete.mConfirm.transform.Find("Battle"));
+		Assert.True(EngineLoop.RunUntil(() => Page.currentPage == MenuScene.map, 3f));
+		EngineLoop.RunSeconds(1);
+		Assert.Empty(EngineLoop.loadedLevels);
+	}
+
 	[Theory]
 	[InlineData(2, true)]
 	[InlineData(3, false)]

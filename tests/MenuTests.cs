@@ -102,6 +102,45 @@ public class MenuTests : System.IDisposable
 		Assert.Equal(1, PlayerData.defaultData.totalLogin);
 	}
 
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void The_daily_reward_stays_after_the_complete_and_feature_dialogs_or_an_offline_facebook_prompt(bool pWon)
+	{
+		World.Fresh();
+		PlayerData.defaultData.lastUnlockedStage = 1;
+		PlayerPrefs.SetInt(pWon ? "rewards" : "fbConnect", 1);
+		if (pWon)
+		{
+			GameUtility.unlockedFeatures.Add("rewards");
+			CompleteDialog.showDialog = true;
+		}
+		else
+			PlayerPrefs.SetInt("rewards", 1);
+		MenuScene.Build();
+		if (pWon)
+		{
+			Assert.True(EngineLoop.RunUntil(() => Page.currentPage is CompleteDialog, 3f));
+			CompleteDialog complete = (CompleteDialog)Page.currentPage;
+			Assert.True(EngineLoop.RunUntil(() => complete.mConfirm.activeSelf, 3f));
+			Tap(complete.mConfirm.GetComponentInChildren<Button_ClosePlayDialog>());
+		}
+		else
+		{
+			Assert.True(EngineLoop.RunUntil(() => Page.currentPage is FBNotification, 3f));
+			Tap(((FBNotification)Page.currentPage).mOk);
+		}
+		Assert.True(EngineLoop.RunUntil(() => Page.currentPage is DialogBox, 3f));
+		Tap(((DialogBox)Page.currentPage).mOk);
+		EngineLoop.RunSeconds(1);
+		DailyRewards rewards = Assert.IsType<DailyRewards>(Page.currentPage);
+
+		Tap(rewards.mOk);
+		Assert.Same(MenuScene.map, Page.currentPage);
+		World.Restart();
+		Assert.Equal(600, PlayerData.defaultData.experience);
+	}
+
 	[Fact]
 	public void Unlocking_the_lotto_leads_to_the_lotto_page()
 	{

@@ -26,6 +26,7 @@ public static class World
 		SetStatic(typeof(PlayerData), "mIsLoaded", false);
 		// What a new run of the game starts without.
 		CompleteDialog.showDialog = false;
+		DialogBox.mLastActivePage = null;
 		GameUtility.unlockedFeatures.Clear();
 		TowerDefenseGameplay.unlockedCharacters.Clear();
 		PlayDialog.mOnClose = null;

@@ -27,12 +27,17 @@ public class Button_GotoLocation : tkButton
 	}
 
 	/// <summary>
-	/// Reads MapLocation.active directly, so a location must be active before this button can be
-	/// released.
+	/// With no active location (every stage cleared) there is no stage to start: the dialog closes
+	/// to the map.
 	/// </summary>
 	public override void OnRelase()
 	{
 		base.OnRelase();
+		if (MapLocation.active == null)
+		{
+			PlayDialog.Hide();
+			return;
+		}
 
 		// check if there's enough energy
 		if (EnergyManager.count - MapLocation.active.stageData.energyConsumption < 0)

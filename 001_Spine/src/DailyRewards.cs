@@ -50,6 +50,8 @@ public class DailyRewards : GUIPage
 		StampData[] stamps = GameDatabase.active.dailyStamps;
 		rewards.mItem = Item.LoadItemStamp(stamps[(data.totalLogin - 1) % stamps.Length].GetRandomItem());
 		rewards.mItem.transform.parent = rewards.transform;
+		// Opened from a dialog's callback, the reward stays current instead of the page under the dialog.
+		DialogBox.mLastActivePage = null;
 		Page.SetCurrentPage(rewards);
 	}
 }

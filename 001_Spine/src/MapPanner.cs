@@ -14,8 +14,8 @@ public class MapPanner : CameraPanner {
 		mMax -= mScreenHalf.x;
 
 		Vector3 pos = position;
-		// MapLocation.active must be set before this Awake.
-		pos.x = MapLocation.active.transform.position.x;
+		// The view starts on the active location, or at the map's far end once every stage is cleared.
+		pos.x = MapLocation.active != null ? MapLocation.active.transform.position.x : mMax;
 		position = pos;
 	}
 }

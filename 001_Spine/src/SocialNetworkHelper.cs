@@ -183,10 +183,11 @@ public class SocialNetworkHelper  {
 			else {
 				if(pShowDialog) {
 					if(pEvent!=null) {
+						// The map comes back first, so a page that the caller opens stays current.
 						GameUtility.ShowConnectionFailure(delegate(DialogBox.eState state) {
+							Page.SetCurrentPage(UnityEngine.Object.FindObjectOfType(typeof(Map)) as Map);
 							if(pEvent!=null) pEvent(eSocialStatus.NoConnection);
 							pEvent=null;
-							Page.SetCurrentPage(UnityEngine.Object.FindObjectOfType(typeof(Map)) as Map);
 						});
 					}
 				}
