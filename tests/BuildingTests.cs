@@ -40,7 +40,7 @@ public class BuildingTests
 	}
 
 	[Fact]
-	public void A_dragged_tower_is_placed_built_and_levelled_up_from_its_panel()
+	public void Towers_are_placed_in_turn_with_one_button_then_levelled_up_and_removed_from_their_panel()
 	{
 		Battle("Aquarium", delegate(DeployStructure button)
 		{
@@ -66,17 +66,35 @@ public class BuildingTests
 			EngineLoop.RunSeconds(5f);
 			Assert.True(panel.mUpgradeSimple.gameObject.activeSelf);
 
-			World.Tap(BattleScene.uiCamera, panel.mUpgradeSimple.transform.position);
-			Assert.Equal(Leveling.eState.Leveling, spawned.leveling.status);
-			Assert.False(spawned.leveling.IsOk2Level());
+			// The same button places a second tower.
+			Tower first = spawned;
+			BattleScene.Tap(button);
+			Assert.Equal(DeployStructure.eState.Deploying, button.state);
+			Touch(0f, TouchPhase.Began);
+			Touch(0.5f, TouchPhase.Moved);
+			Touch(0.5f, TouchPhase.Ended);
+			EngineLoop.RunSeconds(0.3f);
+			Assert.NotSame(first, spawned);
+			Assert.Contains(spawned, TowerManager.playerTowers);
+			Assert.Equal(DeployStructure.eState.Idle, button.state);
+			EngineLoop.RunSeconds(5f);
+
+			// The panel shows over the tapped tower, in the battle camera's view.
+			Touch(-2f, TouchPhase.Began);
+			Touch(-2f, TouchPhase.Ended);
+			Assert.Equal(-2f, panel.transform.position.x);
+			World.Tap(BattleScene.mainCamera, panel.mUpgradeSimple.transform.position);
+			Assert.Equal(Leveling.eState.Leveling, first.leveling.status);
+			Assert.False(first.leveling.IsOk2Level());
 			EngineLoop.RunSeconds(5.1f);
-			Assert.Equal(1, spawned.leveling.level);
-			Assert.Equal(400, spawned.leveling.currentData.towerHitpoints);
+			Assert.Equal(1, first.leveling.level);
+			Assert.Equal(400, first.leveling.currentData.towerHitpoints);
 			Assert.True(panel.mUpgradeSimple.gameObject.activeSelf);
 
-			World.Tap(BattleScene.uiCamera, panel.mDeleteTower.transform.position);
-			Assert.DoesNotContain(spawned, TowerManager.playerTowers);
-			Assert.True(spawned == null);
+			World.Tap(BattleScene.mainCamera, panel.mDeleteTower.transform.position);
+			Assert.DoesNotContain(first, TowerManager.playerTowers);
+			Assert.True(first == null);
+			Assert.Contains(spawned, TowerManager.playerTowers);
 		});
 	}
 

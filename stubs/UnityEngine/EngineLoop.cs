@@ -112,10 +112,11 @@ namespace UnityEngine
 			sPendingStart.RemoveAll(c => c.mDestroyed || c.mStarted);
 		}
 
+		// Only to what was enabled when the pass began: a behaviour enabled during it waits for the next frame.
 		static void Broadcast(string message)
 		{
-			foreach (Component c in sComponents.ToArray())
-				if (c.mStarted && c.mEnabledState && !c.mDestroyed && !c.mDestroying) Send(c, message);
+			foreach (Component c in sComponents.FindAll(c => c.mStarted && c.mEnabledState))
+				if (c.mEnabledState && !c.mDestroyed && !c.mDestroying) Send(c, message);
 		}
 
 		static void RunCoroutines(bool endOfFrame)

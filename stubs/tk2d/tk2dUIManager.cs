@@ -78,16 +78,25 @@ public class tk2dUIManager : MonoBehaviour
 		}
 	}
 
-	// The enabled item whose enabled collider the ray through pPos hits first, or null.
+	// The enabled item whose enabled collider a ray through pPos hits first, or null: through the UI
+	// camera, then through the scene's other cameras, the deepest first.
 	private tk2dUIItem HitItem(Vector2 pPos)
 	{
-		Camera cam = UICamera;
-		RaycastHit hit;
-		if (cam == null || !Physics.Raycast(cam.ScreenPointToRay(pPos), out hit, Mathf.Infinity, raycastLayerMask))
-			return null;
-		tk2dUIItem item = hit.collider.GetComponent<tk2dUIItem>();
-		if (item == null || !item.enabled || !item.gameObject.activeInHierarchy || !hit.collider.enabled)
-			return null;
-		return item;
+		Camera ui = UICamera;
+		List<Camera> cams = new List<Camera>(Camera.allCameras);
+		cams.Remove(ui);
+		cams.Sort((a, b) => b.depth.CompareTo(a.depth));
+		if (ui != null)
+			cams.Insert(0, ui);
+		foreach (Camera cam in cams)
+		{
+			RaycastHit hit;
+			if (!Physics.Raycast(cam.ScreenPointToRay(pPos), out hit, Mathf.Infinity, raycastLayerMask))
+				continue;
+			tk2dUIItem item = hit.collider.GetComponent<tk2dUIItem>();
+			if (item != null && item.enabled && item.gameObject.activeInHierarchy && hit.collider.enabled)
+				return item;
+		}
+		return null;
 	}
 }
