@@ -24,6 +24,19 @@ public class LeaderboardTests : IDisposable
 		Parse.baseUrl = mUrl;
 		mCloud.Stop();
 		FacebookAndroid.logout();
+		FBScoreSystem.FBScoreSystem.userid = SystemInfo.deviceUniqueIdentifier;
+	}
+
+	/// <summary>Player pId, logged in to Facebook as pName, sets a score and logs out.</summary>
+	static void Play(string pId, string pName, string pStage, int pScore)
+	{
+		FBScoreSystem.FBScoreSystem.userid = pId;
+		FacebookAndroid.standInUserName = pName;
+		PlayerPrefs.SetInt("fblog", 0);
+		SocialTests.Online("FacebookLogin", false, null);
+		Score("me", pStage, pScore);
+		FacebookAndroid.logout();
+		FBScoreSystem.FBScoreSystem.userid = SystemInfo.deviceUniqueIdentifier;
 	}
 
 	/// <summary>Sets a user's best score as a won battle does, and waits for the cloud.</summary>
@@ -66,6 +79,43 @@ public class LeaderboardTests : IDisposable
 		Assert.Equal("You", Rows("name")[1]);
 		Transform mine = GameObject.FindObjectOfType<HighscoreView>().transform.Find("ScrollableArea/Content").GetChild(1);
 		Assert.Equal("highscore_owner", mine.Find("BG").GetComponent<tk2dSprite>().spriteName);
+	}
+
+	[Fact]
+	public void The_board_names_each_player_as_their_Facebook_login()
+	{
+		string stage = GameDatabase.active.stageList[0].id;
+		Play("bob", "Bob Ray", stage, 300);
+		Play("ann", "Ann Lee", stage, 500);
+		World.Fresh();
+
+		PlayDialog.Show(0);
+		EngineLoop.Step(6);
+		Assert.Equal(new[] { "Ann Lee", "Bob Ray" }, Rows("name"));
+		Assert.Equal(new[] { "500", "300" }, Rows("score"));
+	}
+
+	[Fact]
+	public void A_win_over_a_friend_shows_their_name_and_score_after_the_battle()
+	{
+		Play("ann", "Ann Lee", "1.5", 30);
+		Score("me", "1.5", 40);
+		BattleScene.Open(5, delegate(PlayerData p)
+		{
+			p.lastUnlockedStage = 5;
+			p.SetProgress("1.5", new StageProgress { id = "1.5", points = 40, stars = 1 });
+		});
+		TowerDefenseGameplay.Gameover(BattleScene.player, BattleScene.ai);
+		EngineLoop.Step(6);
+		Assert.Equal("ann", CompleteDialog.userBeat);
+
+		EngineLoop.Reset();
+		MenuScene.Build();
+		Assert.True(EngineLoop.RunUntil(() => Page.currentPage is CompleteDialog, 5f));
+		CompleteDialog dialog = (CompleteDialog)Page.currentPage;
+		Assert.True(EngineLoop.RunUntil(() => dialog.mBeatDialog.gameObject.activeSelf, 2f));
+		Assert.Equal("You beat Ann Lee's score 30!", dialog.mBeatDialog.mMsg.text);
+		MapTests.Clean();
 	}
 
 	[Fact]

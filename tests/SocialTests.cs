@@ -142,6 +142,40 @@ public class SocialTests : IDisposable
 	}
 
 	[Theory]
+	[InlineData("FacebookLogin", "FACEBOOK")]
+	[InlineData("TwitterLogin", "TWITTER")]
+	public void A_login_button_can_be_tried_again_after_an_offline_or_refused_login_and_logs_out_after_a_login(string pLogin, string pNetwork)
+	{
+		Vector3 at = new Vector3(4, 2, 0);
+		tkButton button = pLogin == "FacebookLogin"
+			? (tkButton)World.Button<Button_Facebook>(at, b => b.mLabel = Label(b))
+			: World.Button<Button_Twitter>(at, b => b.mLabel = Label(b));
+		tk2dTextMesh label = button.GetComponentInChildren<tk2dTextMesh>();
+		// Offline first, then online with the login refused: each ends on its dialog.
+		FacebookAndroid.standInLoginSucceeds = TwitterAndroid.standInLoginSucceeds = false;
+		for (int i = 0; i < 2; i++)
+		{
+			if (i == 1)
+				Connect();
+			World.Tap(Cam, at);
+			EngineLoop.Step(2);
+			Answer(true);
+			Assert.Equal("LOGIN " + pNetwork, label.text);
+			Assert.True(button.collider.enabled);
+		}
+
+		FacebookAndroid.standInLoginSucceeds = TwitterAndroid.standInLoginSucceeds = true;
+		World.Tap(Cam, at);
+		EngineLoop.Step(2);
+		Assert.True(Valid(pLogin));
+		Assert.Equal("LOGOUT " + pNetwork, label.text);
+		World.Tap(Cam, at);
+		Assert.Equal("CONFIRM LOGOUT", DialogBox.instance.mTitle.text);
+		Answer(true);
+		Assert.False(Valid(pLogin));
+	}
+
+	[Theory]
 	[InlineData("FacebookLogin", true)]
 	[InlineData("FacebookLogin", false)]
 	[InlineData("TwitterLogin", true)]

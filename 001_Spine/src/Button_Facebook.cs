@@ -1,6 +1,6 @@
 /// <summary>
 /// Toggles a Facebook session: logs out when a session is valid, otherwise logs in and refreshes
-/// the caption only after a successful login.
+/// the caption whatever the login's result.
 /// </summary>
 public class Button_Facebook : tkButton
 {
@@ -20,8 +20,6 @@ public class Button_Facebook : tkButton
 		mLabel.text = "PLEASE WAIT..";
 		mLabel.Commit();
 
-		// The collider stays off here; nothing in this class turns it back on, even after
-		// UpdateCaption.
 		collider.enabled = false;
 	}
 
@@ -35,6 +33,8 @@ public class Button_Facebook : tkButton
 		{
 			mLabel.text = "LOGIN FACEBOOK";
 		}
+		// Re-enables the button that StartProcess disabled.
+		collider.enabled = true;
 		mLabel.Commit();
 	}
 
@@ -49,14 +49,9 @@ public class Button_Facebook : tkButton
 		{
 			StartProcess();
 
-			// On a failed login the label keeps "PLEASE WAIT.." because only Success refreshes the
-			// caption.
 			SocialNetworkHelper.FacebookLogin(true, delegate(SocialNetworkHelper.eSocialStatus status)
 			{
-				if (status == SocialNetworkHelper.eSocialStatus.Success)
-				{
-					UpdateCaption();
-				}
+				UpdateCaption();
 			});
 		}
 	}

@@ -1,5 +1,5 @@
 /// <summary>
-/// Same toggle as the Facebook button, but UpdateCaption also re-enables the collider.
+/// Same toggle as the Facebook button, for a Twitter session.
 /// </summary>
 public class Button_Twitter : tkButton
 {
@@ -32,7 +32,7 @@ public class Button_Twitter : tkButton
 		{
 			mLabel.text = "LOGIN TWITTER";
 		}
-		// Re-enables the button that StartProcess disabled once a login succeeds.
+		// Re-enables the button that StartProcess disabled.
 		collider.enabled = true;
 		mLabel.Commit();
 	}
@@ -50,10 +50,7 @@ public class Button_Twitter : tkButton
 
 			SocialNetworkHelper.TwitterLogin(true, delegate(SocialNetworkHelper.eSocialStatus status)
 			{
-				if (status == SocialNetworkHelper.eSocialStatus.Success)
-				{
-					UpdateCaption();
-				}
+				UpdateCaption();
 			});
 		}
 	}

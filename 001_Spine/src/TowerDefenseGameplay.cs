@@ -255,6 +255,10 @@ public class TowerDefenseGameplay : BaseScene
                             if(index+1 < users.Length)
                             {
                                 CompleteDialog.userBeat = users[index+1].id;
+                                users[index+1].RetrieveScore(mStageData.id, true, delegate(string stageID, int beatScore)
+                                {
+                                    CompleteDialog.userScore = beatScore;
+                                });
                             }
                         }
                     }, true);

@@ -1,4 +1,4 @@
-// Stand-in for the Facebook plugin's Graph API object (Facebook.instance.post); posts are only recorded.
+// Stand-in for the Facebook plugin's Graph API object: posts are only recorded; "me" is the session's user.
 using System;
 using System.Collections.Generic;
 
@@ -14,5 +14,14 @@ public class Facebook
 		standInPosts.Add((pGraphPath, pParameters));
 		if(pCompletionHandler != null)
 			pCompletionHandler(null, new Dictionary<string, object> { { "id", "post" + standInPosts.Count } });
+	}
+
+	/// <summary>"me" answers the session user's name (FacebookAndroid.standInUserName); anything else, or no session, an error.</summary>
+	public void graphRequest(string pGraphPath, Action<string, object> pCompletionHandler)
+	{
+		if(pGraphPath == "me" && FacebookAndroid.isSessionValid())
+			pCompletionHandler(null, new Dictionary<string, object> { { "name", FacebookAndroid.standInUserName } });
+		else
+			pCompletionHandler("no session", null);
 	}
 }

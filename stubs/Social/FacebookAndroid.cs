@@ -6,6 +6,8 @@ public static class FacebookAndroid
 {
 	/// <summary>Test hook: false makes logins fail (loginFailedEvent).</summary>
 	public static bool standInLoginSucceeds = true;
+	/// <summary>Test hook: the name of the user who logs in.</summary>
+	public static string standInUserName = "Player";
 	/// <summary>Test hook: every showDialog call (dialog type, parameters).</summary>
 	public static List<(string dialogType, Dictionary<string, string> parameters)> standInDialogs = new List<(string, Dictionary<string, string>)>();
 

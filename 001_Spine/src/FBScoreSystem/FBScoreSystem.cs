@@ -7,7 +7,8 @@ namespace FBScoreSystem
 	/// <summary>
 	/// Scoreboard of the stages, kept in the cloud through ParsePlayerPrefs. Each user's best score
 	/// is stored under "score_&lt;stage&gt;" and the user's id, and the stage's board lists
-	/// "id=score" lines under the same key and the default id.
+	/// "id=score" lines under the same key and the default id. A user's name is kept under "name"
+	/// and the user's id.
 	/// </summary>
 	public static class FBScoreSystem
 	{
@@ -20,6 +21,12 @@ namespace FBScoreSystem
 		public static string userid = SystemInfo.deviceUniqueIdentifier;
 		
 		/// <summary>
+		/// The names known by user id: the player's from the Facebook session, the others' from the
+		/// cloud.
+		/// </summary>
+		internal static Dictionary<string, string> names = new Dictionary<string, string>();
+		
+		/// <summary>
 		/// Calls back true when the address answers without an error.
 		/// </summary>
 		public static void HasConnection(Action<bool> pResult, string pUrl)
@@ -30,6 +37,11 @@ namespace FBScoreSystem
 		public static void Init(Action<eResult> pOnResult)
 		{
 			isInitialize = true;
+			// The player's name is the Facebook session user's.
+			Facebook.instance.graphRequest("me", (error, result) => {
+				if(error == null)
+					names[userid] = (string)((Dictionary<string, object>)result)["name"];
+			});
 			if(onInitialized != null)
 				onInitialized(eResult.Success);
 			if(pOnResult != null)
@@ -55,7 +67,7 @@ namespace FBScoreSystem
 		}
 		
 		/// <summary>
-		/// The board of the stage, best first, at most pLimit users.
+		/// The board of the stage, best first, at most pLimit users, with their names.
 		/// </summary>
 		public static void GetHighestScore(string pStageID, int pLimit, Action<UserProfile[]> pOnResult, bool pFromServer)
 		{
@@ -65,7 +77,15 @@ namespace FBScoreSystem
 				ids.Sort((a, b) => board[b].CompareTo(board[a]));
 				if(ids.Count > pLimit)
 					ids.RemoveRange(pLimit, ids.Count - pLimit);
-				pOnResult(ids.ConvertAll(id => new UserProfile(id)).ToArray());
+				UserProfile[] users = ids.ConvertAll(id => new UserProfile(id)).ToArray();
+				int waiting = users.Length;
+				if(waiting == 0)
+					pOnResult(users);
+				foreach(UserProfile user in users)
+					user.RetrieveServer(true, (state, data) => {
+						if(--waiting == 0)
+							pOnResult(users);
+					}, null);
 			});
 		}
 		

@@ -15,16 +15,27 @@ namespace FBScoreSystem
 		public UserProfile(string pID)
 		{
 			id = pID;
+			FBScoreSystem.names.TryGetValue(pID, out name);
 		}
 		
 		/// <summary>
-		/// There is no profile service here, so the blank picture is used and pOnResult gets this
-		/// user with pState at once.
+		/// With pFromServer the name is read from the cloud, where SetScore keeps it; otherwise
+		/// pOnResult gets this user with pState at once. There is no picture service here, so the
+		/// blank picture is used.
 		/// </summary>
 		public void RetrieveServer(bool pFromServer, Action<object, IFBData> pOnResult, object pState)
 		{
 			profileImage.texture = ProfileImage.blankProfile;
-			pOnResult(pState, this);
+			if(!pFromServer)
+			{
+				pOnResult(pState, this);
+				return;
+			}
+			ParsePlayerPrefs.GetString("name", string.Empty, (key, value, status) => {
+				if(value.Length > 0)
+					name = FBScoreSystem.names[id] = value;
+				pOnResult(pState, this);
+			}, id);
 		}
 		
 		/// <summary>
@@ -38,11 +49,13 @@ namespace FBScoreSystem
 		}
 		
 		/// <summary>
-		/// Stores the score as the user's own and in the stage's board.
+		/// Stores the score as the user's own and in the stage's board, and the user's name with it.
 		/// </summary>
 		public void SetScore(string pStageID, int pScore)
 		{
 			string key = "score_" + pStageID;
+			if(name != null)
+				ParsePlayerPrefs.SetString("name", name, null, id);
 			ParsePlayerPrefs.SetString(key, pScore.ToString(), null, id);
 			ParsePlayerPrefs.GetString(key, string.Empty, (k, value, status) => {
 				Dictionary<string, int> board = FBScoreSystem.ReadBoard(value);
