@@ -31,7 +31,7 @@ public static class World
 		TowerDefenseGameplay.unlockedCharacters.Clear();
 		PlayDialog.mOnClose = null;
 		SetStatic(typeof(FBScoreSystem.FBScoreSystem), "onInitialized", null);
-		((System.Collections.IDictionary)typeof(FBScoreSystem.FBScoreSystem).GetField("names", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
+		SetStatic(typeof(FBScoreSystem.FBScoreSystem), "names", new System.Collections.Generic.Dictionary<string, string>());
 		SetStatic(typeof(Mainmenu), "mIsFBAsked", false);
 		FacebookAndroid.logout();
 		TwitterAndroid.logout();
