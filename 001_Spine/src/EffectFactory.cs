@@ -32,13 +32,15 @@ public class EffectFactory
 	{
 		if(mEffectDic.Count>0)
 		{
-			// At most 8 idle instances are kept per name; extra ones are destroyed. This throws
-			// for a name never loaded through LoadEffect while other names exist.
-			if(mEffectDic[pName].Count < 8)
+			// At most 8 idle instances are kept per name; extra ones, and those of a name with no
+			// pool, are destroyed.
+			if(mEffectDic.ContainsKey(pName) && mEffectDic[pName].Count < 8)
 				mEffectDic[pName].Enqueue(pEffect);
 			else
 				GameObject.Destroy(pEffect);
 		}
+		else
+			GameObject.Destroy(pEffect);
 	}
 	
 	public static void Clear()

@@ -28,6 +28,8 @@ public class MoveAnimator:MonoBehaviour {
     }
 
     void OnDrawGizmosSelected() {
-        Gizmos.DrawLine(transform.position+new Vector3(mFrom,0,0),transform.position+new Vector3(mTo,0,0));
+        // Once Start has run, From and To already hold the start position.
+        Vector3 origin=mTransform==null?transform.position:new Vector3(0,mPos.y,mPos.z);
+        Gizmos.DrawLine(origin+new Vector3(mFrom,0,0),origin+new Vector3(mTo,0,0));
     }
 }
