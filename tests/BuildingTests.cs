@@ -136,6 +136,13 @@ public class BuildingTests
 			Touch(-2f, TouchPhase.Began);
 			Touch(-2f, TouchPhase.Ended);
 			Assert.False(panel.gameObject.activeSelf);
+
+			// Shown again for the same tower, the panel follows the upgrade started from it.
+			Touch(resource, TouchPhase.Began);
+			Touch(resource, TouchPhase.Ended);
+			World.Tap(BattleScene.mainCamera, panel.mUpgradeSimple.transform.position);
+			Assert.True(panel.mProgressbar.gameObject.activeSelf);
+			Assert.False(panel.mUpgradeSimple.gameObject.activeSelf);
 		});
 	}
 

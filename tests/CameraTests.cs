@@ -56,6 +56,18 @@ public class CameraTests
 		Assert.False(BattleScene.panner.enabled);
 	}
 
+	[Fact]
+	public void A_minimap_marker_destroyed_before_any_marker_was_added_goes_without_error()
+	{
+		World.Fresh();
+		World.SetStatic(typeof(Minimap), "mapRef", null); // as in a new run: no marker list yet
+		GameObject unit = new GameObject("Unit");
+		unit.AddComponent<MinimapRef>();
+		Object.Destroy(unit);
+		EngineLoop.Step(1);
+		Assert.True(unit == null);
+	}
+
 	/// <summary>A camera panning between pMin and pMax; its drags are measured through the UI camera.</summary>
 	static CameraPanner Panner(float pMin, float pMax)
 	{

@@ -137,11 +137,11 @@ public class CameraPanner : MonoBehaviour
 				{
 					this.OnPush(this.mTmpPos);
 				}
-				// Began and Ended frames only record state; no movement is applied on those
-				// frames.
+				// Began and Ended (or Canceled) frames only record state; no movement is applied
+				// on those frames.
 				return;
 			}
-			if (phase == TouchPhase.Ended)
+			if (phase == TouchPhase.Ended || phase == TouchPhase.Canceled)
 			{
 				if (this.mIsPush)
 				{

@@ -46,9 +46,10 @@ public class LevelingController : MonoBehaviour
                     break;
 
                 // LevelChanged is transient: it immediately falls back to Idle so the buttons
-                // reappear once a level finishes.
+                // reappear once a level finishes, with the new level's texts.
                 case Leveling.eState.LevelChanged:
                     state = Leveling.eState.Idle;
+                    UpgradeTexts();
                     break;
             }
         }
@@ -140,8 +141,10 @@ public class LevelingController : MonoBehaviour
     {
         gameObject.SetActive(false);
 
-        // Unsubscribes so a hidden panel no longer reacts to that tower's state changes.
+        // Unsubscribes so a hidden panel no longer reacts to that tower's state changes, and
+        // forgets the tower so showing it again subscribes anew.
         mLeveling.onStateChanged -= OnChangedState;
+        mLeveling = null;
     }
 
     private void Update()

@@ -103,7 +103,8 @@ public class Minimap : MonoBehaviour {
 	public static void RemoveMapRef(MinimapRef pMapRef)
 	{
 		// Can be called before Init, while mapRef is still null.
-		mapRef.Remove(pMapRef);
+		if (mapRef != null)
+			mapRef.Remove(pMapRef);
 	}
 
 	private static void Init()

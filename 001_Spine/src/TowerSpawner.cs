@@ -247,6 +247,8 @@ public class TowerSpawner : MonoBehaviour
         mTowerRenderer = mTowerTransform.renderer;
 
         mOldMaterial = mTowerRenderer.sharedMaterial;
+        // A new tower starts untinted, whatever colour the last spawn was left with.
+        mTowerColor = eTowerColor.Clear;
 
         // The red material borrows the tower's texture so the tint keeps its shape.
         mRedMaterial.mainTexture = mOldMaterial.mainTexture;

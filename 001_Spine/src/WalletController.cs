@@ -181,7 +181,7 @@ public class WalletController:MonoBehaviour {
     /// </summary>
     void Update() {
         if(Time.time-mElapsedTime>=0.1f) {
-            mElapsedTime=Time.time;
+            mElapsedTime+=0.1f;
             OnGenerateCash();
         }
     }
