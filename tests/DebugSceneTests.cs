@@ -1,5 +1,6 @@
 // The database editor (J7): DebugScene's buttons and the runtime inspector it draws, driven through
 // the engine stand-in's IMGUI (clicks by label, typing by shown text), with the cloud stand-in.
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -109,6 +110,9 @@ public class DebugSceneTests : LocalCloud
 		Inspector.RenderObject(sample);
 		World.SetStatic(typeof(DefaultViewer), "mLastTest", 0f);
 		Click("Sample", "ints", "floats");
+		// The first elements are being retyped (emptied) while the counts go up.
+		EngineLoop.TypeText("3", "");
+		Type("0.5", "");
 		EngineLoop.TypeText("2", "3");
 		Type("1", "2");
 		EngineLoop.RunSeconds(0.5f);
@@ -150,5 +154,39 @@ public class DebugSceneTests : LocalCloud
 		Assert.Equal("", viewer.StringField(0, "note", null, 1));
 		EngineLoop.Step();
 		Assert.Equal("", viewer.StringField(0, "note", null, 1));
+	}
+
+	[Theory]
+	[InlineData("", 1e20f)]
+	[InlineData("de-DE", 0.5f)]
+	public void A_number_field_keeps_its_exponent_and_decimal_comma(string pCulture, float pValue)
+	{
+		DefaultViewer viewer = (DefaultViewer)Inspector.RenderObject(new Sample());
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo(pCulture);
+		World.SetStatic(typeof(DefaultViewer), "mLastTest", -1f);
+		float shown = viewer.FloatField(0, "x", pValue, 1);
+		CultureInfo.CurrentCulture = culture;
+		Assert.Equal(pValue, shown);
+	}
+
+	[Fact]
+	public void A_read_only_text_field_returns_its_own_text_after_another_field_took_the_event()
+	{
+		DefaultViewer viewer = (DefaultViewer)Inspector.RenderObject(new Sample());
+		Event.current.Use();
+		viewer.StringField(0, "typed", "typed", 1);
+		Assert.Equal("shown", viewer.StringField(0, "label", "shown", 2, false, true));
+	}
+
+	[Fact]
+	public void A_stamp_with_more_item_ids_than_the_database_has_items_draws_and_grows()
+	{
+		int n = GameDatabase.active.items.Length + 1;
+		Inspector.RenderObject(new StampData { itemIDs = Enumerable.Repeat("xp500", n).ToArray() });
+		Click("StampData", "itemIDs");
+		EngineLoop.PressKey(KeyCode.Return);
+		Type(n.ToString(), (n + 1).ToString());
+		Assert.Equal(n + 1, EngineLoop.guiTexts.Count(t => t == "item"));
 	}
 }

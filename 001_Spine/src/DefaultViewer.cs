@@ -27,9 +27,9 @@ public class DefaultViewer : IUnityGUI, IValueViewer {
     private static float mSpacing = SPACING;
     /// <summary>
     /// These are the only characters StringField keeps when it filters a numeric field: the ten
-    /// digits, the decimal point and the minus sign.
+    /// digits, the decimal point or comma, the minus sign and the exponent's 'E' and '+'.
     /// </summary>
-    private static char[] mValueChars = new char[] { '0', '1', '2', '3', '4', '5', '6', '7', '8', '9', '.', '-' };
+    private static char[] mValueChars = new char[] { '0', '1', '2', '3', '4', '5', '6', '7', '8', '9', '.', ',', '-', 'E', '+' };
 
     public virtual SerializeValue target
     {
@@ -132,6 +132,7 @@ public class DefaultViewer : IUnityGUI, IValueViewer {
             pValue = mSTRBuilder.ToString();
             forceUpdate = true;
         }
+        val = pValue;
 
         GUILayout.BeginHorizontal();
         {

@@ -24,16 +24,15 @@ public class FloatArrayViewer1 : DefaultViewer {
             int newValue = IntField(20, "Elements", l, h, readonlyValue);
             if (newValue != l)
             {
-                // Shrinking keeps the leading values. Growing allocates a fresh zero-filled array
-                // of the new length. No UpdateValue call is made here; only element edits push to
-                // the live object.
+                // Shrinking keeps the leading values. Growing keeps them too and pads with zeros.
+                // No UpdateValue call is made here; only element edits push to the live object.
                 if (l > newValue)
                 {
                     Array.Resize<float>(ref target.arrayValue.floatValues, newValue);
                 }
                 else
                 {
-                    target.arrayValue.floatValues = new float[newValue];
+                    Array.Resize<float>(ref target.arrayValue.floatValues, newValue);
                 }
                 l = newValue;
             }

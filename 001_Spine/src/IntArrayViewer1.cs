@@ -23,7 +23,7 @@ public class IntArrayViewer1 : DefaultViewer {
             int newValue = IntField(20, "Elements", l, h, readonlyValue);
             if (newValue != l)
             {
-                // Shrinking keeps the leading values. Growing allocates a fresh zero-filled array.
+                // Shrinking keeps the leading values. Growing keeps them too and pads with zeros.
                 // Only element edits call UpdateValue.
                 if (l > newValue)
                 {
@@ -31,7 +31,7 @@ public class IntArrayViewer1 : DefaultViewer {
                 }
                 else
                 {
-                    target.arrayValue.intValues = new int[newValue];
+                    Array.Resize<int>(ref target.arrayValue.intValues, newValue);
                 }
                 l = newValue;
             }

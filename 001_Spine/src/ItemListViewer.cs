@@ -15,7 +15,7 @@ public class ItemListViewer : StringArrayViewer1
 			list.Add(data.id);
 		}
 		mItemList = list.ToArray();
-		mIndexVal = new int[mItemList.Length];
+		mIndexVal = new int[pValue.arrayValue.stringValues.Length];
 		for (int i=0; i<mIndexVal.Length; i++)
 		{
 			mIndexVal[i] = -1;
@@ -24,6 +24,12 @@ public class ItemListViewer : StringArrayViewer1
 	
 	protected override string OnRenderItem(int pIndex, string pValue)
 	{
+		// The array may have grown since Initialize; a new element is looked up like the others.
+		if (pIndex >= mIndexVal.Length)
+		{
+			System.Array.Resize<int>(ref mIndexVal, pIndex + 1);
+			mIndexVal[pIndex] = -1;
+		}
 		if (mIndexVal[pIndex] <= -1)
 		{
 			bool hasValue = false;
