@@ -82,6 +82,21 @@ public class LeaderboardTests : IDisposable
 	}
 
 	[Fact]
+	public void A_board_filled_again_while_shown_keeps_one_row_per_player()
+	{
+		string stage = GameDatabase.active.stageList[0].id;
+		Score("ann", stage, 500);
+		Score("bob", stage, 100);
+
+		PlayDialog.Show(0);
+		EngineLoop.Step(4);
+		PlayDialog.Show(0);
+		EngineLoop.Step(4);
+		Assert.Equal(new[] { "1st", "2nd" }, Rows("number"));
+		Assert.Equal(new[] { "500", "100" }, Rows("score"));
+	}
+
+	[Fact]
 	public void The_board_names_each_player_as_their_Facebook_login()
 	{
 		string stage = GameDatabase.active.stageList[0].id;

@@ -126,6 +126,22 @@ public class MapTests : IDisposable
 	}
 
 	[Fact]
+	public void After_a_cancelled_touch_the_next_tapped_marker_opens_its_stage_dialog()
+	{
+		World.Fresh();
+		Menu(2);
+		MapOnly();
+		Vector3 p = MenuScene.camera.WorldToScreenPoint(Marker(2).transform.position);
+		EngineLoop.Touch(p, TouchPhase.Began);
+		EngineLoop.Touch(p, TouchPhase.Canceled);
+		EngineLoop.Step(3);
+		Assert.Same(MenuScene.map, Page.currentPage);
+
+		Tap(Marker(1));
+		Assert.Equal("2", ((PlayDialog)Page.currentPage).mTitle.text);
+	}
+
+	[Fact]
 	public void A_drag_across_a_marker_pans_the_map_and_opens_nothing()
 	{
 		World.Fresh();

@@ -47,6 +47,37 @@ public class PageTests
 		Assert.True(dialog == null);
 	}
 
+	[Fact]
+	public void A_later_dialog_from_another_page_returns_to_that_page()
+	{
+		GUIPage first = PageWithButton();
+		DialogBox.Show("Note", "Saved.");
+		EngineLoop.RunSeconds(0.2f);
+		World.Tap(mCam, DialogBox.instance.mOk.transform.position);
+		Assert.Same(first, Page.currentPage);
+
+		GUIPage second = World.Create<GUIPage>("Second");
+		Page.SetCurrentPage(second);
+		DialogBox.Show("Note", "Saved again.");
+		EngineLoop.RunSeconds(0.2f);
+		World.Tap(mCam, DialogBox.instance.mOk.transform.position);
+		Assert.Same(second, Page.currentPage);
+	}
+
+	[Fact]
+	public void A_fade_started_when_another_ends_calls_its_own_end()
+	{
+		World.Fresh();
+		List<string> ends = new List<string>();
+		Fader.FadeOut(delegate(Fader f)
+		{
+			ends.Add("out");
+			Fader.FadeIn(delegate(Fader g) { ends.Add("in"); });
+		});
+		EngineLoop.RunSeconds(1.5f);
+		Assert.Equal(new[] { "out", "in" }, ends);
+	}
+
 	[Theory]
 	[InlineData(Page.eProcessType.Idle, false)]
 	[InlineData(Page.eProcessType.Disable_Enable, true)]

@@ -50,6 +50,21 @@ public class TutorialTests : System.IDisposable
 	}
 
 	[Fact]
+	public void A_shown_tutorial_of_two_steps_keeps_its_message_and_succeeds_on_the_second_click()
+	{
+		tkButton first = Setup();
+		tkButton second = World.Button<tkButton>(new Vector3(-2, -2, 0));
+		TutorialDialog dialog = TutorialDialog.Show(null, "Press both buttons!", "", mStatuses.Add);
+		dialog.mTargetButtons = new[] { first, second };
+		EngineLoop.RunSeconds(0.2f);
+
+		Tap(first);
+		Tap(second);
+		Assert.Equal(new[] { eStatus.Success }, mStatuses);
+		Assert.Equal("Press both buttons!", dialog.mMsg.text);
+	}
+
+	[Fact]
 	public void A_failed_button_cancels_the_tutorial()
 	{
 		tkButton button = Setup();

@@ -17,6 +17,7 @@ public class BaseTutorial : GUIPage, ITutorial
 					  mFailedButtons;
 	
 	private int	mStepIndex;
+	private int	mStepCount;
 	private TutorialStatus mEvent;
 	
 	
@@ -26,15 +27,16 @@ public class BaseTutorial : GUIPage, ITutorial
 		{
 			if (btn != null)
 			{
+				mStepCount++;
 				// Each click detaches its own handler, so a button counts toward progress once;
 				// steps advance by click count, not by which button was pressed.
 				btn.onClick = delegate(tkButton obj){
 					obj.onClick = null;
 					OnStepSuccess(mStepIndex);
 					mStepIndex++;
-					// Reaching the array length fires success once; clicks beyond that cannot
-					// refire because each handler removes itself.
-					if (mTargetButtons != null && mStepIndex >= mTargetButtons.Length)
+					// Reaching the number of assigned targets fires success once; clicks beyond that
+					// cannot refire because each handler removes itself.
+					if (mTargetButtons != null && mStepIndex >= mStepCount)
 					{
 						OnSuccess();
 					}

@@ -27,7 +27,7 @@ public class DialogBox : GUIPage
 	private Action<DialogBox.eState> mEvent;
 
 	/// <summary>
-	/// Page to restore on close; captured only by the first dialog while it is still null.
+	/// Page to restore on close; a dialog shown over another dialog keeps the first one's page.
 	/// </summary>
 	public static Page mLastActivePage;
 
@@ -35,7 +35,7 @@ public class DialogBox : GUIPage
 
 	protected override void Awake()
 	{
-		if (DialogBox.mLastActivePage == null)
+		if (DialogBox.mLastActivePage == null || !(Page.currentPage is DialogBox))
 		{
 			DialogBox.mLastActivePage = Page.currentPage;
 		}

@@ -34,11 +34,13 @@ public class Fader : GUIPage
 
 	private void OnEnd()
 	{
-		if (Fader.mEvent != null)
-		{
-			Fader.mEvent(this);
-		}
-		// Cleared after the call, so each callback runs at most once.
+		Action<Fader> onEnd = Fader.mEvent;
+		// Cleared before the call, so each callback runs at most once and one it sets for another
+		// fade stays.
 		Fader.mEvent = null;
+		if (onEnd != null)
+		{
+			onEnd(this);
+		}
 	}
 }

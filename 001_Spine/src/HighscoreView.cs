@@ -51,6 +51,9 @@ public class HighscoreView : MonoBehaviour {
 		// Incremented before the early return, so even an ignored call still voids pending
 		// callbacks.
 		mRequestID++;
+		// The rows of an earlier list go, and the new ones begin at the top again.
+		OnDisable();
+		OnEnable();
 		// early quit
 		if(!enabled || !gameObject || !gameObject.activeInHierarchy || pUsers == null)
 			return;
@@ -140,6 +143,8 @@ public class HighscoreView : MonoBehaviour {
 
 			// get score label
 			user.RetrieveScore(location, false, delegate(string locationId, int score) {
+				if(!root)
+					return;
 				// Reuses the captured label variable; it now points at the score text.
 				label = root.transform.Find("score").GetComponent<tk2dTextMesh>();
 				label.text = score + string.Empty;

@@ -144,6 +144,14 @@ public class Map : GUIPage
 				case TouchPhase.Ended:
 					OnRelease(Input.touches[0].position);
 					break;
+
+				case TouchPhase.Canceled:
+					// A touch the system cancels ends the press without a click.
+					mIsPush = false;
+					if (mLastItem != null)
+						mLastItem.Exit();
+					mLastItem = null;
+					break;
 			}
 		}
 

@@ -147,7 +147,11 @@ public class MapLocation : tkButton
 		active = null;
 		mTopScores = null;
 		mTopScoresResult = null;
+		// A wait for the score system goes with the marker.
+		FBScoreSystem.FBScoreSystem.onInitialized -= mOnInitialized;
 	}
+
+	private Action<FBScoreSystem.eResult> mOnInitialized;
 
 	void LoadAvatarPrefab()
 	{
@@ -164,12 +168,13 @@ public class MapLocation : tkButton
 			RetrieveUser(obj);
 			if (!FBScoreSystem.FBScoreSystem.isInitialize)
 			{
-				FBScoreSystem.FBScoreSystem.onInitialized += delegate(FBScoreSystem.eResult result) {
+				mOnInitialized = delegate(FBScoreSystem.eResult result) {
 					if (obj != null)
 					{
 						RetrieveUser(obj);
 					}
 				};
+				FBScoreSystem.FBScoreSystem.onInitialized += mOnInitialized;
 
 			}
 		}
@@ -187,6 +192,7 @@ public class MapLocation : tkButton
 				FBScoreSystem.FBScoreSystem.onInitialized -= action;
 			};	
 
+			mOnInitialized = action;
 			FBScoreSystem.FBScoreSystem.onInitialized += action;
 		}
 	}

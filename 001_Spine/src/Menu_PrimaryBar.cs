@@ -34,8 +34,7 @@ public class Menu_PrimaryBar : PageAnimator
 		MarkIfUnlocked("dic", mDictionary);
 		MarkIfUnlocked("store", mMarket);
 		MarkIfUnlocked("upgrades", mUpgrade);
-		// Inventory can get two marks, from "fusion" and "equip", and the later onClick replaces
-		// the first.
+		// Inventory can get two marks, from "fusion" and "equip"; its first click removes both.
 		MarkIfUnlocked("equip", mInventory);
 	}
 	private void MarkIfUnlocked(string pKey, GameObject pGUI)
@@ -49,7 +48,7 @@ public class Menu_PrimaryBar : PageAnimator
 			GameObject newMark = mNewMark;
 			// The first click removes the mark and clears the handler, so the mark shows until
 			// clicked once.
-			pGUI.GetComponentInChildren<tkButton>().onClick = delegate(tkButton obj) {
+			pGUI.GetComponentInChildren<tkButton>().onClick += delegate(tkButton obj) {
 				obj.onClick = null;
 				Destroy(newMark);
 			};	

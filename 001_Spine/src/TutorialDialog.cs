@@ -62,10 +62,9 @@ public class TutorialDialog : BaseTutorial
 	protected override void OnStepSuccess (int pIndex)
 	{
 		base.OnStepSuccess (pIndex);
-		if (mMsg != null)
+		// Show sets a single text, so a step past the texts keeps the message shown.
+		if (mMsg != null && pIndex < mTexts.Length)
 		{
-			// mTexts needs at least as many entries as steps: Show sets a single text, so a second
-			// step would index past the end.
 			mMsg.text = mTexts[pIndex];
 			mMsg.Commit();
 		}
