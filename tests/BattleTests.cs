@@ -33,6 +33,64 @@ public class BattleTests
 		Assert.True(BattleScene.panner.mMin < BattleScene.panner.mMax);
 	}
 
+	// Deploy buttons that need a tower: Radish waits for an Aquarium, built on the ground at pX.
+	static void RadishNeedsAquarium(PlayerData p)
+	{
+		// Radish is the first of the veges.
+		GameDatabase.active.charactersSets[0].characters[0].towerSpawner = "Aquarium";
+	}
+
+	static void BuildAquarium(float pX)
+	{
+		Vector3 at = BattleScene.mainCamera.WorldToScreenPoint(new Vector3(pX, 1.2f, 0));
+		TowerSpawner.BeginSpawn(GameDatabase.active.GetTowerData("Aquarium", false), null);
+		foreach (TouchPhase phase in new[] { TouchPhase.Began, TouchPhase.Moved, TouchPhase.Ended })
+		{
+			EngineLoop.Touch(new Vector2(at.x, at.y), phase);
+			EngineLoop.Step(1);
+		}
+		EngineLoop.RunSeconds(5.5f);
+	}
+
+	[Fact]
+	public void A_deploy_button_takes_its_tower_built_while_short_of_cash_and_one_rebuilt_after_removal()
+	{
+		try
+		{
+			BattleScene.Open(2, RadishNeedsAquarium, pBuilding: true);
+			Button_DeployCharacter button = BattleScene.deployButtons[0];
+			Assert.True(EngineLoop.RunUntil(() => button.state == Button_DeployCharacter.eState.NoTowerSpawner, 5f));
+			// Cash spent, then a swipe to the other slot and back: the button waits for cash first.
+			BattleScene.player.wallet.cash = 0;
+			EngineLoop.Drag(new Vector2(640, 500), new Vector2(640, 300), 3);
+			EngineLoop.Step(6);
+			EngineLoop.Drag(new Vector2(640, 300), new Vector2(640, 500), 3);
+			EngineLoop.Step(6);
+			Assert.Equal(Button_DeployCharacter.eState.NotEnoughCash, button.state);
+
+			BuildAquarium(-2f);
+			Assert.Equal(Button_DeployCharacter.eState.Idle, button.state);
+			TowerManager.playerTowers.Find(t => t.transform.position.x == -2f).spawning.Unspawn();
+			Assert.Equal(Button_DeployCharacter.eState.NoTowerSpawner, button.state);
+			BuildAquarium(0.5f);
+			Assert.Equal(Button_DeployCharacter.eState.Idle, button.state);
+		}
+		finally
+		{
+			Constant.isBuildingGame = false;
+		}
+	}
+
+	[Fact]
+	public void A_destroyed_deploy_button_leaves_the_tower_spawn_event()
+	{
+		BattleScene.Open(5, RadishNeedsAquarium);
+		Assert.NotNull(TowerSpawner.onSpawnTower);
+		UnityEngine.Object.Destroy(BattleScene.deployButtons[0].gameObject);
+		EngineLoop.Step();
+		Assert.Null(TowerSpawner.onSpawnTower);
+	}
+
 	[Theory]
 	[InlineData(6f, -5f)]
 	[InlineData(4f, -3f)]

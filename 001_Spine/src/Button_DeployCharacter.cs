@@ -33,8 +33,8 @@ public class Button_DeployCharacter : tkButton
     private int mDeployValue;
     private bool mHasTowerSpawner;
 
-    private static Texture mShadowTex;
-    private static Texture mDisablerTex;
+    private Texture mShadowTex;
+    private Texture mDisablerTex;
     private Material mDisableMat;
     private Material mEnableMat;
     private Renderer mAvatarRenderer;
@@ -206,8 +206,8 @@ public class Button_DeployCharacter : tkButton
 
     private void OnTowerSpawned(Tower pTower)
     {
-        // Only buttons still waiting for their tower react to a new spawn.
-        if (this.mState == eState.NoTowerSpawner)
+        // Only buttons still waiting for their tower react to a new spawn, whatever else blocks them.
+        if (mHasTowerSpawner == false)
         {
             if (mHandler.data.towerSpawner == ((TowerData)pTower.data).id)
             {
@@ -226,11 +226,13 @@ public class Button_DeployCharacter : tkButton
             mHasTowerSpawner = true;
             state = eState.Idle;
 
-            // Removing that tower blocks deploying again.
+            // Removing that tower blocks deploying again, until another one of its type is built.
             pLevel.owner.spawning.onUnspawn += (Spawning spawning, Vector3 location) =>
             {
                 mHasTowerSpawner = false;
                 state = eState.NoTowerSpawner;
+                TowerSpawner.onSpawnTower -= OnTowerSpawned;
+                TowerSpawner.onSpawnTower += OnTowerSpawned;
             };
         }
     }
@@ -256,7 +258,7 @@ public class Button_DeployCharacter : tkButton
     override protected void OnDestroy()
     {
         base.OnDestroy();
-        // Static textures are cleared so the next button reloads them.
+        // The button's own textures are let go with it; the other buttons keep theirs.
         if (mDisablerTex != null)
         {
             mDisablerTex = null;
@@ -266,6 +268,12 @@ public class Button_DeployCharacter : tkButton
         if (mWallet != null)
         {
             mWallet.onChangedCash -= OnChangeCash;
+        }
+
+        // The spawn event is static; reading it makes a spawner, so it is left only while one lives.
+        if (FindObjectOfType(typeof(TowerSpawner)) != null)
+        {
+            TowerSpawner.onSpawnTower -= OnTowerSpawned;
         }
     }
 

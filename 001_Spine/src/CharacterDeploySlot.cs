@@ -136,21 +136,23 @@ public class CharacterDeploySlot : MonoBehaviour {
 			if(Mathf.Abs(dist) > mMinDistance && (Mathf.Abs(mCursor.x - mInitX) < mMaxXSwipe))
 			{
 				// Dragging down moves to the next slot, dragging up to the previous one.
+				eSlotType next;
 				if(dist < 0)
 				{
-					slot = slot + 1;
+					next = slot + 1;
 				}
 				else
 				{
-					slot = slot - 1;
+					next = slot - 1;
 				}
-				int slotIndex = (int)slot;
+				int slotIndex = (int)next;
 				// With two slots the step wraps around, e.g. Secondary + 1 = Count becomes Primary
-				// and Primary - 1 = -1 becomes Secondary.
+				// and Primary - 1 = -1 becomes Secondary; only the wrapped slot is set.
 				if(slotIndex >= (int)eSlotType.Count)
-					slot = CharacterDeploySlot.eSlotType.Primary;
+					next = CharacterDeploySlot.eSlotType.Primary;
 				else if(slotIndex < 0)
-					slot = CharacterDeploySlot.eSlotType.Secondary;
+					next = CharacterDeploySlot.eSlotType.Secondary;
+				slot = next;
 
 				SoundManager.PlaySFX("vending_machine", 0f);
 			}
