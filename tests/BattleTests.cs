@@ -511,4 +511,51 @@ public class BattleTests
 		Assert.Equal(1f, Time.timeScale);
 	}
 	#endregion
+
+	[Fact]
+	public void A_search_without_a_comparer_finds_every_opponent_unit_and_tower()
+	{
+		BattleScene.Open(5);
+		Assert.True(EngineLoop.RunUntil(() => BattleScene.AIUnits().Count > 0, 2f));
+		Destructable rabbit = BattleScene.AIUnits()[0];
+
+		Assert.Same(rabbit, BattleScene.player.SearchVulnerable(false)[0]);
+		Assert.Equal(new Destructable[] { rabbit, BattleScene.ai.towerMain }, BattleScene.player.SearchVulnerable(true));
+	}
+
+	[Fact]
+	public void A_multiple_attacker_stops_attacking_when_all_its_targets_are_gone()
+	{
+		BattleScene.Open(5, delegate(PlayerData p)
+		{
+			p.characterInventory = new[] { new CharacterItemData("Mushroom", 0) { deployButtonID = 1 } };
+		});
+		Destructable mushroom = BattleScene.Deploy(0);
+		Assert.True(EngineLoop.RunUntil(() => mushroom.attacking.attackList.Count > 0, 20f));
+		// Its search stays off, so the swing runs to its end and the hit kills every target.
+		mushroom.thinking.enabled = false;
+		foreach (Destructable target in mushroom.attacking.attackList)
+			target.hitpoints = 1;
+
+		Assert.True(EngineLoop.RunUntil(() => mushroom.attacking.attackList.Count == 0, 3f));
+		Assert.False(mushroom.attacking.enabled);
+	}
+
+	[Fact]
+	public void Spawns_still_waiting_at_game_over_no_longer_count_after_a_continue()
+	{
+		// Stage 5's AI keeps 2 rabbits: the first comes at 1 s, the second waits 5 to 7 s.
+		BattleScene.Open(5);
+		Assert.True(EngineLoop.RunUntil(() => BattleScene.AIUnits().Count > 0, 2f));
+		BattleScene.AIUnits()[0].OnAttacked(null, 1000);
+		BattleScene.player.towerMain.OnAttacked(null, 2000);
+		EngineLoop.RunSeconds(13);
+		World.Tap(BattleScene.uiCamera, LevelEnderLose.mInstance.transform.Find("Retry").position);
+		Assert.True(EngineLoop.RunUntil(() => BattleScene.AIUnits().Count == 2, 8f));
+		EngineLoop.RunSeconds(6.5f);
+		BattleScene.AIUnits()[0].OnAttacked(null, 1000);
+		EngineLoop.RunSeconds(1.5f);
+
+		Assert.Equal(2, BattleScene.AIUnits().Count);
+	}
 }

@@ -36,6 +36,7 @@ public class AIPlayer : PlayerIngame {
 	private eAIState mAIState = eAIState.Nothing;
 	private Dictionary<string, int> mSpawnCounter = new Dictionary<string, int>(6);
 	private Dictionary<string, sPlayerSpawnData> mTotalSpawned = new Dictionary<string, sPlayerSpawnData>(6);
+	private List<string> mQueued = new List<string>(6);
 	public eAIState aiState
 	{
 		get { return mAIState;}
@@ -218,6 +219,16 @@ public class AIPlayer : PlayerIngame {
         base.OnGameover();
         enabled = false;
         StopAllCoroutines();
+        // The stopped spawns were counted before their wait; they never spawn or unspawn now.
+        foreach(string id in mQueued) {
+            ReduceToSpawn(id);
+            if(mTotalSpawned.ContainsKey(id)) {
+                sPlayerSpawnData k = mTotalSpawned[id];
+                k.totalSpawned--;
+                mTotalSpawned[id] = k;
+            }
+        }
+        mQueued.Clear();
     }
     public override void  Continue()
     {
@@ -233,7 +244,9 @@ public class AIPlayer : PlayerIngame {
         {
 			// Counted before the wait, so queued units also count against minSpawn.
 			AddToSpawnCount(pCharacterId);
+			mQueued.Add(pCharacterId);
 			yield return new WaitForSeconds(pTime);
+			mQueued.Remove(pCharacterId);
 			CharacterHandler ch = GetHandler(pCharacterId);
 			ch.hasPointCounter = true;
 			mTmpObj =  ch.DeployCharacter();

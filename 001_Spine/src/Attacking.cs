@@ -84,7 +84,8 @@ public class Attacking : DestructableComponent {
 	}
 	
 	public void Stop() {
-		if(mTarget != null) {
+		// Multi-target attacks never set mTarget.
+		if(mTarget != null || mMultipleAttacking) {
 			if(mAnimator != null) {
 				mAnimator.AnimationCompleted -= OnDoneAnimation;
 			}

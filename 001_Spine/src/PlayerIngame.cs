@@ -132,7 +132,7 @@ public class PlayerIngame:MonoBehaviour {
 
 		TowerData towerData=GameDatabase.active.GetTowerData(towerType,isOpponent);
 		mTower=Tower.SetupTower(this,towerPosition,towerData).GetComponent<Tower>();
-		if(TowerDefenseGameplay.stageData.opponentTower>0) {
+		if(isOpponent&&TowerDefenseGameplay.stageData.opponentTower>0) {
 			mTower.hitpoints=TowerDefenseGameplay.stageData.opponentTower;
 		}
 		mTower.Initialize(this,towerData);
@@ -190,7 +190,7 @@ public class PlayerIngame:MonoBehaviour {
     /// <summary>
     /// Returns the first match as a shared one-element array that is overwritten by the next call,
     /// or null when nothing matches. With multiple targets it returns a fresh array, empty if
-    /// nothing matches. Characters are checked before towers.
+    /// nothing matches. Characters are checked before towers; without a comparer every one matches.
     /// </summary>
     public Destructable[] SearchVulnerable(bool pMultipleTargets,SearchVulnerableDelegate pComparer=null) {
 		// The opponent's handler values and towers are cached on the first call, so opponent must
@@ -204,7 +204,7 @@ public class PlayerIngame:MonoBehaviour {
 			foreach(CharacterHandler handler in mHandlers) {
 				try {
 					foreach(Destructable d in handler.activeCharacters) {
-						if(pComparer(d)) {
+						if(pComparer==null||pComparer(d)) {
 							mTmpDes[0]=d;
 							return mTmpDes;
 						}
@@ -214,7 +214,7 @@ public class PlayerIngame:MonoBehaviour {
 			}
 			
 			foreach(Tower tower in mOpponentTowers) {
-				if(pComparer(tower)) {
+				if(pComparer==null||pComparer(tower)) {
 					mTmpDes[0]=tower;
 					return mTmpDes;
 				}
@@ -228,7 +228,7 @@ public class PlayerIngame:MonoBehaviour {
         foreach(CharacterHandler handler in mHandlers) {
 			try {
 				foreach(Destructable d in handler.activeCharacters) {
-					if(pComparer(d))
+					if(pComparer==null||pComparer(d))
 						mEnemyList.Add(d);
 				}
 			}
@@ -236,7 +236,7 @@ public class PlayerIngame:MonoBehaviour {
         }
 
 		foreach(Tower tower in mOpponentTowers) {
-			if(pComparer(tower))
+			if(pComparer==null||pComparer(tower))
 				mEnemyList.Add(tower);
 		}
 
