@@ -31,6 +31,26 @@ public class BootTests
 		Assert.True(EngineLoop.RunUntil(() => statuses.Count > 0, 5f));
 		Assert.Equal(new[] { GameDatabase.eUpdateStatus.Failed }, statuses.ToArray());
 	}
+
+	[Fact]
+	public void A_first_start_updates_the_database_from_the_cloud()
+	{
+		using (LocalCloud cloud = new LocalCloud())
+		{
+			EngineLoop.hostMap["www.google.com"] = "127.0.0.1:" + cloud.server.port;
+			bool saved = false;
+			GameDatabase.active.gameTips[0] = "From the cloud";
+			GameDatabase.active.SaveToServer(s => saved = true);
+			Assert.True(EngineLoop.RunUntil(() => saved, 5f));
+			World.SetStatic(typeof(GameDatabase), "mActive", null);
+
+			List<GameDatabase.eUpdateStatus> statuses = new List<GameDatabase.eUpdateStatus>();
+			GameDatabase.UpdateIfAvailable(statuses.Add);
+			Assert.True(EngineLoop.RunUntil(() => statuses.Count > 1, 5f));
+			Assert.Equal(new[] { GameDatabase.eUpdateStatus.Started, GameDatabase.eUpdateStatus.Success }, statuses.ToArray());
+			Assert.Equal("From the cloud", GameDatabase.active.gameTips[0]);
+		}
+	}
 }
 
 public class SceneChangeTests

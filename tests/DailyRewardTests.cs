@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -73,5 +74,13 @@ public class DailyRewardTests
 		Assert.Equal(cash + 10 + 30 + 10, player.cash);
 		Assert.Equal(days, player.totalLogin);
 		Assert.Equal(DateTime.Today.ToShortDateString(), player.lastLoginDate);
+	}
+
+	[Fact]
+	public void A_stamp_of_several_items_gives_each_of_them()
+	{
+		World.Fresh();
+		StampData stamp = GameDatabase.active.dailyStamps[2];
+		Assert.Equal(stamp.itemIDs.OrderBy(i => i), Enumerable.Range(0, 50).Select(i => stamp.GetRandomItem().id).Distinct().OrderBy(i => i));
 	}
 }

@@ -147,6 +147,30 @@ public class FusionTests
 	}
 
 	[Fact]
+	public void A_slot_shows_no_light_or_badge_once_the_item_has_left_it()
+	{
+		Camera cam = Scene(false, new CharacterItemData("Radish", 0), new CharacterItemData("Carrot", 0));
+		MaterialSlot[] slots = Loaded(cam, "Radish").mMaterialHolder.mMaterials;
+		EngineLoop.Touch(cam.WorldToScreenPoint(Item("Carrot").transform.position), TouchPhase.Began);
+		EngineLoop.Step(20);
+		EngineLoop.Touch(cam.WorldToScreenPoint(Above(cam, slots[0])), TouchPhase.Moved);
+		EngineLoop.Step(12);
+		Assert.True(slots[0].highLight);
+		EngineLoop.Touch(cam.WorldToScreenPoint(new Vector3(1, 0, 0)), TouchPhase.Moved);
+		EngineLoop.Step(12);
+		EngineLoop.Touch(cam.WorldToScreenPoint(new Vector3(1, 0, 0)), TouchPhase.Ended);
+		EngineLoop.Step(20);
+		Assert.False(slots[0].highLight);
+		Assert.Null(slots[0].item);
+
+		Drag(cam, Item("Carrot").transform.position, Above(cam, slots[0]));
+		Assert.NotNull(slots[0].GetComponentInChildren<tk2dTextMesh>());
+		slots[0].Clear();
+		EngineLoop.Step();
+		Assert.Null(slots[0].GetComponentInChildren<tk2dTextMesh>());
+	}
+
+	[Fact]
 	public void The_tutorial_gives_a_radish_leads_through_base_and_slots_once()
 	{
 		Camera cam = Scene(true, new CharacterItemData("Carrot", 0));

@@ -88,6 +88,26 @@ public class LottoTests : System.IDisposable
 	}
 
 	[Fact]
+	public void A_page_destroyed_during_a_draw_lets_the_next_page_draw()
+	{
+		Camera cam = Scene();
+		PlayerData.defaultData.experience = 2500;
+		Hud();
+		LottoPage.Show();
+		TapNamed(cam, "Summon5");
+		EngineLoop.RunSeconds(0.5f);
+		Object.Destroy(Object.FindObjectOfType<LottoPage>().gameObject);
+		EngineLoop.Step();
+		LottoButton.Skip();
+		Assert.False(LottoButton.isProcessing);
+
+		LottoPage.Show();
+		TapNamed(cam, "Summon1");
+		Assert.True(LottoButton.isProcessing);
+		Assert.Equal(0, PlayerData.defaultData.experience);
+	}
+
+	[Fact]
 	public void A_premium_draw_comes_from_the_stages_premium_table()
 	{
 		Camera cam = Scene();

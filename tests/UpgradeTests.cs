@@ -98,6 +98,20 @@ public class UpgradeTests
 	}
 
 	[Fact]
+	public void A_press_right_after_scrolling_upgrades_the_newly_focused_column()
+	{
+		World.Fresh();
+		Build();
+		Vector3 from = mCam.WorldToScreenPoint(new Vector3(0.5f, 2, 0));
+		EngineLoop.Drag(from, mCam.WorldToScreenPoint(new Vector3(-0.5f, 2, 0)), 10);
+		EngineLoop.Step(12);
+		World.Tap(mCam, mBuy.transform.position);
+		EngineLoop.RunSeconds(1);
+		Assert.Equal(0, PlayerData.defaultData.attackDmgLevel);
+		Assert.Equal(1, PlayerData.defaultData.attackSpeedLevel);
+	}
+
+	[Fact]
 	public void An_upgrade_is_refused_without_enough_XP()
 	{
 		World.Fresh();

@@ -178,8 +178,12 @@ public class CharacterInventoryView : ScrollViewItemDraggable
 			}
 			else
 			{
-				// Leaving the holder clears the target so release falls back to
-				// OnReleased_Nothing.
+				// Leaving the holder puts out the lit slot and clears the target so release falls
+				// back to OnReleased_Nothing.
+				if(mLastActiveSlot!=null)
+				{
+					mLastActiveSlot.highLight = false;
+				}
 				mLastActiveSlot = null;
 			}
 		}

@@ -252,8 +252,8 @@ public class GameDatabase
     public static void UpdateIfAvailable(Action<eUpdateStatus> pResult)
     {
         // The last update time is stored as a DateTimeOffset string. When none is stored yet,
-        // "now" is parsed, so the elapsed time is about zero and the first call reports Failed.
-        var lLSTD = DateTimeOffset.Parse(PlayerPrefs.GetString("lstupdate", DateTimeOffset.Now.ToString()));
+        // the earliest time is parsed, so the first call goes on to update.
+        var lLSTD = DateTimeOffset.Parse(PlayerPrefs.GetString("lstupdate", DateTimeOffset.MinValue.ToString()));
         // Updates are throttled to one attempt per 12 hours after the last successful update.
         // Failed attempts do not store a time, so they can be retried on the next call.
         if ((DateTimeOffset.Now - lLSTD).TotalHours > 12)

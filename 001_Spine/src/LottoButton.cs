@@ -64,6 +64,8 @@ public class LottoButton : tkButton {
 	protected override void OnDestroy ()
 	{
 		base.OnDestroy ();
+		// A draw cut short by leaving the page must not keep refusing the next page's draws.
+		mIsProcessing = false;
 		mInstance = null;
 		mSkip = null;
 		mPot = null;

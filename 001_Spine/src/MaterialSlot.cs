@@ -116,6 +116,9 @@ public class MaterialSlot : MonoBehaviour {
             mItem = null;
         }
         mSprite.SetSprite("slot_pack");
+        if(mVisuals != null){
+            Destroy(mVisuals.gameObject);
+        }
         highLight = false;
     }
 }

@@ -12,7 +12,7 @@ public struct StampData
 
     public ItemData GetRandomItem()
     {
-        // Returns the item for the first listed ID.
-        return GameDatabase.active.GetItem(itemIDs[0]);
+        // Returns the item for one of the listed IDs, each as likely.
+        return GameDatabase.active.GetItem(itemIDs[Random.Range(0, itemIDs.Length)]);
     }
 }

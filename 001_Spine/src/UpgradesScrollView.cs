@@ -103,7 +103,10 @@ public class UpgradesScrollView : ScrollSnap {
 	private Button_Upgrade mTmpUpgrade;
 	
 	public void OnPressUpgrade() {
-		// Assumes the focused column's slot is already filled by a snap or by initial setup.
+		// The focused column's slot is filled here when its delayed snap has not come yet.
+		if(mUpgrades[focusColumn] == null) {
+			mUpgrades[focusColumn] = ((Component) itemsObjec[focusColumn]).GetComponent<Button_Upgrade>();
+		}
 		mTmpUpgrade = mUpgrades[focusColumn];
 		
 		if(mTmpUpgrade.IsUpgradable()) {
