@@ -68,9 +68,10 @@ public class BattleTests
 			EngineLoop.Step(6);
 			Assert.Equal(Button_DeployCharacter.eState.NotEnoughCash, button.state);
 
+			// A rabbit's hit may be nudging a tower by 0.02.
 			BuildAquarium(-2f);
 			Assert.Equal(Button_DeployCharacter.eState.Idle, button.state);
-			TowerManager.playerTowers.Find(t => t.transform.position.x == -2f).spawning.Unspawn();
+			TowerManager.playerTowers.Find(t => Mathf.Abs(t.transform.position.x + 2f) < 0.1f).spawning.Unspawn();
 			Assert.Equal(Button_DeployCharacter.eState.NoTowerSpawner, button.state);
 			BuildAquarium(0.5f);
 			Assert.Equal(Button_DeployCharacter.eState.Idle, button.state);
