@@ -125,7 +125,7 @@ public class LottoTests : System.IDisposable
 	}
 
 	[Fact]
-	public void Gatcha_draws_are_weighted_by_percentage_with_levels_from_min_to_below_max()
+	public void Gatcha_draws_are_weighted_by_percentage_with_levels_from_min_to_max()
 	{
 		World.Fresh();
 		Random.seed = 7;

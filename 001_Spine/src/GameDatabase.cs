@@ -416,11 +416,10 @@ public struct GatchaUnitData
     
     public CharacterItemData Randomize()
     {
-        // Unity's integer Random.Range excludes the upper bound, so the level is drawn from
-        // minLevel to maxLevel-1. With equal bounds, Range returns minLevel. When maxLevel is
-        // below minLevel, maxLevel is used as-is.
+        // Unity's integer Random.Range excludes the upper bound, so one is added to draw the level
+        // from minLevel to maxLevel. When maxLevel is below minLevel, maxLevel is used as-is.
         if (maxLevel - minLevel >= 0)
-            return new CharacterItemData(characterID, UnityEngine.Random.Range(minLevel, maxLevel));
+            return new CharacterItemData(characterID, UnityEngine.Random.Range(minLevel, maxLevel + 1));
         return new CharacterItemData(characterID, maxLevel);
     }
 }
