@@ -68,9 +68,9 @@ public class BattleTests
 			EngineLoop.Step(6);
 			Assert.Equal(Button_DeployCharacter.eState.NotEnoughCash, button.state);
 
-			// A rabbit's hit may be nudging a tower by 0.02.
 			BuildAquarium(-2f);
 			Assert.Equal(Button_DeployCharacter.eState.Idle, button.state);
+			// A rabbit's hit may be nudging the tower by 0.02.
 			TowerManager.playerTowers.Find(t => Mathf.Abs(t.transform.position.x + 2f) < 0.1f).spawning.Unspawn();
 			Assert.Equal(Button_DeployCharacter.eState.NoTowerSpawner, button.state);
 			BuildAquarium(0.5f);
