@@ -24,16 +24,9 @@ public class FloatArrayViewer1 : DefaultViewer {
             int newValue = IntField(20, "Elements", l, h, readonlyValue);
             if (newValue != l)
             {
-                // Shrinking keeps the leading values. Growing keeps them too and pads with zeros.
+                // Shrinking or growing keeps the leading values; growing pads with zeros.
                 // No UpdateValue call is made here; only element edits push to the live object.
-                if (l > newValue)
-                {
-                    Array.Resize<float>(ref target.arrayValue.floatValues, newValue);
-                }
-                else
-                {
-                    Array.Resize<float>(ref target.arrayValue.floatValues, newValue);
-                }
+                Array.Resize<float>(ref target.arrayValue.floatValues, newValue);
                 l = newValue;
             }
             for (int i = 0; i < l; i++)

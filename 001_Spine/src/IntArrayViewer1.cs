@@ -23,16 +23,9 @@ public class IntArrayViewer1 : DefaultViewer {
             int newValue = IntField(20, "Elements", l, h, readonlyValue);
             if (newValue != l)
             {
-                // Shrinking keeps the leading values. Growing keeps them too and pads with zeros.
+                // Shrinking or growing keeps the leading values; growing pads with zeros.
                 // Only element edits call UpdateValue.
-                if (l > newValue)
-                {
-                    Array.Resize<int>(ref target.arrayValue.intValues, newValue);
-                }
-                else
-                {
-                    Array.Resize<int>(ref target.arrayValue.intValues, newValue);
-                }
+                Array.Resize<int>(ref target.arrayValue.intValues, newValue);
                 l = newValue;
             }
             for (int i = 0; i < l; i++)
