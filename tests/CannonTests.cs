@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -60,5 +61,20 @@ public class CannonTests
 		EngineLoop.RunSeconds(0.5f);
 		Assert.NotEqual(sprite, BattleScene.cannonButton.spriteHandler.spriteName);
 		Cannon.onReady = null;
+	}
+
+	[Fact]
+	public void After_a_retry_the_new_cannon_no_longer_moves_the_old_button_bar()
+	{
+		BattleScene.Open(5, null, true, true);
+		tk2dUIProgressBar oldBar = BattleScene.cannonButton.mProgressBar;
+		TowerDefenseGameplay.Retry();
+		Assert.True(EngineLoop.RunUntil(() => EngineLoop.loadedLevels.Count(l => l == "TowerDefenseGameplay_HDPI") == 2, 3f));
+		float shown = oldBar.Value;
+
+		// the new scene's cannon, made as its button makes it
+		Assert.False(Cannon.isReady);
+		EngineLoop.RunSeconds(1f);
+		Assert.Equal(shown, oldBar.Value);
 	}
 }
