@@ -48,7 +48,7 @@ public class Attacking : DestructableComponent {
 		base.Initialize(pOwner, pData);
 		
 		if(mMoving == null) {
-			mMoving = (Moving)GetComponent<Moving>();
+			mMoving = GetComponent<Moving>();
 		}
 		
 		CharacterData data = (CharacterData)pData;

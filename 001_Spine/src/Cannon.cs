@@ -71,11 +71,10 @@ public class Cannon : MonoBehaviour
 		{
 			this.mMaxDistance = towerDistance;
 		}
-		Transform transform = this.mPointer.transform;
-		Vector3 mInitPos = this.mInitPos;
-		mInitPos.x -= this.mMaxDistance;
+		Vector3 pointerPos = this.mInitPos;
+		pointerPos.x -= this.mMaxDistance;
 		// The pointer marks the far end of the sweep, mMaxDistance to the left of the start.
-		transform.position = mInitPos;
+		this.mPointer.transform.position = pointerPos;
 		this.mElapsed = Time.time;
 	}
 

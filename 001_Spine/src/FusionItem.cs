@@ -160,7 +160,7 @@ public class FusionItem : tkButton
 	{
 		if(mView == eViewType.Small)
 		{
-			mCharacterTrans.transform.position = mTransform.position;
+			mCharacterTrans.position = mTransform.position;
 		}
 		
 		if(mIsMoving)

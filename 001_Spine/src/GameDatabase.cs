@@ -94,8 +94,7 @@ public class GameDatabase
 
     public ItemData GetItem(string pItemID)
     {
-        var lData = items;
-        foreach (var i in lData)
+        foreach (var i in items)
             if (i.id == pItemID)
                 return i;
         // Like the other lookups, a miss yields a new ItemData instead of null.

@@ -64,7 +64,7 @@ public class LevelingController : MonoBehaviour
     {
         if (mController == null)
         {
-            GameObject controller = (GameObject)GameObject.Instantiate(Resources.Load("Utilities/Prefabs/LevelingController", typeof(GameObject))) as GameObject;
+            GameObject controller = (GameObject)GameObject.Instantiate(Resources.Load("Utilities/Prefabs/LevelingController", typeof(GameObject)));
             mController = controller.GetComponent<LevelingController>();
         }
 

@@ -87,7 +87,7 @@ public class PreviewBar : MonoBehaviour {
 				}
 				else {
 					// Created lazily by cloning the "img" child and reused after that.
-					m2ndLayer = ((GameObject) (Instantiate(transform.FindChild("img").gameObject) as GameObject)).GetComponent<tk2dBaseSprite>();
+					m2ndLayer = (Instantiate(transform.FindChild("img").gameObject) as GameObject).GetComponent<tk2dBaseSprite>();
 					m2ndLayer.transform.parent = transform;
 					m2ndLayer.transform.localPosition = new Vector3(-0.5f,0.07f,0.001f);
 				}

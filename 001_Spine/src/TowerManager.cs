@@ -86,7 +86,7 @@ public class TowerManager : MonoBehaviour
         if (Constant.isBuildingGame == false)
             return;
 
-        ((GameObject)tk2dUIManager.Instance.gameObject).AddComponent<TowerManager>();
+        tk2dUIManager.Instance.gameObject.AddComponent<TowerManager>();
 
         Camera cam = GameObject.Find("MainCamera").camera;
         Vector3 pos = Vector3.zero;

@@ -65,7 +65,7 @@ public class TowerSpawner : MonoBehaviour
         {
             if (mSpawner == null)
             {
-                mSpawner = ((GameObject)tk2dUIManager.Instance.gameObject).AddComponent<TowerSpawner>();
+                mSpawner = tk2dUIManager.Instance.gameObject.AddComponent<TowerSpawner>();
             }
             return mOnSpawner;
         }
@@ -262,7 +262,7 @@ public class TowerSpawner : MonoBehaviour
     {
         if (mSpawner == null)
         {
-            mSpawner = ((GameObject)tk2dUIManager.Instance.gameObject).AddComponent<TowerSpawner>();
+            mSpawner = tk2dUIManager.Instance.gameObject.AddComponent<TowerSpawner>();
         }
 
         mSpawner.mEvent = pEvent;
