@@ -145,7 +145,7 @@ public class Button_DeployCharacter : tkButton
             mCharacterID = characterType;
             mHandler = PlayerIngame.playerControl.GetHandler(pItem);
             // Three or more stars marks the character as evolved.
-            mHandler.isEvolve = pItem.GetStars() >= 3;
+            mHandler.isEvolve = pItem.IsEvolved();
             mGenerationRate = mHandler.generationRate;
             mDeployValue = mHandler.deployValue;
 

@@ -19,7 +19,7 @@ public class ControlledPlayer : PlayerIngame
 		if(Constant.isBuildingGame)
 		{
 			Vector3 l = Tower.referencePosition;
-			l.x += 1.3f;
+			l.x += Constant.resourceBuildingDistance;
 			l.y -= 0.2f; 
 			TowerData td  = GameDatabase.active.GetTowerData(Constant.resourceBuildingType);
 			

@@ -120,10 +120,10 @@ public class EquipPage : Page
 							// Set only after the final dialog, so leaving mid-tutorial replays it
 							// next time.
 							PlayerPrefs.SetInt("equip_tut",1);
-						},"TutorialDialogOk",true,0f,0.3f);
+						},"TutorialDialogOk",true,0f,Constant.tutorialDelay);
 					}
-				},0.3f);
-			},"TutorialDialogOk",true,0f,0.3f);             
+				},Constant.tutorialDelay);
+			},"TutorialDialogOk",true,0f,Constant.tutorialDelay);             
 		}
 	}
 }

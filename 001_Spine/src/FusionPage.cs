@@ -111,10 +111,10 @@ public class FusionPage : Page {
 								dialog.transform.position -= new Vector3(0,0.6f,0);
 								dialog.AddSpotlight(new Vector3(0.59f,-0.112f,0), new Vector3(-0.35f,0,0));
 								PlayerPrefs.SetInt("fusion_tuto", 1);
-							}, 0.3f);
-					}, 0.3f);
+							}, Constant.tutorialDelay);
+					}, Constant.tutorialDelay);
 				dialog.alignment = TutorialDialog.eAvatarAlign.Right;
-			},"TutorialDialogOk", true, 0f, 0.3f);
+			},"TutorialDialogOk", true, 0f, Constant.tutorialDelay);
 		}
 	}
 	

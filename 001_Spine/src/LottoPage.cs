@@ -62,7 +62,7 @@ public class LottoPage : GUIPage {
 			TutorialDialog _dialog = TutorialDialog.Show(mSummon1Button, "Summon your Vege warrior now by pressing \"Summon 1x\"!", "Vege Lotto", delegate(eStatus pStatus) {
 				PlayerPrefs.SetInt("lottotutorial", 1);
 				ToggleButtons(true);
-			},"TutorialDialog", true, 0f, 0.3f);
+			},"TutorialDialog", true, 0f, Constant.tutorialDelay);
 			_dialog.transform.position += new Vector3(0,0.3f,0);
 			FocusEffect effect = _dialog.AddSpotlight(new Vector3(-0.8f, -0.38f,0));
 			effect.transform.position += new Vector3(0f,0.2f,0);

@@ -148,7 +148,7 @@ public class WalletController:MonoBehaviour {
         mWalletLevels=GameDatabase.active.walletCapacityUpgrade;
         // The highest reachable level is 3 plus the player's wallet capacity upgrades;
         // walletCapacityUpgrade needs at least mMaxLevel+1 entries.
-        mMaxLevel=3+pData.walletCapacity;
+        mMaxLevel=Constant.initialWalletLevel+pData.walletCapacity;
 
         level=0;
         // Starts full. It has to run after level=0, because capacity is 0 until then.
