@@ -23,7 +23,7 @@ public class Button_DeployCharacter : tkButton
     #endregion
     #region Members
     public tk2dUIProgressBar mProgressBar;
-    private Material mButtonSprite;
+    private Material mBGMaterial;
     private WalletController mWallet;
     private CharacterHandler mHandler;
     public tk2dTextMesh mMesh;
@@ -123,7 +123,7 @@ public class Button_DeployCharacter : tkButton
         mEnableMat = mAvatarRenderer.material;
 
         mBGRenderer = base.transform.FindChild("ButtonGraphic/BG").renderer;
-        mButtonSprite = mBGRenderer.material;
+        mBGMaterial = mBGRenderer.material;
         // Starts disabled until SetCharacter assigns a character.
         state = eState.NoPlayerID;
     }
@@ -197,8 +197,8 @@ public class Button_DeployCharacter : tkButton
     private void SetDesignEnable(bool pIsEnable)
     {
         this.mAvatarRenderer.material = pIsEnable ? mEnableMat : mDisableMat;
-        mButtonSprite.SetTexture("_MainTex", pIsEnable ? mShadowTex : mDisablerTex);
-        this.mBGRenderer.material = mButtonSprite;
+        mBGMaterial.SetTexture("_MainTex", pIsEnable ? mShadowTex : mDisablerTex);
+        this.mBGRenderer.material = mBGMaterial;
 
         mMesh.gameObject.SetActive(pIsEnable);
         mLevelMesh.gameObject.SetActive(pIsEnable);

@@ -111,7 +111,7 @@ public class Button_Upgrade : MonoBehaviour {
 		}
 	}
 	
-	GameObject obj = null;
+	GameObject m2ndLayerObject = null;
 	public string secondLayer {
 		get {
 			return m2ndLayer;
@@ -120,18 +120,18 @@ public class Button_Upgrade : MonoBehaviour {
 		set {
 			m2ndLayer = value;
 			
-			if(obj == null)
+			if(m2ndLayerObject == null)
 			{
-		    	obj = Instantiate(transform.FindChild("img").gameObject) as GameObject;
-				obj.name = "2ndLayer";
-				obj.transform.parent = transform;
-				obj.transform.localPosition = new Vector3(0.00108397f,0.03f,-0.015f);
+		    	m2ndLayerObject = Instantiate(transform.FindChild("img").gameObject) as GameObject;
+				m2ndLayerObject.name = "2ndLayer";
+				m2ndLayerObject.transform.parent = transform;
+				m2ndLayerObject.transform.localPosition = new Vector3(0.00108397f,0.03f,-0.015f);
 			}
 			
 			// Resets the background to yellow or green on every set.
 			ChangeAmbience();
 			
-			obj.GetComponent<tk2dSprite>().SetSprite(value);
+			m2ndLayerObject.GetComponent<tk2dSprite>().SetSprite(value);
 		}
 	}
 	

@@ -5,7 +5,7 @@ public class DebugScene : MonoBehaviour {
 	DefaultViewer  mViewer;
 	Vector2 mScroll;
 	string mStatus = string.Empty;
-	string mStatus2 = string.Empty;
+	string mUpdateStatus = string.Empty;
 
 	void OnEnable()
 	{
@@ -35,7 +35,7 @@ public class DebugScene : MonoBehaviour {
 		}
 		if(GUILayout.Button("SaveToServer", DefaultViewer.mSkin.button))
 		{
-			mStatus2 = string.Empty;
+			mUpdateStatus = string.Empty;
 			mStatus = "Saving";
 			// Inspector edits are written back into the database object before it is sent.
 			mViewer.target.objectValue.UpdateValues(eSerializeUpdateType.SerializeToReference);
@@ -53,11 +53,11 @@ public class DebugScene : MonoBehaviour {
 		if(GUILayout.Button("UpdateFromServer", DefaultViewer.mSkin.button))
 		{
 			mStatus = string.Empty;
-			mStatus2 = "Updating";
+			mUpdateStatus = "Updating";
 			GameDatabase.UpdateFromServer(delegate (ParsePlayerPrefs.eResultStatus arg1, GameDatabase arg2) {
 				if(arg1 == ParsePlayerPrefs.eResultStatus.Success)
 				{
-					mStatus2 = "Success";
+					mUpdateStatus = "Success";
 					// The current data is backed up before the downloaded copy replaces it, then
 					// the last scene reloads to use it.
 					GameDatabase.active.Backup();
@@ -67,10 +67,10 @@ public class DebugScene : MonoBehaviour {
 				}
 				else
 				{
-					mStatus2 = "Failed";
+					mUpdateStatus = "Failed";
 				}
 			});
-		} if(mStatus2.Length > 0) {GUILayout.Label(mStatus2);}
+		} if(mUpdateStatus.Length > 0) {GUILayout.Label(mUpdateStatus);}
 		if(GUILayout.Button("Reload", DefaultViewer.mSkin.button))
 		{
 			GameDatabase.active.Reload();

@@ -306,10 +306,10 @@ public class DefaultViewer : IUnityGUI, IValueViewer {
         MoveFirst,Previous,SetIndex,Next,MoveLast,Add,Delete,Nothing
     }
     /// <summary>
-    /// pLastIndex is the element count, not the last index. The returned index is clamped to
-    /// 0..pLastIndex-1, so a count of 0 yields -1.
+    /// pCount is the element count. The returned index is clamped to
+    /// 0..pCount-1, so a count of 0 yields -1.
     /// </summary>
-    public static NavigateResult Navigator(int pCurrentIndex, int pLastIndex)
+    public static NavigateResult Navigator(int pCurrentIndex, int pCount)
     {
         NavigateResult navigate = new NavigateResult();
         navigate.navigation = eNavigate.Nothing;
@@ -339,7 +339,7 @@ public class DefaultViewer : IUnityGUI, IValueViewer {
             }
 
             // Shows the element count, for example "/5" for five elements.
-            GUILayout.Label("/" + pLastIndex, mSkin.label);
+            GUILayout.Label("/" + pCount, mSkin.label);
             if (GUILayout.Button(">", mSkin.button, GUILayout.MinHeight(20)))
             {
                 navigate.navigation = eNavigate.Next;
@@ -349,7 +349,7 @@ public class DefaultViewer : IUnityGUI, IValueViewer {
             if (GUILayout.Button(">>", mSkin.button, GUILayout.MinHeight(20)))
             {
                 navigate.navigation = eNavigate.MoveLast;
-                pCurrentIndex = pLastIndex - 1;
+                pCurrentIndex = pCount - 1;
             }
             GUILayout.FlexibleSpace();
             if (GUILayout.Button("+", mSkin.button, GUILayout.MinHeight(20)))
@@ -369,9 +369,9 @@ public class DefaultViewer : IUnityGUI, IValueViewer {
         {
             pCurrentIndex = 0;
         }
-        else if (pCurrentIndex >= pLastIndex)
+        else if (pCurrentIndex >= pCount)
         {
-            pCurrentIndex = pLastIndex - 1;
+            pCurrentIndex = pCount - 1;
         }
         navigate.index = pCurrentIndex;
         return navigate;

@@ -3,8 +3,8 @@ using UnityEngine;
 public class DestructableComponent : MonoBehaviour
 {
     protected tk2dSpriteAnimator mAnimator;
-	protected float mClipFrame;
-	protected float mTargetClipFrame;
+	protected float mClipFps;
+	protected float mTargetClipFps;
 	protected tk2dSpriteAnimationClip mClip;
 
     private Destructable mOwner;
@@ -19,7 +19,7 @@ public class DestructableComponent : MonoBehaviour
             mAnimationSpeed = value;
             // Playback fps is the speed times the clip's own fps, e.g. 1.5 on a 12 fps clip gives
             // 18. Before OnInitAnimation the clip fps is still 0.
-            mTargetClipFrame = value * mClipFrame / 1;
+            mTargetClipFps = value * mClipFps;
 		}
 	}
 
@@ -47,7 +47,7 @@ public class DestructableComponent : MonoBehaviour
 		mAnimator = mOwner.animator;
 		// The clip must be named exactly like the component's class.
 		mClip = mAnimator.GetClipByName(mTypeName);
-		mClipFrame = mClip.fps;
+		mClipFps = mClip.fps;
 	}
 
 	public void PlayAnimator()
@@ -56,7 +56,7 @@ public class DestructableComponent : MonoBehaviour
 		{
 			OnInitAnimation();
 		}
-		mAnimator.Play(mClip, 0, mTargetClipFrame);
+		mAnimator.Play(mClip, 0, mTargetClipFps);
 	}
 
 	public void StopAnimator()

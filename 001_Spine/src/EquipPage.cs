@@ -14,7 +14,7 @@ public class EquipPage : Page
 	
 	//tutorial
 	private HolderTutorial tutorial;
-	private TutorialDialog step2;
+	private TutorialDialog tutorialStep;
 	private DailyTip mTip;
 	
 	private static EquipPage mCurrent;
@@ -63,9 +63,9 @@ public class EquipPage : Page
 		{
 			Destroy(tutorial.gameObject);
 		}
-		if(step2!=null)
+		if(tutorialStep!=null)
 		{
-			Destroy(step2.gameObject);
+			Destroy(tutorialStep.gameObject);
 		}
 	}
 	
@@ -99,10 +99,10 @@ public class EquipPage : Page
 			mScrollView = transform.GetComponentInChildren<ScrollView>();
 			mScrollView.enableScroll = false;
 			
-			step2 = TutorialDialog.Show(null,"Equip different kinds of Veges!","Vege Barracks",delegate(eStatus pStatus) {
+			tutorialStep = TutorialDialog.Show(null,"Equip different kinds of Veges!","Vege Barracks",delegate(eStatus pStatus) {
 				// The same field is reused for each step so OnDeactivate destroys whichever dialog
 				// is current.
-				step2 = HolderTutorial.Show(Vector3.zero,
+				tutorialStep = HolderTutorial.Show(Vector3.zero,
 					mMaterialHolder,
 					new Vector3(-0.2f,-0.61f,0),
 					new Vector3(-0.4f,0.54f,0),
@@ -110,7 +110,7 @@ public class EquipPage : Page
 					delegate(eStatus status) {
 					if(status == eStatus.Success)
 					{
-						step2 = TutorialDialog.Show(null,
+						tutorialStep = TutorialDialog.Show(null,
 							"Great, you can now use your new vege to next battle field!","Done",
 							delegate (eStatus status2) {
 							mFusion.enabled = true;

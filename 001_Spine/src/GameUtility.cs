@@ -22,10 +22,10 @@ public class GameUtility
 		return null;
 	}
 
-	public static float ComputeAcceleration(float pInitialPos, float pElapsedPos, float pElasedTime)
+	public static float ComputeAcceleration(float pInitialPos, float pElapsedPos, float pElapsedTime)
 	{
 		// This is displacement over time, e.g. from 2 to 8 in 3 seconds gives 2.
-		return (pElapsedPos - pInitialPos) / pElasedTime;
+		return (pElapsedPos - pInitialPos) / pElapsedTime;
 	}
 
 	public static Vector3 ComputeAcceleration(Vector3 pInitialPos, Vector3 pElapsedPos, float pElapsedTime)

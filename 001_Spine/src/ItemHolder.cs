@@ -77,7 +77,7 @@ public class ItemHolder : tkButton
 		return data.ToArray();
 	}
 	
-	public MaterialSlot GetNextHolder(){
+	public MaterialSlot GetNextSlot(){
 		foreach(MaterialSlot slot in mMaterials){
 			if(slot.item == null){
 				return slot;

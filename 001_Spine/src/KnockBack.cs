@@ -22,7 +22,7 @@ public class KnockBack : DestructableComponent {
 	private float mStartX;
 	private float mEndX;
 	private bool mKnockbackOnHalfLife;
-	private float mMaxHitpoints;
+	private float mHalfHitpoints;
 	private SFXPlayer mEffect;
 	
 	protected override void Awake() {
@@ -62,7 +62,7 @@ public class KnockBack : DestructableComponent {
 			owner.onAttacked += delegate(float hitpoints) {
 				// Fires once per life, the first time a hit leaves the unit alive below half its
 				// starting hitpoints.
-				if(!mKnockbackOnHalfLife && hitpoints > 0 && hitpoints < mMaxHitpoints) {
+				if(!mKnockbackOnHalfLife && hitpoints > 0 && hitpoints < mHalfHitpoints) {
 				 	mKnockbackOnHalfLife = true;
 					 StartKnockBack(delegate() {
 					 	if(owner.hitpoints > 0) {
@@ -76,7 +76,7 @@ public class KnockBack : DestructableComponent {
 		
 		mKnockbackOnHalfLife = false;
 		// Half the hitpoints at initialisation, e.g. 200 gives a threshold of 100.
-		mMaxHitpoints = pOwner.hitpoints * .5f;
+		mHalfHitpoints = pOwner.hitpoints * .5f;
 	}
 	
 	private bool mDown;

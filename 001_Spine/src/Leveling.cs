@@ -79,8 +79,8 @@ public class Leveling : DestructableComponent {
 		StartCoroutine(OnLevelUp(mCurrentData.buildTime, pAddValue));
 	}
 	
-	public float LevelUpLeft() {
-		// Time since the level-up began, not the time left.
+	public float LevelUpElapsed() {
+		// Time since the level-up began.
 		return Time.time - mElapsed;
 	}
 	

@@ -149,8 +149,8 @@ public class LevelingController : MonoBehaviour
 
     private void Update()
     {
-        // Fraction for the bar; e.g. 3 left of a 10 build time gives 0.3.
-        mProgressbar.Value = mLeveling.LevelUpLeft() / mLeveling.currentData.buildTime;
+        // Fraction for the bar; e.g. 3 elapsed of a 10 build time gives 0.3.
+        mProgressbar.Value = mLeveling.LevelUpElapsed() / mLeveling.currentData.buildTime;
     }
     #endregion
 }

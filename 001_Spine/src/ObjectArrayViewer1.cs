@@ -22,10 +22,10 @@ public class ObjectArrayViewer1 : DefaultViewer {
     private void InitViewers()
     {
         mViewers.Clear();
-        int l = target.arrayValue.objectValues.Length;
-        if (l > mViewers.Count)
+        int length = target.arrayValue.objectValues.Length;
+        if (length > mViewers.Count)
         {
-            for (int i = mViewers.Count; i < l; i++)
+            for (int i = mViewers.Count; i < length; i++)
             {
                 ObjectViewer ov = new ObjectViewer();
                 ov.id = id + i + 1;

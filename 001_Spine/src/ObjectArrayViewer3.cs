@@ -36,16 +36,16 @@ public class ObjectArrayViewer3 : DefaultViewer {
         List<SerializeValue> mValues;
         bool mRenderCaption;
         GUISkin mSkin;
-        int mI;
+        int mIdBase;
 
-        public RenderObject(int pIndex, SerializeObject pObject, DefaultViewer pViewer, GUISkin pSkin, bool pRenderCaption = false)
+        public RenderObject(int pIdBase, SerializeObject pObject, DefaultViewer pViewer, GUISkin pSkin, bool pRenderCaption = false)
         {
             mValues = new List<SerializeValue>();
             mObject = pObject;
             mRenderCaption = pRenderCaption;
             mSkin = pSkin;
             mViewer = pViewer;
-            mI = pIndex;
+            mIdBase = pIdBase;
             // Fields of any other type are left out of the table.
             foreach (SerializeValue sv in pObject.serializeValues)
             {
@@ -80,7 +80,7 @@ public class ObjectArrayViewer3 : DefaultViewer {
                 GUILayout.EndHorizontal();
             }
 
-            int adding = 0;
+            int column = 0;
             GUILayout.BeginHorizontal();
             {
                 foreach (SerializeValue sv in mValues)
@@ -93,18 +93,18 @@ public class ObjectArrayViewer3 : DefaultViewer {
                             sv.boolValue = GUILayout.Toggle(sv.boolValue, "|", mSkin.toggle, GUILayout.Width(mWidth));
                             break;
                         case eSerializeDatatype.FLOAT:
-                            sv.floatValue = mViewer.FloatField(20, "|", sv.floatValue, mI + mViewer.id + adding,false, mWidth);
+                            sv.floatValue = mViewer.FloatField(20, "|", sv.floatValue, mIdBase + mViewer.id + column,false, mWidth);
                             break;
                         case eSerializeDatatype.INT:
-                            sv.intValue = mViewer.IntField(20, "|", sv.intValue, mI + mViewer.id + adding, false, mWidth);
+                            sv.intValue = mViewer.IntField(20, "|", sv.intValue, mIdBase + mViewer.id + column, false, mWidth);
                             break;
                         case eSerializeDatatype.STRING:
-                            sv.stringValue = mViewer.StringField(20, "|", sv.stringValue, mI + mViewer.id + adding, false, false, mWidth);
+                            sv.stringValue = mViewer.StringField(20, "|", sv.stringValue, mIdBase + mViewer.id + column, false, false, mWidth);
                             break;
                     }
                     // The column counter advances for every listed field, so each cell in a row
                     // has its own id.
-                    adding++;
+                    column++;
                 }
             }
             GUILayout.EndHorizontal();

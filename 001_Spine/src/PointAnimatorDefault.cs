@@ -13,7 +13,7 @@ public class PointAnimatorDefault : PointAnimator {
 	private Vector3 mEndPos;
 	private int mPoints;
 	public tk2dTextMesh mText;
-	private static CountAnimator mPointAnimator;
+	private static CountAnimator mScoreAnimator;
 	private static Camera mCam;
 	private static Camera mMainCam;
 	
@@ -24,14 +24,14 @@ public class PointAnimatorDefault : PointAnimator {
 		mPoints = pCounter.points;
 		
 		// The score counter and both cameras are looked up once and shared by every instance.
-		if(mPointAnimator == null) {
-			mPointAnimator = ((ControlledPlayer)PlayerIngame.playerControl).mScoreAnimator;
+		if(mScoreAnimator == null) {
+			mScoreAnimator = ((ControlledPlayer)PlayerIngame.playerControl).mScoreAnimator;
 			mCam = tk2dUIManager.Instance.UICamera;
 			
 			mMainCam = GameObject.Find("MainCamera").camera;
 		}
 		
-		mEndPos = mPointAnimator.transform.position;
+		mEndPos = mScoreAnimator.transform.position;
 	}
 	
 	public override void OnDestroy() {
@@ -52,7 +52,7 @@ public class PointAnimatorDefault : PointAnimator {
 	}
 	
 	public override void OnEnd() {
-		mPointAnimator.StartCounter(mPointAnimator.targetValue, mPointAnimator.targetValue + mPoints);
+		mScoreAnimator.StartCounter(mScoreAnimator.targetValue, mScoreAnimator.targetValue + mPoints);
 		
 		// Cash is added only on arrival, together with the score counter animation.
 		PlayerIngame.playerControl.wallet.cash += mPoints;

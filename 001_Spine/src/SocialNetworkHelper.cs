@@ -16,7 +16,7 @@ public class SocialNetworkHelper  {
 		All,
 	}
 	
-	private static bool mIsAdded =false;
+	private static bool mIsFacebookAdded =false;
 	private static bool mIsLogin = false;
 	private static Action<eSocialStatus> mFacebookEvent;
 	private static bool mFacebookDialog;
@@ -132,7 +132,7 @@ public class SocialNetworkHelper  {
 	}
 	
 	/// <summary>
-	/// Event handlers are attached only once per run (mIsAdded); they report to the pEvent and
+	/// Event handlers are attached only once per run (mIsFacebookAdded); they report to the pEvent and
 	/// pShowDialog of the latest call.
 	/// </summary>
 	public static void FacebookLogin(bool pShowDialog=true, Action<eSocialStatus> pEvent = null) {
@@ -141,8 +141,8 @@ public class SocialNetworkHelper  {
 				if(!IsFacebookSessionValid()) {
 					mFacebookEvent = pEvent;
 					mFacebookDialog = pShowDialog;
-					if(!mIsAdded) {
-						mIsAdded = true;
+					if(!mIsFacebookAdded) {
+						mIsFacebookAdded = true;
 						FacebookManager.loginFailedEvent += delegate(string obj) {
 							if(mFacebookEvent!=null) { 
 								if(mFacebookDialog) {
@@ -201,10 +201,10 @@ public class SocialNetworkHelper  {
 	}
 	
 	/// <summary>
-	/// mType picks the networks: All posts to both, Facebook skips Twitter, Twitter skips Facebook.
+	/// pType picks the networks: All posts to both, Facebook skips Twitter, Twitter skips Facebook.
 	/// </summary>
-	public static void PostFeed(string pMsg, string pMsgLink = "", Texture2D pImg = null, string pImgLink = "", string pCaption = "", string pTargetUser = "me", System.Action<string,object> pEvent = null, ePostType mType = ePostType.All){ 
-		if(mType!=ePostType.Twitter) {
+	public static void PostFeed(string pMsg, string pMsgLink = "", Texture2D pImg = null, string pImgLink = "", string pCaption = "", string pTargetUser = "me", System.Action<string,object> pEvent = null, ePostType pType = ePostType.All){ 
+		if(pType!=ePostType.Twitter) {
 			if(IsFacebookSessionValid()) {
 
 				Dictionary<string,object> mParam = new Dictionary<string, object>();
@@ -236,7 +236,7 @@ public class SocialNetworkHelper  {
 			}
 		}
 		
-		if(mType!=ePostType.Facebook) {
+		if(pType!=ePostType.Facebook) {
 			if(IsTwitterSessionValid()) {
 					
 				if(pImg==null) {

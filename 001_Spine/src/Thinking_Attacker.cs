@@ -69,7 +69,7 @@ public class Thinking_Attacker : Thinking {
 		}
 	}
 	
-	private Destructable[] mTmpDes2;
+	private Destructable[] mTargets;
 	
 	private bool SearchComparer(Destructable pTarget) {
 		return mAttacking.Attackable(pTarget);
@@ -81,9 +81,9 @@ public class Thinking_Attacker : Thinking {
 		// Only searches when not already attacking; multi-target units keep adding targets while
 		// fighting.
 		if(!mAttacking.enabled) {
-			mTmpDes2 = mPlayer.SearchVulnerable(mMultipleAttacking, SearchComparer);
+			mTargets = mPlayer.SearchVulnerable(mMultipleAttacking, SearchComparer);
 			
-			if(mTmpDes2 == null || mTmpDes2.Length == 0) {
+			if(mTargets == null || mTargets.Length == 0) {
 				if(!mMoving.enabled) {
 					mMoving.Move();
 				}
@@ -91,7 +91,7 @@ public class Thinking_Attacker : Thinking {
 				if(!mMultipleAttacking) {
 					// After a single target dies or cancels, the next search is delayed 0.1 s
 					// rather than run inside the animation callback.
-					mAttacking.Attack(mTmpDes2[0], delegate(Destructable target, Attacking.eState state) {
+					mAttacking.Attack(mTargets[0], delegate(Destructable target, Attacking.eState state) {
 						if(state == Attacking.eState.TargetDied || state == Attacking.eState.Cancel) {
 							mAttacking.Stop();
 
@@ -99,7 +99,7 @@ public class Thinking_Attacker : Thinking {
 						}
 					});
 				} else {
-					mAttacking.Attack(mTmpDes2, delegate(Destructable target, Attacking.eState state) {
+					mAttacking.Attack(mTargets, delegate(Destructable target, Attacking.eState state) {
 						if(state == Attacking.eState.Done) {
 							Invoke("NextTask", 0.1f);
 						}
@@ -108,12 +108,12 @@ public class Thinking_Attacker : Thinking {
 			}
 		} else {
 			if(mMultipleAttacking) {
-				mTmpDes2 = mPlayer.SearchVulnerable(mMultipleAttacking, SearchComparer);
+				mTargets = mPlayer.SearchVulnerable(mMultipleAttacking, SearchComparer);
 				
-				if(mTmpDes2.Length > 0) {
+				if(mTargets.Length > 0) {
 					// No callback here; the one given on the first multi-target call stays
 					// chained.
-					mAttacking.Attack(mTmpDes2);
+					mAttacking.Attack(mTargets);
 				} else {
 					if(!mMoving.enabled) {
 						mMoving.Move();

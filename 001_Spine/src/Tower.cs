@@ -18,8 +18,8 @@ public class Tower : Destructable
     public Vector3 mDoorAlignment;
 
     private Bounds mBound;
-    private bool mIsInstenseMusicPlaying;
-    private float mLife20Percent;
+    private bool mIsIntenseMusicPlaying;
+    private float mLife30Percent;
     private Vector3 mTmpPos;
     private bool mIsHitAnimation;
 	
@@ -56,7 +56,7 @@ public class Tower : Destructable
         mMaxHitpoints = hitpoints;
 
         // Threshold for the intense music, e.g. 300 of 1000 max hitpoints.
-        mLife20Percent = mMaxHitpoints*.3f;
+        mLife30Percent = mMaxHitpoints*.3f;
 
         mProgressBar.Value = hitpoints / mMaxHitpoints;
         // Characters spawn at the tower position shifted by the door alignment.
@@ -91,9 +91,9 @@ public class Tower : Destructable
         // Started on every hit. Overlapping runs just wait a frame while mIsHitAnimation is set.
         StartCoroutine(Hit());
 
-        if(hitpoints <= mLife20Percent  && !mIsInstenseMusicPlaying)
+        if(hitpoints <= mLife30Percent  && !mIsIntenseMusicPlaying)
         {
-            mIsInstenseMusicPlaying = true;
+            mIsIntenseMusicPlaying = true;
             SoundManager.PlayBGMusic(true, "ghost_circus");
         }
 	}

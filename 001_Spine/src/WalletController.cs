@@ -4,14 +4,14 @@ using UnityEngine;
 /// Cash that refills over time up to a capacity that grows with the wallet level.
 /// </summary>
 public class WalletController:MonoBehaviour {
-    public delegate void WalletDelegate(int pNewCapacity);
+    public delegate void WalletDelegate(int pValue);
     public WalletDelegate onChangedCapacity;
     public WalletDelegate onChangedCash;
     public WalletDelegate onLevelChanged;
 
     private WalletLevel[] mWalletLevels;
 
-    private float mGeneratePer1Milli;
+    private float mCashPerTick;
     private float mUnitEfficiency;
     private PlayerData mData;
 
@@ -32,7 +32,7 @@ public class WalletController:MonoBehaviour {
         }
     }
 
-    public WalletLevel[] walletlLevels {
+    public WalletLevel[] walletLevels {
         get {
             return mWalletLevels;
         }
@@ -46,7 +46,7 @@ public class WalletController:MonoBehaviour {
             mCapacity=value;
             // The per-tick amount comes from the generation rate, not the new capacity, so it has
             // to be set after level sets mGenerationRate.
-            mGeneratePer1Milli=mGenerationRate*0.1f/1;
+            mCashPerTick=mGenerationRate*0.1f;
             if(onChangedCapacity!=null) {
                 onChangedCapacity(value);
             }
@@ -169,7 +169,7 @@ public class WalletController:MonoBehaviour {
 
     private void OnGenerateCash() {
         if(mCash<mCapacity) {
-            mCash+=mGeneratePer1Milli;
+            mCash+=mCashPerTick;
             if(mCash>mCapacity)
                 mCash=mCapacity;
             cash=mCash;
