@@ -31,15 +31,15 @@ public class BaseScene : MonoBehaviour
             // closer.
             float nearestAspectDiff = mAspects[0];
 
-            float screenAspect = BaseScene.screenAspect;
+            float currentAspect = BaseScene.screenAspect;
             int index = 0;
 
             foreach (float aspect in mAspects)
             {
                 // An exact match returns at once.
-                if (aspect != screenAspect)
+                if (aspect != currentAspect)
                 {
-                    float dev = Mathf.Abs(aspect - screenAspect);
+                    float dev = Mathf.Abs(aspect - currentAspect);
                     if (dev < nearestAspectDiff)
                     {
                         nearestAspectDiff = dev;

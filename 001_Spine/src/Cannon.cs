@@ -139,8 +139,8 @@ public class Cannon : MonoBehaviour
 	private void ExplodeAtPosition(Vector3 pPosition)
 	{
 		this.mLastPos = pPosition;
-		GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("Utilities/Prefabs/CannonExplosion", typeof(GameObject))) as GameObject;
-		gameObject.transform.position = pPosition;
+		GameObject explosion = UnityEngine.Object.Instantiate(Resources.Load("Utilities/Prefabs/CannonExplosion", typeof(GameObject))) as GameObject;
+		explosion.transform.position = pPosition;
 		if (Cannon.mPlayer == null)
 		{
 			Cannon.mPlayer = PlayerIngame.playerControl;
@@ -173,12 +173,12 @@ public class Cannon : MonoBehaviour
 	{
 		// Cooldown fraction: 0 after firing, 1 once mCooldownRate seconds have passed, and it
 		// keeps rising above 1.
-		float num = (Time.time - this.mElapsed) / this.mCooldownRate;
+		float cooldownProgress = (Time.time - this.mElapsed) / this.mCooldownRate;
 		if (Cannon.onCooldownChanged != null)
 		{
-			Cannon.onCooldownChanged(num);
+			Cannon.onCooldownChanged(cooldownProgress);
 		}
-		if (num >= 1f)
+		if (cooldownProgress >= 1f)
 		{
 			this.OnRegenerate();
 		}

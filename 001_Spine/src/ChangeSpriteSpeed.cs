@@ -8,11 +8,11 @@ public class ChangeSpriteSpeed : MonoBehaviour
 
 	private void Awake()
 	{
-		tk2dSpriteAnimator component = base.GetComponent<tk2dSpriteAnimator>();
-		tk2dSpriteAnimationClip clipByName = component.GetClipByName(this.mAnimationName);
+		tk2dSpriteAnimator animator = base.GetComponent<tk2dSpriteAnimator>();
+		tk2dSpriteAnimationClip clip = animator.GetClipByName(this.mAnimationName);
 		// mSpeedPercent is a fraction: 0.5 turns 20 fps into 30 fps. The clip asset itself is
 		// changed, so other animators sharing it are affected too.
-		clipByName.fps += clipByName.fps * this.mSpeedPercent;
-		component.Play(clipByName);
+		clip.fps += clip.fps * this.mSpeedPercent;
+		animator.Play(clip);
 	}
 }

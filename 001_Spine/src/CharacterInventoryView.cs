@@ -102,9 +102,9 @@ public class CharacterInventoryView : ScrollViewItemDraggable
 		CharacterItemData[] characterInventory = PlayerData.defaultData.characterInventory;
 		if(characterInventory!=null && characterInventory.Length>0)
 		{
-			foreach(CharacterItemData intData in characterInventory)
+			foreach(CharacterItemData itemData in characterInventory)
 			{
-				AddCharacter(intData);
+				AddCharacter(itemData);
 			}
 			System.GC.Collect();
 		}

@@ -67,22 +67,22 @@ public class DialogBox : GUIPage
 
 	public static void Show(string pTitle, string pMsg, Action<DialogBox.eState> pEvent = null, DialogBox.eButtonType pType = DialogBox.eButtonType.Ok, Page pParent = null)
 	{
-		DialogBox component;
+		DialogBox dialog;
 		if (pType == DialogBox.eButtonType.Ok)
 		{
-			component = (UnityEngine.Object.Instantiate(Resources.Load("Utilities/Prefabs/DialogBox", typeof(GameObject))) as GameObject).GetComponent<DialogBox>();
+			dialog = (UnityEngine.Object.Instantiate(Resources.Load("Utilities/Prefabs/DialogBox", typeof(GameObject))) as GameObject).GetComponent<DialogBox>();
 		}
 		else
 		{
-			component = (UnityEngine.Object.Instantiate(Resources.Load("Utilities/Prefabs/DialogBoxCancelOk", typeof(GameObject))) as GameObject).GetComponent<DialogBox>();
+			dialog = (UnityEngine.Object.Instantiate(Resources.Load("Utilities/Prefabs/DialogBoxCancelOk", typeof(GameObject))) as GameObject).GetComponent<DialogBox>();
 		}
-		component.mParent = pParent;
+		dialog.mParent = pParent;
 		// The title is always shown in upper case.
-		component.mTitle.text = pTitle.ToUpper();
-		component.mMsg.text = pMsg;
-		component.mEvent = pEvent;
+		dialog.mTitle.text = pTitle.ToUpper();
+		dialog.mMsg.text = pMsg;
+		dialog.mEvent = pEvent;
 		// Only the most recently shown dialog is kept here.
-		DialogBox.instance = component;
+		DialogBox.instance = dialog;
 	}
 
 	private void Start()

@@ -15,9 +15,9 @@ public class DictionaryController:ScrollSnap {
     protected override void Awake() {
         base.Awake();
         mCharacterList=new List<DictionaryCharacter>(10);
-        foreach(CharacterSetData pacSetData in GameDatabase.active.charactersSets) {
-            if(pacSetData.id==Constant.enemyType) {
-                foreach(CharacterData data in pacSetData.characters) {
+        foreach(CharacterSetData setData in GameDatabase.active.charactersSets) {
+            if(setData.id==Constant.enemyType) {
+                foreach(CharacterData data in setData.characters) {
                     AddCharacter(data);
                 }
                 break;

@@ -17,9 +17,9 @@ public class EffectFactory
 			mEffectDic.Add(pName, new Queue<GameObject>(5));
 		}
 		
-		Queue<GameObject> o = mEffectDic[pName];
-		if(o.Count>0) {
-			GameObject c = o.Dequeue();
+		Queue<GameObject> pool = mEffectDic[pName];
+		if(pool.Count>0) {
+			GameObject c = pool.Dequeue();
 			c.SetActive(true);
 			return c;
 		}

@@ -20,8 +20,8 @@ public class Fader : GUIPage
 
 	private static void Play(Action<Fader> pOnEnd, string pAnimation)
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("Utilities/Prefabs/Fader", typeof(GameObject))) as GameObject;
-		gameObject.animation.Play(pAnimation);
+		GameObject faderObject = UnityEngine.Object.Instantiate(Resources.Load("Utilities/Prefabs/Fader", typeof(GameObject))) as GameObject;
+		faderObject.animation.Play(pAnimation);
 		Fader.mEvent = pOnEnd;
 	}
 

@@ -22,9 +22,9 @@ public class FusionLotto
 	{
 		float exp = 0.0f;
 		
-		foreach(CharacterItemData intCharacter in pMaterials)
+		foreach(CharacterItemData material in pMaterials)
 		{
-			exp += intCharacter.maxExp;
+			exp += material.maxExp;
 		}
 		
 		exp = exp * 0.85f;

@@ -11,12 +11,12 @@ public class GBoostHelper
 		// Only the first call starts a session; later calls report success straight away.
 		if(!mIsInit)
 		{
-			GameObject mHolder = new GameObject("gboost");
-			mManager = mHolder.AddComponent<TapsmartManager>();
+			GameObject holder = new GameObject("gboost");
+			mManager = holder.AddComponent<TapsmartManager>();
 			mManager.SetCountry(new GetCountry().GetCountryCode());
 			mManager.StartSession(Constant.gboostIPhoneKey, Constant.gboostAndroidKey, false, pCallback);
 			// The session object persists across scene loads.
-			GameObject.DontDestroyOnLoad(mHolder);
+			GameObject.DontDestroyOnLoad(holder);
 			mIsInit = true;
 		}
 		else

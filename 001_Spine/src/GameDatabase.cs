@@ -252,10 +252,10 @@ public class GameDatabase
     {
         // The last update time is stored as a DateTimeOffset string. When none is stored yet,
         // the earliest time is parsed, so the first call goes on to update.
-        var lLSTD = DateTimeOffset.Parse(PlayerPrefs.GetString("lstupdate", DateTimeOffset.MinValue.ToString()));
+        var lLastUpdate = DateTimeOffset.Parse(PlayerPrefs.GetString("lstupdate", DateTimeOffset.MinValue.ToString()));
         // Updates are throttled to one attempt per 12 hours after the last successful update.
         // Failed attempts do not store a time, so they can be retried on the next call.
-        if ((DateTimeOffset.Now - lLSTD).TotalHours > 12)
+        if ((DateTimeOffset.Now - lLastUpdate).TotalHours > 12)
             FBScoreSystem.FBScoreSystem.HasConnection(obj =>
             {
                 if (obj)

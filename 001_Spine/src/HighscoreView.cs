@@ -95,12 +95,12 @@ public class HighscoreView : MonoBehaviour {
 			if(!root)
 				return;
 
-			Transform transform = root.transform;
+			Transform rowTransform = root.transform;
 			UserProfile user = arg2 as UserProfile;
-			transform.Find("Avatar").renderer.material.mainTexture = user.profileImage.texture;
+			rowTransform.Find("Avatar").renderer.material.mainTexture = user.profileImage.texture;
 
 			// set position label
-			tk2dTextMesh posText = transform.Find("number").GetComponent<tk2dTextMesh>();
+			tk2dTextMesh posText = rowTransform.Find("number").GetComponent<tk2dTextMesh>();
 			posText.text = number + string.Empty;
 			// 11, 12 and 13 fall under the "th" branch here, as does every rank above 3.
 			if (number > 3)
@@ -124,7 +124,7 @@ public class HighscoreView : MonoBehaviour {
 
 			// set user name label, 
 			// if user is us then we set to "You"
-			tk2dTextMesh label = transform.Find("name").GetComponent<tk2dTextMesh>();
+			tk2dTextMesh label = rowTransform.Find("name").GetComponent<tk2dTextMesh>();
 			if (user.id != FBScoreSystem.FBScoreSystem.userid)
 			{
 				if (user.name != null)
@@ -135,7 +135,7 @@ public class HighscoreView : MonoBehaviour {
 			else
 			{
 				label.text = "You";
-				transform.Find("BG").GetComponent<tk2dBaseSprite>().SetSprite("highscore_owner");
+				rowTransform.Find("BG").GetComponent<tk2dBaseSprite>().SetSprite("highscore_owner");
 
 			}
 			// Commit is delayed by about one frame.
@@ -145,10 +145,9 @@ public class HighscoreView : MonoBehaviour {
 			user.RetrieveScore(location, false, delegate(string locationId, int score) {
 				if(!root)
 					return;
-				// Reuses the captured label variable; it now points at the score text.
-				label = root.transform.Find("score").GetComponent<tk2dTextMesh>();
-				label.text = score + string.Empty;
-				label.Commit();
+				tk2dTextMesh scoreText = root.transform.Find("score").GetComponent<tk2dTextMesh>();
+				scoreText.text = score + string.Empty;
+				scoreText.Commit();
 			});
 		},
 		new object[] { pNumberData, pLocationIdData, obj, mRequestID });

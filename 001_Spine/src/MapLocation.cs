@@ -75,19 +75,19 @@ public class MapLocation : tkButton
 		mText.Commit();
 
 		// skip retrieve other if not unlocked
-		int uls = PlayerData.defaultData.lastUnlockedStage;
+		int lastUnlocked = PlayerData.defaultData.lastUnlockedStage;
 
 		// Avatars are loaded only for cleared stages, not for the current one.
-		if (stageNum < uls)
+		if (stageNum < lastUnlocked)
 		{
 			LoadAvatarPrefab();
 		}
 
 		// check if this instance is the current unlocked stage
-		if (uls >= stageNum)
+		if (lastUnlocked >= stageNum)
 		{
 			isUnlocked = true;
-			if (uls == stageNum)
+			if (lastUnlocked == stageNum)
 			{
 				active = this;
 			}

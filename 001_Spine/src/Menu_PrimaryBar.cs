@@ -22,8 +22,8 @@ public class Menu_PrimaryBar : PageAnimator
 		mInstance = this;
 
 		// Newly unlocked characters mark the upgrade button.
-		List<string> a = TowerDefenseGameplay.unlockedCharacters;
-		if (a != null && a.Count > 0)
+		List<string> unlockedCharacters = TowerDefenseGameplay.unlockedCharacters;
+		if (unlockedCharacters != null && unlockedCharacters.Count > 0)
 		{
 			mNewMark = CreateNewStatus();
 			mNewMark.transform.parent = mUpgrade.transform;

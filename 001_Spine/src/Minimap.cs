@@ -24,10 +24,10 @@ public class Minimap : MonoBehaviour {
 		Setup();
 
 		// Add camera
-		GameObject t = GameObject.Find("camera");
+		GameObject cameraMarker = GameObject.Find("camera");
 		MinimapRef mr = mWorldCam.gameObject.AddComponent<MinimapRef>();
 		mr.updateRate = 0.05f;
-		mr.Initialize(t);
+		mr.Initialize(cameraMarker);
 	}
 
 	private void OnDestroy()

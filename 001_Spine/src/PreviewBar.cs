@@ -108,10 +108,10 @@ public class PreviewBar : MonoBehaviour {
 		else {
 			// One avatar display is created once and only re-textured afterwards.
 			mCharacterDisplay = (GameObject) Instantiate(Resources.Load("Utilities/Prefabs/CharacterDisplay", typeof(GameObject)));
-			Transform cameraTransform = mCharacterDisplay.transform;
+			Transform displayTransform = mCharacterDisplay.transform;
 			
-			cameraTransform.parent = transform;
-			cameraTransform.localPosition = new Vector3(-0.62f,0.07f,0.002f);
+			displayTransform.parent = transform;
+			displayTransform.localPosition = new Vector3(-0.62f,0.07f,0.002f);
 		}
 		
 		mCharacterDisplay.renderer.material.mainTexture = GameUtility.LoadUpdate("Characters/Avatars/" + pUpgradeInfo.data.id, typeof(Texture)) as Texture;

@@ -12,13 +12,13 @@ public class ScreenAlignment : MonoBehaviour {
 		if(mCamera == null)
 			mCamera = tk2dUIManager.Instance.UICamera;
 		Vector3 pos = GameUtility.ScreenPercentToWorld(mCamera, mScreenPercent);
-		Vector3 pos2 = transform.position;
+		Vector3 current = transform.position;
 		// Depth is kept so draw order does not change.
-		pos.z = pos2.z;
+		pos.z = current.z;
 		if(mLockX)
-			pos.x = pos2.x;
+			pos.x = current.x;
 		if(mLockY)
-			pos.y = pos2.y;
+			pos.y = current.y;
 		transform.position = pos;
 		// Placement runs once in Awake, after which the component removes itself.
 		Destroy(this, Time.smoothDeltaTime);

@@ -50,7 +50,7 @@ public class Thinking_Attacker : Thinking {
 	/// <summary>
 	/// CancelInvoke drops pending NextTask retries so a dead unit does not act again.
 	/// </summary>
-	protected void OnUnSpawn(Spawning pComponent, Vector3 pLocatio) {
+	protected void OnUnSpawn(Spawning pComponent, Vector3 pLocation) {
 		if(mAnimator != null) {
 			StopAnimator();
 		}

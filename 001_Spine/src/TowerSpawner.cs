@@ -320,9 +320,9 @@ public class TowerSpawner : MonoBehaviour
                     // ground line.
                     float factor = (Time.time - mElapsed) / 0.2f;
 
-                    Vector3 pos2 = mTowerTransform.position;
-                    pos2.y = Mathf.Lerp(mStartY, mEndY, factor);
-                    mTowerTransform.position = pos2;
+                    Vector3 slidePos = mTowerTransform.position;
+                    slidePos.y = Mathf.Lerp(mStartY, mEndY, factor);
+                    mTowerTransform.position = slidePos;
 
                     if (factor >= 1)
                     {

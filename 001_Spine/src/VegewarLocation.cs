@@ -65,8 +65,8 @@ public class VegewarLocation : MapLocation
 	{
 		// The star prefab is looked up by the star count as its file name.
 		GameObject obj = Instantiate(Resources.Load("Utilities/Prefabs/Stars/"+pStar)) as GameObject;
-		Transform star = obj.transform;
-		star.parent = mAnimation.transform;
-		star.localPosition = new Vector3(0, 205, -0.2f);
+		Transform starTransform = obj.transform;
+		starTransform.parent = mAnimation.transform;
+		starTransform.localPosition = new Vector3(0, 205, -0.2f);
 	}
 }
