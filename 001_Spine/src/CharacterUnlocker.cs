@@ -30,7 +30,7 @@ public class CharacterUnlocker : MonoBehaviour {
 		mName2.text = charName;
 		mName2.Commit();
 		mPanner = ((CameraPanner)FindObjectOfType(typeof(CameraPanner))).camera;
-		// Placed just below and in front of the player's main tower.
+		// Placed just below and in front of the AI player's main tower.
 		transform.position = PlayerIngame.playerAI.towerMain.transform.position + new Vector3(0, -0.13f, -1);
 		mButton.onClick = delegate(tkButton obj) {
 			// The stored callback is cleared after one call, so later clicks do nothing.

@@ -918,9 +918,9 @@ public class PlayerData
     }
 
     /// <summary>
-    /// Gets the A t tack DM gupgrade.
+    /// Gets the attack damage upgrade.
     /// </summary>
-    /// <returns>The A t tack DM gupgrade.</returns>
+    /// <returns>The attack damage upgrade.</returns>
     public UpgradeData GetAttackDMGUpgrade()
     {
         return GameDatabase.active.attackDamageUpgrade[attackDmgLevel];
