@@ -95,25 +95,23 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                 {
                     list.Add(source.ReadString());
                 } while (source.TryReadFieldHeader(fieldNumber));
-                string[] array = translations;
-                int newSize;
-                if (array == null)
+                int oldLength;
+                if (translations == null)
                 {
-                    newSize = 0;
+                    oldLength = 0;
                 }
                 else
                 {
-                    newSize = array.Length;
+                    oldLength = translations.Length;
                 }
 
-                // fieldNumber is reused to hold the old length, which is also the insertion offset
+                // oldLength is the old array length and also the insertion offset
                 // for the new items. For example, 3 existing plus 2 read gives a 5-slot array,
                 // with the old items at 0–2 and the new ones at 3–4.
-                fieldNumber = newSize;
-                string[] array2 = new string[newSize + list.Count];
+                string[] array2 = new string[oldLength + list.Count];
                 // The copy is skipped when nothing existed. This also avoids dereferencing a null
                 // array.
-                if (fieldNumber != 0)
+                if (oldLength != 0)
                 {
                     translations.CopyTo(array2, 0);
                 }
@@ -121,7 +119,7 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                 // The same field can occur in several separate runs in the stream. Each run goes
                 // through this block again and is appended again, so order across runs is
                 // preserved.
-                list.CopyTo(array2, fieldNumber);
+                list.CopyTo(array2, oldLength);
                 obj.translations = array2;
                 continue;
             }
@@ -482,8 +480,7 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                                                                                             // them to the existing array. Loading into an
                                                                                             // already-filled database grows its lists instead of
                                                                                             // replacing them.
-                                                                                            global::GameDatabase obj21 = obj;
-                                                                                            global::GatchaCategoryData[] gatchas = obj21.gatchas;
+                                                                                            global::GatchaCategoryData[] gatchas = obj.gatchas;
                                                                                             global::System.Collections.Generic.List<global::GatchaCategoryData> gatchasList = new global::System.Collections.Generic.List<global::GatchaCategoryData>();
                                                                                             int gatchasNumber = source.FieldNumber;
                                                                                             do
@@ -509,15 +506,14 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                                                                                                 gatchasSize = gatchasOld.Length;
                                                                                             }
 
-                                                                                            gatchasNumber = gatchasSize;
                                                                                             global::GatchaCategoryData[] gatchasNew = new global::GatchaCategoryData[gatchasSize + gatchasList.Count];
-                                                                                            if (gatchasNumber != 0)
+                                                                                            if (gatchasSize != 0)
                                                                                             {
                                                                                                 gatchas.CopyTo(gatchasNew, 0);
                                                                                             }
 
-                                                                                            gatchasList.CopyTo(gatchasNew, gatchasNumber);
-                                                                                            obj21.gatchas = gatchasNew;
+                                                                                            gatchasList.CopyTo(gatchasNew, gatchasSize);
+                                                                                            obj.gatchas = gatchasNew;
                                                                                             continue;
                                                                                         }
 
@@ -526,8 +522,7 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                                                                                             obj = new global::GameDatabase();
                                                                                         }
 
-                                                                                        global::GameDatabase obj20 = obj;
-                                                                                        string[] gameTips = obj20.gameTips;
+                                                                                        string[] gameTips = obj.gameTips;
                                                                                         global::System.Collections.Generic.List<string> gameTipsList = new global::System.Collections.Generic.List<string>();
                                                                                         int gameTipsNumber = source.FieldNumber;
                                                                                         do
@@ -545,15 +540,14 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                                                                                             gameTipsSize = gameTipsOld.Length;
                                                                                         }
 
-                                                                                        gameTipsNumber = gameTipsSize;
                                                                                         string[] gameTipsNew = new string[gameTipsSize + gameTipsList.Count];
-                                                                                        if (gameTipsNumber != 0)
+                                                                                        if (gameTipsSize != 0)
                                                                                         {
                                                                                             gameTips.CopyTo(gameTipsNew, 0);
                                                                                         }
 
-                                                                                        gameTipsList.CopyTo(gameTipsNew, gameTipsNumber);
-                                                                                        obj20.gameTips = gameTipsNew;
+                                                                                        gameTipsList.CopyTo(gameTipsNew, gameTipsSize);
+                                                                                        obj.gameTips = gameTipsNew;
                                                                                         continue;
                                                                                     }
 
@@ -562,8 +556,7 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                                                                                         obj = new global::GameDatabase();
                                                                                     }
 
-                                                                                    global::GameDatabase obj19 = obj;
-                                                                                    global::UpgradeData[] attackSpeedUpgrade = obj19.attackSpeedUpgrade;
+                                                                                    global::UpgradeData[] attackSpeedUpgrade = obj.attackSpeedUpgrade;
                                                                                     global::System.Collections.Generic.List<global::UpgradeData> attackSpeedList = new global::System.Collections.Generic.List<global::UpgradeData>();
                                                                                     int attackSpeedNumber = source.FieldNumber;
                                                                                     do
@@ -583,15 +576,14 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                                                                                         attackSpeedSize = attackSpeedOld.Length;
                                                                                     }
 
-                                                                                    attackSpeedNumber = attackSpeedSize;
                                                                                     global::UpgradeData[] attackSpeedNew = new global::UpgradeData[attackSpeedSize + attackSpeedList.Count];
-                                                                                    if (attackSpeedNumber != 0)
+                                                                                    if (attackSpeedSize != 0)
                                                                                     {
                                                                                         attackSpeedUpgrade.CopyTo(attackSpeedNew, 0);
                                                                                     }
 
-                                                                                    attackSpeedList.CopyTo(attackSpeedNew, attackSpeedNumber);
-                                                                                    obj19.attackSpeedUpgrade = attackSpeedNew;
+                                                                                    attackSpeedList.CopyTo(attackSpeedNew, attackSpeedSize);
+                                                                                    obj.attackSpeedUpgrade = attackSpeedNew;
                                                                                     continue;
                                                                                 }
 
@@ -600,8 +592,7 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                                                                                     obj = new global::GameDatabase();
                                                                                 }
 
-                                                                                global::GameDatabase obj18 = obj;
-                                                                                global::StampData[] dailyStamps = obj18.dailyStamps;
+                                                                                global::StampData[] dailyStamps = obj.dailyStamps;
                                                                                 global::System.Collections.Generic.List<global::StampData> dailyStampsList = new global::System.Collections.Generic.List<global::StampData>();
                                                                                 int dailyStampsNumber = source.FieldNumber;
                                                                                 do
@@ -621,15 +612,14 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                                                                                     dailyStampsSize = dailyStampsOld.Length;
                                                                                 }
 
-                                                                                dailyStampsNumber = dailyStampsSize;
                                                                                 global::StampData[] dailyStampsNew = new global::StampData[dailyStampsSize + dailyStampsList.Count];
-                                                                                if (dailyStampsNumber != 0)
+                                                                                if (dailyStampsSize != 0)
                                                                                 {
                                                                                     dailyStamps.CopyTo(dailyStampsNew, 0);
                                                                                 }
 
-                                                                                dailyStampsList.CopyTo(dailyStampsNew, dailyStampsNumber);
-                                                                                obj18.dailyStamps = dailyStampsNew;
+                                                                                dailyStampsList.CopyTo(dailyStampsNew, dailyStampsSize);
+                                                                                obj.dailyStamps = dailyStampsNew;
                                                                                 continue;
                                                                             }
 
@@ -638,8 +628,7 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                                                                                 obj = new global::GameDatabase();
                                                                             }
 
-                                                                            global::GameDatabase obj17 = obj;
-                                                                            global::AIData[] aiList = obj17.aiList;
+                                                                            global::AIData[] aiList = obj.aiList;
                                                                             global::System.Collections.Generic.List<global::AIData> aiListList = new global::System.Collections.Generic.List<global::AIData>();
                                                                             int aiListNumber = source.FieldNumber;
                                                                             do
@@ -659,15 +648,14 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                                                                                 aiListSize = aiListOld.Length;
                                                                             }
 
-                                                                            aiListNumber = aiListSize;
                                                                             global::AIData[] aiListNew = new global::AIData[aiListSize + aiListList.Count];
-                                                                            if (aiListNumber != 0)
+                                                                            if (aiListSize != 0)
                                                                             {
                                                                                 aiList.CopyTo(aiListNew, 0);
                                                                             }
 
-                                                                            aiListList.CopyTo(aiListNew, aiListNumber);
-                                                                            obj17.aiList = aiListNew;
+                                                                            aiListList.CopyTo(aiListNew, aiListSize);
+                                                                            obj.aiList = aiListNew;
                                                                             continue;
                                                                         }
 
@@ -676,8 +664,7 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                                                                             obj = new global::GameDatabase();
                                                                         }
 
-                                                                        global::GameDatabase obj16 = obj;
-                                                                        global::TowerData[] opponentTowers = obj16.opponentTowers;
+                                                                        global::TowerData[] opponentTowers = obj.opponentTowers;
                                                                         global::System.Collections.Generic.List<global::TowerData> opponentTowersList = new global::System.Collections.Generic.List<global::TowerData>();
                                                                         int opponentTowersNumber = source.FieldNumber;
                                                                         do
@@ -697,15 +684,14 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                                                                             opponentTowersSize = opponentTowersOld.Length;
                                                                         }
 
-                                                                        opponentTowersNumber = opponentTowersSize;
                                                                         global::TowerData[] opponentTowersNew = new global::TowerData[opponentTowersSize + opponentTowersList.Count];
-                                                                        if (opponentTowersNumber != 0)
+                                                                        if (opponentTowersSize != 0)
                                                                         {
                                                                             opponentTowers.CopyTo(opponentTowersNew, 0);
                                                                         }
 
-                                                                        opponentTowersList.CopyTo(opponentTowersNew, opponentTowersNumber);
-                                                                        obj16.opponentTowers = opponentTowersNew;
+                                                                        opponentTowersList.CopyTo(opponentTowersNew, opponentTowersSize);
+                                                                        obj.opponentTowers = opponentTowersNew;
                                                                         continue;
                                                                     }
 
@@ -725,8 +711,7 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                                                                     obj = new global::GameDatabase();
                                                                 }
 
-                                                                global::GameDatabase obj15 = obj;
-                                                                global::ItemData[] items = obj15.items;
+                                                                global::ItemData[] items = obj.items;
                                                                 global::System.Collections.Generic.List<global::ItemData> itemsList = new global::System.Collections.Generic.List<global::ItemData>();
                                                                 int itemsNumber = source.FieldNumber;
                                                                 do
@@ -748,15 +733,14 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                                                                     itemsSize = itemsOld.Length;
                                                                 }
 
-                                                                itemsNumber = itemsSize;
                                                                 global::ItemData[] itemsNew = new global::ItemData[itemsSize + itemsList.Count];
-                                                                if (itemsNumber != 0)
+                                                                if (itemsSize != 0)
                                                                 {
                                                                     items.CopyTo(itemsNew, 0);
                                                                 }
 
-                                                                itemsList.CopyTo(itemsNew, itemsNumber);
-                                                                obj15.items = itemsNew;
+                                                                itemsList.CopyTo(itemsNew, itemsSize);
+                                                                obj.items = itemsNew;
                                                                 continue;
                                                             }
 
@@ -765,8 +749,7 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                                                                 obj = new global::GameDatabase();
                                                             }
 
-                                                            global::GameDatabase obj14 = obj;
-                                                            global::UpgradeData[] energyCapacity = obj14.energyCapacity;
+                                                            global::UpgradeData[] energyCapacity = obj.energyCapacity;
                                                             global::System.Collections.Generic.List<global::UpgradeData> energyCapacityList = new global::System.Collections.Generic.List<global::UpgradeData>();
                                                             int energyCapacityNumber = source.FieldNumber;
                                                             do
@@ -786,15 +769,14 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                                                                 energyCapacitySize = energyCapacityOld.Length;
                                                             }
 
-                                                            energyCapacityNumber = energyCapacitySize;
                                                             global::UpgradeData[] energyCapacityNew = new global::UpgradeData[energyCapacitySize + energyCapacityList.Count];
-                                                            if (energyCapacityNumber != 0)
+                                                            if (energyCapacitySize != 0)
                                                             {
                                                                 energyCapacity.CopyTo(energyCapacityNew, 0);
                                                             }
 
-                                                            energyCapacityList.CopyTo(energyCapacityNew, energyCapacityNumber);
-                                                            obj14.energyCapacity = energyCapacityNew;
+                                                            energyCapacityList.CopyTo(energyCapacityNew, energyCapacitySize);
+                                                            obj.energyCapacity = energyCapacityNew;
                                                             continue;
                                                         }
 
@@ -803,8 +785,7 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                                                             obj = new global::GameDatabase();
                                                         }
 
-                                                        global::GameDatabase obj13 = obj;
-                                                        global::UpgradeData[] studyingSkill = obj13.studyingSkill;
+                                                        global::UpgradeData[] studyingSkill = obj.studyingSkill;
                                                         global::System.Collections.Generic.List<global::UpgradeData> studyingSkillList = new global::System.Collections.Generic.List<global::UpgradeData>();
                                                         int studyingSkillNumber = source.FieldNumber;
                                                         do
@@ -824,15 +805,14 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                                                             studyingSkillSize = studyingSkillOld.Length;
                                                         }
 
-                                                        studyingSkillNumber = studyingSkillSize;
                                                         global::UpgradeData[] studyingSkillNew = new global::UpgradeData[studyingSkillSize + studyingSkillList.Count];
-                                                        if (studyingSkillNumber != 0)
+                                                        if (studyingSkillSize != 0)
                                                         {
                                                             studyingSkill.CopyTo(studyingSkillNew, 0);
                                                         }
 
-                                                        studyingSkillList.CopyTo(studyingSkillNew, studyingSkillNumber);
-                                                        obj13.studyingSkill = studyingSkillNew;
+                                                        studyingSkillList.CopyTo(studyingSkillNew, studyingSkillSize);
+                                                        obj.studyingSkill = studyingSkillNew;
                                                         continue;
                                                     }
 
@@ -841,8 +821,7 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                                                         obj = new global::GameDatabase();
                                                     }
 
-                                                    global::GameDatabase obj12 = obj;
-                                                    global::UpgradeData[] accountingSkill = obj12.accountingSkill;
+                                                    global::UpgradeData[] accountingSkill = obj.accountingSkill;
                                                     global::System.Collections.Generic.List<global::UpgradeData> accountingSkillList = new global::System.Collections.Generic.List<global::UpgradeData>();
                                                     int accountingSkillNumber = source.FieldNumber;
                                                     do
@@ -862,15 +841,14 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                                                         accountingSkillSize = accountingSkillOld.Length;
                                                     }
 
-                                                    accountingSkillNumber = accountingSkillSize;
                                                     global::UpgradeData[] accountingSkillNew = new global::UpgradeData[accountingSkillSize + accountingSkillList.Count];
-                                                    if (accountingSkillNumber != 0)
+                                                    if (accountingSkillSize != 0)
                                                     {
                                                         accountingSkill.CopyTo(accountingSkillNew, 0);
                                                     }
 
-                                                    accountingSkillList.CopyTo(accountingSkillNew, accountingSkillNumber);
-                                                    obj12.accountingSkill = accountingSkillNew;
+                                                    accountingSkillList.CopyTo(accountingSkillNew, accountingSkillSize);
+                                                    obj.accountingSkill = accountingSkillNew;
                                                     continue;
                                                 }
 
@@ -879,8 +857,7 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                                                     obj = new global::GameDatabase();
                                                 }
 
-                                                global::GameDatabase obj11 = obj;
-                                                global::UpgradeData[] productionSpeed = obj11.productionSpeed;
+                                                global::UpgradeData[] productionSpeed = obj.productionSpeed;
                                                 global::System.Collections.Generic.List<global::UpgradeData> productionSpeedList = new global::System.Collections.Generic.List<global::UpgradeData>();
                                                 int productionSpeedNumber = source.FieldNumber;
                                                 do
@@ -900,15 +877,14 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                                                     productionSpeedSize = productionSpeedOld.Length;
                                                 }
 
-                                                productionSpeedNumber = productionSpeedSize;
                                                 global::UpgradeData[] productionSpeedNew = new global::UpgradeData[productionSpeedSize + productionSpeedList.Count];
-                                                if (productionSpeedNumber != 0)
+                                                if (productionSpeedSize != 0)
                                                 {
                                                     productionSpeed.CopyTo(productionSpeedNew, 0);
                                                 }
 
-                                                productionSpeedList.CopyTo(productionSpeedNew, productionSpeedNumber);
-                                                obj11.productionSpeed = productionSpeedNew;
+                                                productionSpeedList.CopyTo(productionSpeedNew, productionSpeedSize);
+                                                obj.productionSpeed = productionSpeedNew;
                                                 continue;
                                             }
 
@@ -917,8 +893,7 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                                                 obj = new global::GameDatabase();
                                             }
 
-                                            global::GameDatabase obj10 = obj;
-                                            global::WalletLevel[] walletCapacityUpgrade = obj10.walletCapacityUpgrade;
+                                            global::WalletLevel[] walletCapacityUpgrade = obj.walletCapacityUpgrade;
                                             global::System.Collections.Generic.List<global::WalletLevel> walletList = new global::System.Collections.Generic.List<global::WalletLevel>();
                                             int walletNumber = source.FieldNumber;
                                             do
@@ -938,15 +913,14 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                                                 walletSize = walletOld.Length;
                                             }
 
-                                            walletNumber = walletSize;
                                             global::WalletLevel[] walletNew = new global::WalletLevel[walletSize + walletList.Count];
-                                            if (walletNumber != 0)
+                                            if (walletSize != 0)
                                             {
                                                 walletCapacityUpgrade.CopyTo(walletNew, 0);
                                             }
 
-                                            walletList.CopyTo(walletNew, walletNumber);
-                                            obj10.walletCapacityUpgrade = walletNew;
+                                            walletList.CopyTo(walletNew, walletSize);
+                                            obj.walletCapacityUpgrade = walletNew;
                                             continue;
                                         }
 
@@ -955,8 +929,7 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                                             obj = new global::GameDatabase();
                                         }
 
-                                        global::GameDatabase obj9 = obj;
-                                        global::UpgradeData[] unitEfficiencyUpgrade = obj9.unitEfficiencyUpgrade;
+                                        global::UpgradeData[] unitEfficiencyUpgrade = obj.unitEfficiencyUpgrade;
                                         global::System.Collections.Generic.List<global::UpgradeData> unitEfficiencyList = new global::System.Collections.Generic.List<global::UpgradeData>();
                                         int unitEfficiencyNumber = source.FieldNumber;
                                         do
@@ -976,15 +949,14 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                                             unitEfficiencySize = unitEfficiencyOld.Length;
                                         }
 
-                                        unitEfficiencyNumber = unitEfficiencySize;
                                         global::UpgradeData[] unitEfficiencyNew = new global::UpgradeData[unitEfficiencySize + unitEfficiencyList.Count];
-                                        if (unitEfficiencyNumber != 0)
+                                        if (unitEfficiencySize != 0)
                                         {
                                             unitEfficiencyUpgrade.CopyTo(unitEfficiencyNew, 0);
                                         }
 
-                                        unitEfficiencyList.CopyTo(unitEfficiencyNew, unitEfficiencyNumber);
-                                        obj9.unitEfficiencyUpgrade = unitEfficiencyNew;
+                                        unitEfficiencyList.CopyTo(unitEfficiencyNew, unitEfficiencySize);
+                                        obj.unitEfficiencyUpgrade = unitEfficiencyNew;
                                         continue;
                                     }
 
@@ -993,8 +965,7 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                                         obj = new global::GameDatabase();
                                     }
 
-                                    global::GameDatabase obj8 = obj;
-                                    global::UpgradeData[] attackRangeUpgrade = obj8.attackRangeUpgrade;
+                                    global::UpgradeData[] attackRangeUpgrade = obj.attackRangeUpgrade;
                                     global::System.Collections.Generic.List<global::UpgradeData> attackRangeList = new global::System.Collections.Generic.List<global::UpgradeData>();
                                     int attackRangeNumber = source.FieldNumber;
                                     do
@@ -1014,15 +985,14 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                                         attackRangeSize = attackRangeOld.Length;
                                     }
 
-                                    attackRangeNumber = attackRangeSize;
                                     global::UpgradeData[] attackRangeNew = new global::UpgradeData[attackRangeSize + attackRangeList.Count];
-                                    if (attackRangeNumber != 0)
+                                    if (attackRangeSize != 0)
                                     {
                                         attackRangeUpgrade.CopyTo(attackRangeNew, 0);
                                     }
 
-                                    attackRangeList.CopyTo(attackRangeNew, attackRangeNumber);
-                                    obj8.attackRangeUpgrade = attackRangeNew;
+                                    attackRangeList.CopyTo(attackRangeNew, attackRangeSize);
+                                    obj.attackRangeUpgrade = attackRangeNew;
                                     continue;
                                 }
 
@@ -1031,8 +1001,7 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                                     obj = new global::GameDatabase();
                                 }
 
-                                global::GameDatabase obj7 = obj;
-                                global::UpgradeData[] attackDamageUpgrade = obj7.attackDamageUpgrade;
+                                global::UpgradeData[] attackDamageUpgrade = obj.attackDamageUpgrade;
                                 global::System.Collections.Generic.List<global::UpgradeData> attackDamageList = new global::System.Collections.Generic.List<global::UpgradeData>();
                                 int attackDamageNumber = source.FieldNumber;
                                 do
@@ -1052,15 +1021,14 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                                     attackDamageSize = attackDamageOld.Length;
                                 }
 
-                                attackDamageNumber = attackDamageSize;
                                 global::UpgradeData[] attackDamageNew = new global::UpgradeData[attackDamageSize + attackDamageList.Count];
-                                if (attackDamageNumber != 0)
+                                if (attackDamageSize != 0)
                                 {
                                     attackDamageUpgrade.CopyTo(attackDamageNew, 0);
                                 }
 
-                                attackDamageList.CopyTo(attackDamageNew, attackDamageNumber);
-                                obj7.attackDamageUpgrade = attackDamageNew;
+                                attackDamageList.CopyTo(attackDamageNew, attackDamageSize);
+                                obj.attackDamageUpgrade = attackDamageNew;
                                 continue;
                             }
 
@@ -1069,8 +1037,7 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                                 obj = new global::GameDatabase();
                             }
 
-                            global::GameDatabase obj6 = obj;
-                            global::UpgradeData[] defenseUpgrade = obj6.defenseUpgrade;
+                            global::UpgradeData[] defenseUpgrade = obj.defenseUpgrade;
                             global::System.Collections.Generic.List<global::UpgradeData> defenseList = new global::System.Collections.Generic.List<global::UpgradeData>();
                             int defenseNumber = source.FieldNumber;
                             do
@@ -1090,15 +1057,14 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                                 defenseSize = defenseOld.Length;
                             }
 
-                            defenseNumber = defenseSize;
                             global::UpgradeData[] defenseNew = new global::UpgradeData[defenseSize + defenseList.Count];
-                            if (defenseNumber != 0)
+                            if (defenseSize != 0)
                             {
                                 defenseUpgrade.CopyTo(defenseNew, 0);
                             }
 
-                            defenseList.CopyTo(defenseNew, defenseNumber);
-                            obj6.defenseUpgrade = defenseNew;
+                            defenseList.CopyTo(defenseNew, defenseSize);
+                            obj.defenseUpgrade = defenseNew;
                             continue;
                         }
 
@@ -1107,8 +1073,7 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                             obj = new global::GameDatabase();
                         }
 
-                        global::GameDatabase obj5 = obj;
-                        global::TowerData[] mainPlayerTowerUpgrade = obj5.mainPlayerTowerUpgrade;
+                        global::TowerData[] mainPlayerTowerUpgrade = obj.mainPlayerTowerUpgrade;
                         global::System.Collections.Generic.List<global::TowerData> mainTowerList = new global::System.Collections.Generic.List<global::TowerData>();
                         int mainTowerNumber = source.FieldNumber;
                         do
@@ -1128,15 +1093,14 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                             mainTowerSize = mainTowerOld.Length;
                         }
 
-                        mainTowerNumber = mainTowerSize;
                         global::TowerData[] mainTowerNew = new global::TowerData[mainTowerSize + mainTowerList.Count];
-                        if (mainTowerNumber != 0)
+                        if (mainTowerSize != 0)
                         {
                             mainPlayerTowerUpgrade.CopyTo(mainTowerNew, 0);
                         }
 
-                        mainTowerList.CopyTo(mainTowerNew, mainTowerNumber);
-                        obj5.mainPlayerTowerUpgrade = mainTowerNew;
+                        mainTowerList.CopyTo(mainTowerNew, mainTowerSize);
+                        obj.mainPlayerTowerUpgrade = mainTowerNew;
                         continue;
                     }
 
@@ -1145,15 +1109,14 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                         obj = new global::GameDatabase();
                     }
 
-                    global::GameDatabase obj3 = obj;
                     // The existing default player data is passed in, so incoming fields are merged
                     // into it instead of replacing the object. Fields absent from the stream keep
                     // their earlier values.
                     global::PlayerData defaultMainPlayerData = obj.defaultMainPlayerData;
                     global::ProtoBuf.SubItemToken playerToken = global::ProtoBuf.ProtoReader.StartSubItem(source);
-                    global::PlayerData obj4 = Read(defaultMainPlayerData, source);
+                    global::PlayerData playerData = Read(defaultMainPlayerData, source);
                     global::ProtoBuf.ProtoReader.EndSubItem(playerToken, source);
-                    obj3.defaultMainPlayerData = obj4;
+                    obj.defaultMainPlayerData = playerData;
                     continue;
                 }
 
@@ -1162,8 +1125,7 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                     obj = new global::GameDatabase();
                 }
 
-                global::GameDatabase obj2 = obj;
-                global::StageData[] stageList = obj2.stageList;
+                global::StageData[] stageList = obj.stageList;
                 global::System.Collections.Generic.List<global::StageData> stageListList = new global::System.Collections.Generic.List<global::StageData>();
                 int stageListNumber = source.FieldNumber;
                 do
@@ -1183,15 +1145,14 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                     stageListSize = stageListOld.Length;
                 }
 
-                stageListNumber = stageListSize;
                 global::StageData[] stageListNew = new global::StageData[stageListSize + stageListList.Count];
-                if (stageListNumber != 0)
+                if (stageListSize != 0)
                 {
                     stageList.CopyTo(stageListNew, 0);
                 }
 
-                stageListList.CopyTo(stageListNew, stageListNumber);
-                obj2.stageList = stageListNew;
+                stageListList.CopyTo(stageListNew, stageListSize);
+                obj.stageList = stageListNew;
                 continue;
             }
 
@@ -1200,8 +1161,7 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                 obj = new global::GameDatabase();
             }
 
-            global::GameDatabase obj1 = obj;
-            global::CharacterSetData[] charactersSets = obj1.charactersSets;
+            global::CharacterSetData[] charactersSets = obj.charactersSets;
             global::System.Collections.Generic.List<global::CharacterSetData> charactersSetsList = new global::System.Collections.Generic.List<global::CharacterSetData>();
             int charactersSetsNumber = source.FieldNumber;
             do
@@ -1221,15 +1181,14 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                 charactersSetsSize = charactersSetsOld.Length;
             }
 
-            charactersSetsNumber = charactersSetsSize;
             global::CharacterSetData[] charactersSetsNew = new global::CharacterSetData[charactersSetsSize + charactersSetsList.Count];
-            if (charactersSetsNumber != 0)
+            if (charactersSetsSize != 0)
             {
                 charactersSets.CopyTo(charactersSetsNew, 0);
             }
 
-            charactersSetsList.CopyTo(charactersSetsNew, charactersSetsNumber);
-            obj1.charactersSets = charactersSetsNew;
+            charactersSetsList.CopyTo(charactersSetsNew, charactersSetsSize);
+            obj.charactersSets = charactersSetsNew;
         }
 
         // This also covers an empty stream: the loop never runs, and a new empty database is still
@@ -1244,7 +1203,7 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
 
     /// <summary>
     /// Writes a character set as its id (field 1) and its characters (field 2, one sub-message
-    /// each). Null character elements are not filtered out.
+    /// each). CharacterData is a struct, so elements need no null check.
     /// </summary>
     private static void Write(global::CharacterSetData obj, global::ProtoBuf.ProtoWriter dest)
     {
@@ -1293,25 +1252,23 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                     list.Add(Read(default(global::CharacterData), source));
                     global::ProtoBuf.ProtoReader.EndSubItem(token, source);
                 } while (source.TryReadFieldHeader(fieldNumber));
-                global::CharacterData[] array = characters;
-                int newSize;
-                if (array == null)
+                int oldLength;
+                if (characters == null)
                 {
-                    newSize = 0;
+                    oldLength = 0;
                 }
                 else
                 {
-                    newSize = array.Length;
+                    oldLength = characters.Length;
                 }
 
-                fieldNumber = newSize;
-                global::CharacterData[] array2 = new global::CharacterData[newSize + list.Count];
-                if (fieldNumber != 0)
+                global::CharacterData[] array2 = new global::CharacterData[oldLength + list.Count];
+                if (oldLength != 0)
                 {
                     characters.CopyTo(array2, 0);
                 }
 
-                list.CopyTo(array2, fieldNumber);
+                list.CopyTo(array2, oldLength);
                 obj.characters = array2;
                 continue;
             }
@@ -1517,27 +1474,25 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                                                                     {
                                                                         list15.Add(source.ReadString());
                                                                     } while (source.TryReadFieldHeader(fieldNumber15));
-                                                                    string[] array15 = characterUnlocked;
-                                                                    int newSize15;
-                                                                    if (array15 == null)
+                                                                    int oldLength15;
+                                                                    if (characterUnlocked == null)
                                                                     {
-                                                                        newSize15 = 0;
+                                                                        oldLength15 = 0;
                                                                     }
                                                                     else
                                                                     {
-                                                                        newSize15 = array15.Length;
+                                                                        oldLength15 = characterUnlocked.Length;
                                                                     }
 
                                                                     // The old length is the offset where the newly read
                                                                     // ids start.
-                                                                    fieldNumber15 = newSize15;
-                                                                    string[] array16 = new string[newSize15 + list15.Count];
-                                                                    if (fieldNumber15 != 0)
+                                                                    string[] array16 = new string[oldLength15 + list15.Count];
+                                                                    if (oldLength15 != 0)
                                                                     {
                                                                         characterUnlocked.CopyTo(array16, 0);
                                                                     }
 
-                                                                    list15.CopyTo(array16, fieldNumber15);
+                                                                    list15.CopyTo(array16, oldLength15);
                                                                     obj.characterUnlocked = array16;
                                                                     continue;
                                                                 }
@@ -1885,11 +1840,10 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                                                                                                             obj = new global::PlayerData();
                                                                                                         }
 
-                                                                                                        global::PlayerData obj19 = obj;
                                                                                                         // otherValues and the other repeated members append.
                                                                                                         // Loading the same save twice into one object
                                                                                                         // doubles these lists.
-                                                                                                        global::ValueData[] otherValues = obj19.otherValues;
+                                                                                                        global::ValueData[] otherValues = obj.otherValues;
                                                                                                         global::System.Collections.Generic.List<global::ValueData> otherValuesList = new global::System.Collections.Generic.List<global::ValueData>();
                                                                                                         int otherValuesNumber = source.FieldNumber;
                                                                                                         do
@@ -1909,15 +1863,14 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                                                                                                             otherValuesSize = otherValuesOld.Length;
                                                                                                         }
 
-                                                                                                        otherValuesNumber = otherValuesSize;
                                                                                                         global::ValueData[] otherValuesNew = new global::ValueData[otherValuesSize + otherValuesList.Count];
-                                                                                                        if (otherValuesNumber != 0)
+                                                                                                        if (otherValuesSize != 0)
                                                                                                         {
                                                                                                             otherValues.CopyTo(otherValuesNew, 0);
                                                                                                         }
 
-                                                                                                        otherValuesList.CopyTo(otherValuesNew, otherValuesNumber);
-                                                                                                        obj19.otherValues = otherValuesNew;
+                                                                                                        otherValuesList.CopyTo(otherValuesNew, otherValuesSize);
+                                                                                                        obj.otherValues = otherValuesNew;
                                                                                                         continue;
                                                                                                     }
 
@@ -1944,8 +1897,7 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                                                                                                 obj = new global::PlayerData();
                                                                                             }
 
-                                                                                            global::PlayerData obj18 = obj;
-                                                                                            global::CharacterItemData[] characterInventory = obj18.characterInventory;
+                                                                                            global::CharacterItemData[] characterInventory = obj.characterInventory;
                                                                                             global::System.Collections.Generic.List<global::CharacterItemData> inventoryList = new global::System.Collections.Generic.List<global::CharacterItemData>();
                                                                                             int inventoryNumber = source.FieldNumber;
                                                                                             do
@@ -1965,15 +1917,14 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                                                                                                 inventorySize = inventoryOld.Length;
                                                                                             }
 
-                                                                                            inventoryNumber = inventorySize;
                                                                                             global::CharacterItemData[] inventoryNew = new global::CharacterItemData[inventorySize + inventoryList.Count];
-                                                                                            if (inventoryNumber != 0)
+                                                                                            if (inventorySize != 0)
                                                                                             {
                                                                                                 characterInventory.CopyTo(inventoryNew, 0);
                                                                                             }
 
-                                                                                            inventoryList.CopyTo(inventoryNew, inventoryNumber);
-                                                                                            obj18.characterInventory = inventoryNew;
+                                                                                            inventoryList.CopyTo(inventoryNew, inventorySize);
+                                                                                            obj.characterInventory = inventoryNew;
                                                                                             continue;
                                                                                         }
 
@@ -2045,8 +1996,7 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                                                                 obj = new global::PlayerData();
                                                             }
 
-                                                            global::PlayerData obj12 = obj;
-                                                            global::CharacterUpgradeData[] characterUpgrade = obj12.characterUpgrade;
+                                                            global::CharacterUpgradeData[] characterUpgrade = obj.characterUpgrade;
                                                             global::System.Collections.Generic.List<global::CharacterUpgradeData> characterUpgradeList = new global::System.Collections.Generic.List<global::CharacterUpgradeData>();
                                                             int characterUpgradeNumber = source.FieldNumber;
                                                             do
@@ -2066,15 +2016,14 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                                                                 characterUpgradeSize = characterUpgradeOld.Length;
                                                             }
 
-                                                            characterUpgradeNumber = characterUpgradeSize;
                                                             global::CharacterUpgradeData[] characterUpgradeNew = new global::CharacterUpgradeData[characterUpgradeSize + characterUpgradeList.Count];
-                                                            if (characterUpgradeNumber != 0)
+                                                            if (characterUpgradeSize != 0)
                                                             {
                                                                 characterUpgrade.CopyTo(characterUpgradeNew, 0);
                                                             }
 
-                                                            characterUpgradeList.CopyTo(characterUpgradeNew, characterUpgradeNumber);
-                                                            obj12.characterUpgrade = characterUpgradeNew;
+                                                            characterUpgradeList.CopyTo(characterUpgradeNew, characterUpgradeSize);
+                                                            obj.characterUpgrade = characterUpgradeNew;
                                                             continue;
                                                         }
 
@@ -2128,8 +2077,7 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                                         obj = new global::PlayerData();
                                     }
 
-                                    global::PlayerData obj17 = obj;
-                                    global::StageProgress[] stageProgress = obj17.stageProgress;
+                                    global::StageProgress[] stageProgress = obj.stageProgress;
                                     global::System.Collections.Generic.List<global::StageProgress> stageProgressList = new global::System.Collections.Generic.List<global::StageProgress>();
                                     int stageProgressNumber = source.FieldNumber;
                                     do
@@ -2149,15 +2097,14 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                                         stageProgressSize = stageProgressOld.Length;
                                     }
 
-                                    stageProgressNumber = stageProgressSize;
                                     global::StageProgress[] stageProgressNew = new global::StageProgress[stageProgressSize + stageProgressList.Count];
-                                    if (stageProgressNumber != 0)
+                                    if (stageProgressSize != 0)
                                     {
                                         stageProgress.CopyTo(stageProgressNew, 0);
                                     }
 
-                                    stageProgressList.CopyTo(stageProgressNew, stageProgressNumber);
-                                    obj17.stageProgress = stageProgressNew;
+                                    stageProgressList.CopyTo(stageProgressNew, stageProgressSize);
+                                    obj.stageProgress = stageProgressNew;
                                     continue;
                                 }
 
@@ -2166,8 +2113,7 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                                     obj = new global::PlayerData();
                                 }
 
-                                global::PlayerData obj16 = obj;
-                                string[] itemsID = obj16.itemsID;
+                                string[] itemsID = obj.itemsID;
                                 global::System.Collections.Generic.List<string> itemsIDList = new global::System.Collections.Generic.List<string>();
                                 int itemsIDNumber = source.FieldNumber;
                                 do
@@ -2185,15 +2131,14 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                                     itemsIDSize = itemsIDOld.Length;
                                 }
 
-                                itemsIDNumber = itemsIDSize;
                                 string[] itemsIDNew = new string[itemsIDSize + itemsIDList.Count];
-                                if (itemsIDNumber != 0)
+                                if (itemsIDSize != 0)
                                 {
                                     itemsID.CopyTo(itemsIDNew, 0);
                                 }
 
-                                itemsIDList.CopyTo(itemsIDNew, itemsIDNumber);
-                                obj16.itemsID = itemsIDNew;
+                                itemsIDList.CopyTo(itemsIDNew, itemsIDSize);
+                                obj.itemsID = itemsIDNew;
                                 continue;
                             }
 
@@ -2377,28 +2322,26 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                                                 list10.Add(Read(default(global::TowerUpgradeData), source));
                                                 global::ProtoBuf.ProtoReader.EndSubItem(token, source);
                                             } while (source.TryReadFieldHeader(fieldNumber10));
-                                            global::TowerUpgradeData[] array10 = upgrades;
-                                            int newSize10;
-                                            if (array10 == null)
+                                            int oldLength10;
+                                            if (upgrades == null)
                                             {
-                                                newSize10 = 0;
+                                                oldLength10 = 0;
                                             }
                                             else
                                             {
-                                                newSize10 = array10.Length;
+                                                oldLength10 = upgrades.Length;
                                             }
 
                                             // The old length doubles as the insertion offset. For
                                             // example, 2 existing upgrades plus 3 read gives 5,
                                             // with the new ones at indexes 2–4.
-                                            fieldNumber10 = newSize10;
-                                            global::TowerUpgradeData[] array11 = new global::TowerUpgradeData[newSize10 + list10.Count];
-                                            if (fieldNumber10 != 0)
+                                            global::TowerUpgradeData[] array11 = new global::TowerUpgradeData[oldLength10 + list10.Count];
+                                            if (oldLength10 != 0)
                                             {
                                                 upgrades.CopyTo(array11, 0);
                                             }
 
-                                            list10.CopyTo(array11, fieldNumber10);
+                                            list10.CopyTo(array11, oldLength10);
                                             obj.upgrades = array11;
                                             continue;
                                         }
@@ -2658,8 +2601,7 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                             obj = new global::ItemData();
                         }
 
-                        global::ItemData obj5 = obj;
-                        global::ValueData[] values = obj5.values;
+                        global::ValueData[] values = obj.values;
                         global::System.Collections.Generic.List<global::ValueData> list5 = new global::System.Collections.Generic.List<global::ValueData>();
                         int fieldNumber5 = source.FieldNumber;
                         do
@@ -2668,27 +2610,25 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                             list5.Add(Read(default(global::ValueData), source));
                             global::ProtoBuf.ProtoReader.EndSubItem(token, source);
                         } while (source.TryReadFieldHeader(fieldNumber5));
-                        global::ValueData[] array5 = values;
-                        int newSize5;
-                        if (array5 == null)
+                        int oldLength5;
+                        if (values == null)
                         {
-                            newSize5 = 0;
+                            oldLength5 = 0;
                         }
                         else
                         {
-                            newSize5 = array5.Length;
+                            oldLength5 = values.Length;
                         }
 
                         // Old length is the offset for the appended values.
-                        fieldNumber5 = newSize5;
-                        global::ValueData[] array6 = new global::ValueData[newSize5 + list5.Count];
-                        if (fieldNumber5 != 0)
+                        global::ValueData[] array6 = new global::ValueData[oldLength5 + list5.Count];
+                        if (oldLength5 != 0)
                         {
                             values.CopyTo(array6, 0);
                         }
 
-                        list5.CopyTo(array6, fieldNumber5);
-                        obj5.values = array6;
+                        list5.CopyTo(array6, oldLength5);
+                        obj.values = array6;
                         continue;
                     }
 
@@ -2830,25 +2770,23 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                                     list6.Add(Read(default(global::AISpawnData), source));
                                     global::ProtoBuf.ProtoReader.EndSubItem(token, source);
                                 } while (source.TryReadFieldHeader(fieldNumber6));
-                                global::AISpawnData[] array6 = criticalAI;
-                                int newSize6;
-                                if (array6 == null)
+                                int oldLength6;
+                                if (criticalAI == null)
                                 {
-                                    newSize6 = 0;
+                                    oldLength6 = 0;
                                 }
                                 else
                                 {
-                                    newSize6 = array6.Length;
+                                    oldLength6 = criticalAI.Length;
                                 }
 
-                                fieldNumber6 = newSize6;
-                                global::AISpawnData[] array7 = new global::AISpawnData[newSize6 + list6.Count];
-                                if (fieldNumber6 != 0)
+                                global::AISpawnData[] array7 = new global::AISpawnData[oldLength6 + list6.Count];
+                                if (oldLength6 != 0)
                                 {
                                     criticalAI.CopyTo(array7, 0);
                                 }
 
-                                list6.CopyTo(array7, fieldNumber6);
+                                list6.CopyTo(array7, oldLength6);
                                 obj.criticalAI = array7;
                                 continue;
                             }
@@ -2862,25 +2800,23 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                                 list5.Add(Read(default(global::AISpawnData), source));
                                 global::ProtoBuf.ProtoReader.EndSubItem(token, source);
                             } while (source.TryReadFieldHeader(fieldNumber5));
-                            global::AISpawnData[] array5 = midAI;
-                            int newSize5;
-                            if (array5 == null)
+                            int oldLength5;
+                            if (midAI == null)
                             {
-                                newSize5 = 0;
+                                oldLength5 = 0;
                             }
                             else
                             {
-                                newSize5 = array5.Length;
+                                oldLength5 = midAI.Length;
                             }
 
-                            fieldNumber5 = newSize5;
-                            global::AISpawnData[] array8 = new global::AISpawnData[newSize5 + list5.Count];
-                            if (fieldNumber5 != 0)
+                            global::AISpawnData[] array8 = new global::AISpawnData[oldLength5 + list5.Count];
+                            if (oldLength5 != 0)
                             {
                                 midAI.CopyTo(array8, 0);
                             }
 
-                            list5.CopyTo(array8, fieldNumber5);
+                            list5.CopyTo(array8, oldLength5);
                             obj.midAI = array8;
                             continue;
                         }
@@ -2894,25 +2830,23 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                             list4.Add(Read(default(global::AISpawnData), source));
                             global::ProtoBuf.ProtoReader.EndSubItem(token, source);
                         } while (source.TryReadFieldHeader(fieldNumber4));
-                        global::AISpawnData[] array4 = earlyAI;
-                        int newSize4;
-                        if (array4 == null)
+                        int oldLength4;
+                        if (earlyAI == null)
                         {
-                            newSize4 = 0;
+                            oldLength4 = 0;
                         }
                         else
                         {
-                            newSize4 = array4.Length;
+                            oldLength4 = earlyAI.Length;
                         }
 
-                        fieldNumber4 = newSize4;
-                        global::AISpawnData[] array9 = new global::AISpawnData[newSize4 + list4.Count];
-                        if (fieldNumber4 != 0)
+                        global::AISpawnData[] array9 = new global::AISpawnData[oldLength4 + list4.Count];
+                        if (oldLength4 != 0)
                         {
                             earlyAI.CopyTo(array9, 0);
                         }
 
-                        list4.CopyTo(array9, fieldNumber4);
+                        list4.CopyTo(array9, oldLength4);
                         obj.earlyAI = array9;
                         continue;
                     }
@@ -2926,25 +2860,23 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                         list3.Add(Read(default(global::AISpawnData), source));
                         global::ProtoBuf.ProtoReader.EndSubItem(token, source);
                     } while (source.TryReadFieldHeader(fieldNumber3));
-                    global::AISpawnData[] array3 = preparationAI;
-                    int newSize3;
-                    if (array3 == null)
+                    int oldLength3;
+                    if (preparationAI == null)
                     {
-                        newSize3 = 0;
+                        oldLength3 = 0;
                     }
                     else
                     {
-                        newSize3 = array3.Length;
+                        oldLength3 = preparationAI.Length;
                     }
 
-                    fieldNumber3 = newSize3;
-                    global::AISpawnData[] array10 = new global::AISpawnData[newSize3 + list3.Count];
-                    if (fieldNumber3 != 0)
+                    global::AISpawnData[] array10 = new global::AISpawnData[oldLength3 + list3.Count];
+                    if (oldLength3 != 0)
                     {
                         preparationAI.CopyTo(array10, 0);
                     }
 
-                    list3.CopyTo(array10, fieldNumber3);
+                    list3.CopyTo(array10, oldLength3);
                     obj.preparationAI = array10;
                     continue;
                 }
@@ -3000,25 +2932,23 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
             {
                 list.Add(source.ReadString());
             } while (source.TryReadFieldHeader(fieldNumber));
-            string[] array = itemIDs;
-            int newSize;
-            if (array == null)
+            int oldLength;
+            if (itemIDs == null)
             {
-                newSize = 0;
+                oldLength = 0;
             }
             else
             {
-                newSize = array.Length;
+                oldLength = itemIDs.Length;
             }
 
-            fieldNumber = newSize;
-            string[] array2 = new string[newSize + list.Count];
-            if (fieldNumber != 0)
+            string[] array2 = new string[oldLength + list.Count];
+            if (oldLength != 0)
             {
                 itemIDs.CopyTo(array2, 0);
             }
 
-            list.CopyTo(array2, fieldNumber);
+            list.CopyTo(array2, oldLength);
             obj.itemIDs = array2;
         }
 
@@ -3075,25 +3005,23 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                     list.Add(Read(default(global::GatchaUnitData), source));
                     global::ProtoBuf.ProtoReader.EndSubItem(token, source);
                 } while (source.TryReadFieldHeader(fieldNumber));
-                global::GatchaUnitData[] array = units;
-                int newSize;
-                if (array == null)
+                int oldLength;
+                if (units == null)
                 {
-                    newSize = 0;
+                    oldLength = 0;
                 }
                 else
                 {
-                    newSize = array.Length;
+                    oldLength = units.Length;
                 }
 
-                fieldNumber = newSize;
-                global::GatchaUnitData[] array2 = new global::GatchaUnitData[newSize + list.Count];
-                if (fieldNumber != 0)
+                global::GatchaUnitData[] array2 = new global::GatchaUnitData[oldLength + list.Count];
+                if (oldLength != 0)
                 {
                     units.CopyTo(array2, 0);
                 }
 
-                list.CopyTo(array2, fieldNumber);
+                list.CopyTo(array2, oldLength);
                 obj.units = array2;
                 continue;
             }
@@ -3346,25 +3274,23 @@ public sealed class MySerializer : global::ProtoBuf.Meta.TypeModel
                                                     list10.Add(Read(default(global::CharacterUpgrade), source));
                                                     global::ProtoBuf.ProtoReader.EndSubItem(token, source);
                                                 } while (source.TryReadFieldHeader(fieldNumber10));
-                                                global::CharacterUpgrade[] array10 = upgrades;
-                                                int newSize10;
-                                                if (array10 == null)
+                                                int oldLength10;
+                                                if (upgrades == null)
                                                 {
-                                                    newSize10 = 0;
+                                                    oldLength10 = 0;
                                                 }
                                                 else
                                                 {
-                                                    newSize10 = array10.Length;
+                                                    oldLength10 = upgrades.Length;
                                                 }
 
-                                                fieldNumber10 = newSize10;
-                                                global::CharacterUpgrade[] array11 = new global::CharacterUpgrade[newSize10 + list10.Count];
-                                                if (fieldNumber10 != 0)
+                                                global::CharacterUpgrade[] array11 = new global::CharacterUpgrade[oldLength10 + list10.Count];
+                                                if (oldLength10 != 0)
                                                 {
                                                     upgrades.CopyTo(array11, 0);
                                                 }
 
-                                                list10.CopyTo(array11, fieldNumber10);
+                                                list10.CopyTo(array11, oldLength10);
                                                 obj.upgrades = array11;
                                                 continue;
                                             }
